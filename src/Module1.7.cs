@@ -1,0 +1,1046 @@
+using System;
+
+internal unsafe partial class Module1
+{
+    /// <summary>
+    /// Layout: six doubles in bytes 0-47, then IC and PNO as ints at 48 and 52.
+    /// </summary>
+    internal static unsafe CGcir* hub(CGcir* circle, double XS, double YS, double XC, double YC, double XE, double YE, int IC, int PNO)
+    {
+        double* coords = (double*)circle;
+        coords[0] = XS;
+        coords[1] = YS;
+        coords[2] = XC;
+        coords[3] = YC;
+        coords[4] = XE;
+        coords[5] = YE;
+        int* tail = (int*)((byte*)circle + 48);
+        tail[0] = IC;
+        tail[1] = PNO;
+        return circle;
+    }
+
+    internal static unsafe void huc(CGcir* circle)
+    {
+    }
+
+    /// <summary>
+    /// Zeroes the same layout: six doubles, then two ints from offset 48.
+    /// </summary>
+    internal static unsafe CArohd* hud(CArohd* arrow)
+    {
+        double* coords = (double*)arrow;
+        coords[0] = 0d;
+        coords[1] = 0d;
+        coords[2] = 0d;
+        coords[3] = 0d;
+        coords[4] = 0d;
+        coords[5] = 0d;
+        // The ints start right after the 48 bytes taken by six doubles.
+        int* tail = (int*)((byte*)arrow + 48);
+        tail[0] = 0;
+        tail[1] = 0;
+        return arrow;
+    }
+
+    internal static unsafe CArohd* hud(CArohd* arrow, double XA, double YA, double XB, double YB, double AL, double AW, int IC, int PNO)
+    {
+        double* coords = (double*)arrow;
+        coords[0] = XA;
+        coords[1] = YA;
+        coords[2] = XB;
+        coords[3] = YB;
+        coords[4] = AL;
+        coords[5] = AW;
+        int* tail = (int*)((byte*)arrow + 48);
+        tail[0] = IC;
+        tail[1] = PNO;
+        return arrow;
+    }
+
+    internal static unsafe void hue(CArohd* arrow)
+    {
+    }
+
+    internal static unsafe void hug(CVkanji* text)
+    {
+        ilr((ATL.cv*)((byte*)text + 32));
+    }
+
+    internal static unsafe CJun* huh(CJun* order)
+    {
+        int* fields = (int*)order;
+        fields[0] = 0;
+        fields[1] = 0;
+        return order;
+    }
+
+    internal static unsafe CJun* huh(CJun* order, int CMDKIND, int CMDNUM)
+    {
+        int* fields = (int*)order;
+        fields[0] = CMDKIND;
+        fields[1] = CMDNUM;
+        return order;
+    }
+
+    internal static unsafe void hui(CJun* order)
+    {
+    }
+
+    //******************************************
+    //      寸法線の文字中心を求める
+    //******************************************
+    internal static unsafe int p_cntdrw(double xa, double ya, double xb, double yb, double dat, int idt, int ndt, double hight, double dl, double* xk, double* yk, double* rd)
+    {
+        double th1, th2, res, rr, cda, length;
+        int lg, ifg;
+
+        if (idt == 1)
+        {
+            ifg = 0;
+            //   正負を求める
+            if (dat < 0d)
+            {
+                // One extra character is counted for a minus sign, and also whenever decimals are
+                // shown (ndt > 0).
+                ifg = 1;
+            }
+            if (ndt > 0)
+            {
+                ifg = 1;
+            }
+            cda = fabs(dat);                                      //  寸法値絶対値
+            // Magnitudes below 1 are raised to 1 so log10 never sees zero; 0.3 is then counted as
+            // 2 digits.
+            if (cda < 1d)
+            {
+                cda = 1d;
+            }
+            //  有効桁数
+            cda = log10(floor(cda + 0.5) + 0.1) + 2d;
+            if (ndt < 0)
+            {
+                cda = cda - 1d;
+            }
+            // Example: dat 123.4 with ndt 1 gives 4 + 1 + 1 = 6 characters.
+            lg = (int)floor(cda) + ndt + ifg;                     // 有効桁数
+        }
+        else
+        {
+            lg = ndt;                                             // ミニマム 有効桁数
+        }
+        length = sqrt((xa - xb) * (xa - xb) + (ya - yb) * (ya - yb));
+
+        // 文字列長を求める 全角文字
+        res = (length - hight * lg) / 2d;
+
+        th1 = 0d;
+        th2 = 0d;
+
+        // A line shorter than 0.001 in both axes is treated as horizontal (angle 0).
+        if (fabs(xa - xb) > 0.001 || fabs(ya - yb) > 0.001)
+        {
+            th1 = atan2(yb - ya, xb - xa);
+        }
+        if (fabs(dl) > 0.001 || fabs(res) > 0.001)
+        {
+            // th2 turns the offset (res along the line, dl across it) so it can be added to the
+            // line angle th1.
+            th2 = atan2(dl, res);
+        }
+        rr = sqrt(dl * dl + res * res);
+
+        *xk = xa + rr * cos(th2 + th1);
+        *yk = ya + rr * sin(th2 + th1);
+
+        *rd = th1 * 180d / Math.PI;
+
+        // Always returns 0.
+        return 0;
+    }
+
+    //******************************************
+    //      寸法線の文字中心を求める
+    //******************************************
+    internal static unsafe int y_cntdrw(double xa, double ya, double xb, double yb, int sw, int ndt, double hight, double dl, double* xk, double* yk, double* rd)
+    {
+        double th1, th2, res, rr;
+        int lg = ndt;
+
+        if (sw == 0)
+        {
+            // With sw 0 the text sits hight past point a. Otherwise it sits hight * (ndt + 1) back
+            // from point b, so ndt 3 with hight 5 starts 20 units before b.
+            res = hight;
+        }
+        else
+        {
+            res = -hight * (lg + 1);
+        }
+
+        th1 = 0d;
+        th2 = 0d;
+        if (fabs(xa - xb) > 0.001 || fabs(ya - yb) > 0.001)
+        {
+            th1 = atan2(yb - ya, xb - xa);
+        }
+        if (fabs(dl) > 0.001 || fabs(res) > 0.001)
+        {
+            th2 = atan2(dl, res);
+        }
+        rr = sqrt(dl * dl + res * res);
+
+        // The offset is measured from a or from b, matching the choice of res above.
+        if (sw == 0)
+        {
+            *xk = xa + rr * cos(th2 + th1);
+            *yk = ya + rr * sin(th2 + th1);
+        }
+        else
+        {
+            *xk = xb + rr * cos(th2 + th1);
+            *yk = yb + rr * sin(th2 + th1);
+        }
+
+        *rd = th1 * 180d / Math.PI;
+
+        return 0;
+    }
+
+    internal static unsafe int p_close()
+    {
+        fclose(p_df);
+        return 0;
+    }
+
+    internal static unsafe void hul(CPrgrsDlg* dialog, CDataExchange* pDX)
+    {
+        fnc((CWnd*)dialog, pDX);
+        DDX_Control(pDX, 1079, (CWnd*)((byte*)dialog + 176));
+    }
+
+    internal static unsafe AFX_MSGMAP* hum(CPrgrsDlg* dialog)
+    {
+        return hun();
+    }
+
+    internal static unsafe ATL.IAtlStringMgr* hus()
+    {
+        return AfxGetStringManager();
+    }
+
+    internal static int key_login()
+    {
+        // dongle access codes (placeholders)
+        const int HaspCode1 = 0;
+        const int HaspCode2 = 0;
+        const int HaspCode3 = 0;
+        const int HaspCode4 = 0;
+        const int HaspCode5 = 0;
+        const int HaspCode6 = 0;
+        const int HaspCode7 = 0;
+        const int HaspCode8 = 0;
+
+        // The eight codes are passed in declaration order, and the login result is returned
+        // unchanged.
+        return HaspLogIn(HaspCode1, HaspCode2, HaspCode3, HaspCode4, HaspCode5, HaspCode6, HaspCode7, HaspCode8);
+    }
+
+    internal static unsafe sbyte* AfxGetAppName()
+    {
+        // The application name pointer sits at offset 16 of the module state.
+        return *(sbyte**)((byte*)AfxGetModuleState() + 16);
+    }
+
+    internal static unsafe long huz(ATL.CTimeSpan* span)
+    {
+        // seconds per day
+        return *(long*)span / 86400L;
+    }
+
+    internal static unsafe ATL.CTimeSpan* hva(ATL.CTimeSpan* span, long time)
+    {
+        *(long*)span = time;
+        return span;
+    }
+
+    internal static unsafe ATL.CTime* hcv(ATL.CTime* time)
+    {
+        *(long*)time = 0L;
+        return time;
+    }
+
+    internal static unsafe bool hcs(ATL.cv* str1, ATL.cv* str2)
+    {
+        return iou(str1, ilt((ATL.df*)str2)) == 0;
+    }
+
+    internal static unsafe ATL.CTimeSpan* hva(ATL.CTimeSpan* span, int lDays, int nHours, int nMins, int nSecs)
+    {
+        *(long*)span = nSecs + (nMins + (nHours + lDays * 24L) * 60L) * 60L;
+        return span;
+    }
+
+    internal static unsafe long hvg(ATL.CTimeSpan* span)
+    {
+        return *(long*)span;
+    }
+
+    internal static unsafe void hvk(CSen_Edit* dialog, CDataExchange* pDX)
+    {
+        fnc((CWnd*)dialog, pDX);
+        double* senDouble = (double*)((byte*)dialog + 176);
+        DDX_Text(pDX, 1005, senDouble);
+        // The value must lie in 0 to 1, or the exchange fails when saving.
+        DDV_MinMaxDouble(pDX, senDouble, 0d, 1d);
+    }
+
+    internal static unsafe AFX_MSGMAP* hvl(CSen_Edit* dialog)
+    {
+        return hvm();
+    }
+
+    internal static unsafe int hvn(CSen_Edit* dialog)
+    {
+        ilo((CDialog*)dialog);
+        hvo(dialog);
+        return 1;
+    }
+
+    internal static unsafe void hvr(CSen_settei* dialog, CDataExchange* pDX)
+    {
+        byte* fields = (byte*)dialog;
+        fnc((CWnd*)dialog, pDX);
+
+        // Each combo control is 128 bytes apart starting at offset 192; the order of IDs fixes
+        // which field each control binds to.
+        int[] comboIds = { 1084, 1083, 1082, 1081, 1080, 1079, 1078, 1077, 1085, 1076 };
+        for (int i = 0; i < comboIds.Length; i++)
+        {
+            DDX_Control(pDX, comboIds[i], (CWnd*)(fields + 192 + 128 * i));
+        }
+
+        // The ten edit values are doubles at 1472 + 8 * i. Each must lie in 0 to 1, or the
+        // exchange fails on save.
+        int[] editIds = { 1066, 1075, 1067, 1068, 1069, 1070, 1071, 1072, 1073, 1074 };
+        for (int i = 0; i < editIds.Length; i++)
+        {
+            double* value = (double*)(fields + 1472 + 8 * i);
+            DDX_Text(pDX, editIds[i], value);
+            DDV_MinMaxDouble(pDX, value, 0d, 1d);
+        }
+
+        // This table lists the same combo IDs in a different order from comboIds, and each
+        // selection index lands at 1552 + 4 * i. Reordering either table changes which index pairs
+        // with which control.
+        int[] selectionIds = { 1076, 1085, 1077, 1078, 1079, 1080, 1081, 1082, 1083, 1084 };
+        for (int i = 0; i < selectionIds.Length; i++)
+        {
+            DDX_CBIndex(pDX, selectionIds[i], (int*)(fields + 1552 + 4 * i));
+        }
+    }
+
+    internal static unsafe AFX_MSGMAP* hvs(CSen_settei* dialog)
+    {
+        return hvt();
+    }
+
+    internal static unsafe void hvv(CSen_settei* dialog)
+    {
+        isa((CWnd*)dialog);
+        irz((CImageList*)((byte*)dialog + 172));
+    }
+
+    internal static unsafe _IMAGELIST* hwi(CImageList* imageList)
+    {
+        if (imageList == null)
+        {
+            return null;
+        }
+        return *(_IMAGELIST**)((byte*)imageList + 4);
+    }
+
+    internal static unsafe CImageList* hwj(CComboBoxEx* comboBox, CImageList* pImageList)
+    {
+        const uint CBEM_SETIMAGELIST = 0x0402;
+        HWND__* hWnd = *(HWND__**)((byte*)comboBox + 32);
+        // A null image list is sent as 0, which removes the list from the combo box.
+        // CBEM_SETIMAGELIST returns the previous list.
+        return isc((_IMAGELIST*)SendMessage(hWnd, CBEM_SETIMAGELIST, 0u, (int)hwi(pImageList)));
+    }
+
+    internal static unsafe int hwk(CImageList* imageList, CBitmap* pbmImage, uint crMask)
+    {
+        // Pixels matching crMask become transparent in the added image.
+        return ImageList_AddMasked(*(_IMAGELIST**)((byte*)imageList + 4), (HBITMAP__*)hmu((CGdiObject*)pbmImage), crMask);
+    }
+
+    internal static unsafe void hwp(CSplshDlg* dialog, CDataExchange* pDX)
+    {
+        fnc((CWnd*)dialog, pDX);
+    }
+
+    internal static unsafe AFX_MSGMAP* hwq(CSplshDlg* dialog)
+    {
+        return hwr();
+    }
+
+    internal static unsafe int hws(uint* piResult, uint iLeft, uint iRight)
+    {
+        // Multiplying in 64 bits cannot wrap. 65536 * 65536 = 4294967296 exceeds uint.MaxValue, so
+        // this returns the overflow HRESULT and leaves piResult unwritten.
+        ulong iResultTemp = (ulong)iLeft * (ulong)iRight;
+
+        if (iResultTemp > uint.MaxValue)
+        {
+            // ERROR_ARITHMETIC_OVERFLOW
+            return HRESULT_FROM_WIN32(534u);
+        }
+
+        *piResult = (uint)iResultTemp;
+        return 0;
+    }
+
+    internal static unsafe void hxq(uint dwExceptionCode, uint dwExceptionFlags)
+    {
+        RaiseException(dwExceptionCode, dwExceptionFlags, 0u, null);
+    }
+
+    internal static unsafe ATL.CComCriticalSection* hxr(ATL.CComCriticalSection* section)
+    {
+        // All 24 bytes are zeroed before the section is initialised.
+        memset((void*)section, 0, 24u);
+        return section;
+    }
+
+    internal static unsafe void hxs(ATL.CComCriticalSection* section)
+    {
+    }
+
+    internal static unsafe int hxt(ATL.CComCriticalSection* section)
+    {
+        int hr = 0;
+        // Returns S_OK on success, otherwise the last Win32 error as an HRESULT.
+        if (isf((_RTL_CRITICAL_SECTION*)section, 0u, 0u) == 0)
+        {
+            hr = HRESULT_FROM_WIN32(GetLastError());
+        }
+        return hr;
+    }
+
+    internal static unsafe int hxu(ATL.CComCriticalSection* section)
+    {
+        DeleteCriticalSection((_RTL_CRITICAL_SECTION*)section);
+        return 0;
+    }
+
+    internal static unsafe HINSTANCE__* hxv(ATL.CAtlBaseModule* module)
+    {
+        return *(HINSTANCE__**)((byte*)module + 4);
+    }
+
+    internal static unsafe void* hxy(ATL.CWin32Heap* heap, uint nBytes)
+    {
+        return HeapAlloc(*(void**)((byte*)heap + 4), 0u, nBytes);
+    }
+
+    internal static unsafe void hxz(ATL.CWin32Heap* heap, void* p)
+    {
+        // A null pointer is ignored.
+        if (p != null)
+        {
+            HeapFree(*(void**)((byte*)heap + 4), 0u, p);
+        }
+    }
+
+    internal static unsafe uint hyb(ATL.CWin32Heap* heap, void* p)
+    {
+        return HeapSize(*(void**)((byte*)heap + 4), 0u, p);
+    }
+
+    internal static unsafe ATL.js* hyd(ATL.js* target, ATL.js* lp)
+    {
+        ibq((ATL.ne*)target, *(IUnknown**)lp);
+        return target;
+    }
+
+    internal static unsafe ATL.jt* hye(ATL.jt* target, ATL.jt* lp)
+    {
+        ibo((ATL.ju*)target, *(IUnknown**)lp);
+        return target;
+    }
+
+    internal static unsafe void hyf(ATL.ju* target)
+    {
+        ibn((ATL.nc*)target);
+    }
+
+    internal static unsafe ATL.CComBSTR* hyg(ATL.CComBSTR* target, ATL.CComBSTR* src)
+    {
+        *(char**)target = hyh(src);
+        // A null source gives a null copy with no error. Only a non-null source that yields null
+        // counts as out of memory.
+        if (!hyi(src) && hyi(target))
+        {
+            // E_OUTOFMEMORY
+            gwv(unchecked((int)0x8007000E));
+        }
+        return target;
+    }
+
+    internal static unsafe char* hyh(ATL.CComBSTR* bstr)
+    {
+        if (hyi(bstr))
+        {
+            return null;
+        }
+
+        char* str = *(char**)bstr;
+        if (str != null)
+        {
+            // The byte length is copied rather than a character count, so odd byte lengths and
+            // embedded zero characters are kept.
+            return SysAllocStringByteLen((sbyte*)str, SysStringByteLen(str));
+        }
+        // A non-null empty source yields an allocated empty string, never null.
+        return SysAllocStringByteLen(null, 0u);
+    }
+
+    internal static unsafe bool hyi(ATL.CComBSTR* bstr)
+    {
+        return *(char**)bstr == null;
+    }
+
+    internal static unsafe ATL.CComVariant* hzp(ATL.CComVariant* target, ATL.CComVariant* varSrc)
+    {
+        // VT_EMPTY
+        *(short*)target = 0;
+        hzr(target, (tagVARIANT*)varSrc);
+        return target;
+    }
+
+    internal static unsafe int hzq(ATL.CComVariant* target, tagVARIANT* pSrc)
+    {
+        return VariantCopy((tagVARIANT*)target, pSrc);
+    }
+
+    internal static unsafe void hzr(ATL.CComVariant* target, tagVARIANT* pSrc)
+    {
+        int hr = hzq(target, pSrc);
+
+        if (hr < 0)
+        {
+            // VT_ERROR
+            *(short*)target = 10;
+            *(int*)((byte*)target + 8) = hr;
+
+            gwv(hr);
+        }
+    }
+
+    internal static unsafe ATL.CNilStringData* hzt(ATL.CNilStringData* data)
+    {
+        int* header = (int*)data;
+        header[0] = 0;          // string manager
+        // The reference count starts at 2.
+        header[3] = 2;          // reference count
+        header[1] = 0;          // data length
+        header[2] = 0;          // allocated length
+        short* nil = (short*)((byte*)data + 16);
+        // Two zero characters at offset 16 form the terminated empty string that nil data points
+        // to.
+        nil[0] = 0;
+        nil[1] = 0;
+        return data;
+    }
+
+    internal static unsafe void hzu(ATL.CNilStringData* data, ATL.IAtlStringMgr* pMgr)
+    {
+        *(ATL.IAtlStringMgr**)data = pMgr;
+    }
+
+    internal static unsafe ATL.CFileTimeSpan* hzv(ATL.CFileTimeSpan* target, ATL.CFileTimeSpan* span)
+    {
+        *(long*)target = *(long*)span;
+        return target;
+    }
+
+    internal static int _AfxInitManaged()
+    {
+        return 0;
+    }
+
+    internal static unsafe CArchive* hzw(CArchive* target, CArchive* arSrc)
+    {
+        ilq((ATL.cv*)((byte*)target + 20));
+        return target;
+    }
+
+    internal static unsafe CDumpContext* hzx(CDumpContext* target, CDumpContext* dcSrc)
+    {
+        return target;
+    }
+
+    internal static unsafe ATL.CHandle* hzy(ATL.CHandle* target, ATL.CHandle* h)
+    {
+        *(void**)target = null;
+        // The source handle is moved, not duplicated; afterwards h holds null.
+        hzz(target, iaa(h));
+        return target;
+    }
+
+    internal static unsafe void hzz(ATL.CHandle* handle, void* h)
+    {
+        *(void**)handle = h;
+    }
+
+    internal static unsafe void* iaa(ATL.CHandle* handle)
+    {
+        // Moves the handle out and leaves the source null, so only one holder keeps it.
+        void* h = *(void**)handle;
+        *(void**)handle = null;
+        return h;
+    }
+
+    internal static unsafe ATL.CAtlReleaseManagedClassFactories* iak(ATL.CAtlReleaseManagedClassFactories* factories)
+    {
+        return factories;
+    }
+
+    internal static unsafe ATL.CRegKey* iao(ATL.CRegKey* target, ATL.CRegKey* key)
+    {
+        *(HKEY__**)target = null;
+
+        uint samWOW64 = *(uint*)((byte*)key + 4);
+        ATL.CAtlTransactionManager* transactionManager = *(ATL.CAtlTransactionManager**)((byte*)key + 8);
+
+        // samWOW64 and the transaction manager are read before iap clears them on the source and
+        // iaq zeroes them on the target, then written back, so the move keeps both.
+        iaq(target, iap(key));
+
+        *(uint*)((byte*)target + 4) = samWOW64;
+        *(ATL.CAtlTransactionManager**)((byte*)target + 8) = transactionManager;
+        return target;
+    }
+
+    internal static unsafe HKEY__* iap(ATL.CRegKey* key)
+    {
+        // Hands over ownership of the key. The source is left with no key and zeroed flags, so it
+        // no longer refers to the key.
+        HKEY__* hKey = *(HKEY__**)key;
+
+        *(HKEY__**)key = null;
+        *(int*)((byte*)key + 4) = 0;
+        *(int*)((byte*)key + 8) = 0;
+        return hKey;
+    }
+
+    internal static unsafe void iaq(ATL.CRegKey* key, HKEY__* hKey)
+    {
+        *(HKEY__**)key = hKey;
+        *(int*)((byte*)key + 4) = 0;
+        *(int*)((byte*)key + 8) = 0;
+    }
+
+    internal static unsafe int iar(ATL._ATL_WIN_MODULE70* pWinModule, HINSTANCE__* hInst)
+    {
+        // E_INVALIDARG
+        const int InvalidArg = unchecked((int)0x80070057);
+
+        if (pWinModule == null)
+        {
+            return InvalidArg;
+        }
+
+        int cbSize = *(int*)pWinModule;
+        // A size of 0 marks a module already torn down, so a repeated call returns success without
+        // doing anything.
+        if (cbSize == 0)
+        {
+            return 0;
+        }
+        // Any size other than 44 is rejected before any field is touched.
+        if (cbSize != 44)
+        {
+            return InvalidArg;
+        }
+
+        ATL.mv* atoms = (ATL.mv*)((byte*)pWinModule + 32);
+        for (int iAtom = 0; iAtom < ibl(atoms); iAtom++)
+        {
+            // Each stored atom is unregistered against hInst before the atom array is freed.
+            UnregisterClassA((sbyte*)*ibj(atoms, iAtom), hInst);
+        }
+
+        ibk(atoms);
+
+        hxu((ATL.CComCriticalSection*)((byte*)pWinModule + 4));
+
+        *(int*)pWinModule = 0;
+
+        return 0;
+    }
+
+    internal static unsafe int ias(ATL._ATL_WIN_MODULE70* pWinModule)
+    {
+        // E_INVALIDARG
+        const int InvalidArg = unchecked((int)0x80070057);
+
+        if (pWinModule == null)
+        {
+            return InvalidArg;
+        }
+        if (*(int*)pWinModule != 44)
+        {
+            return InvalidArg;
+        }
+
+        *(int*)((byte*)pWinModule + 28) = 0;
+
+        return hxt((ATL.CComCriticalSection*)((byte*)pWinModule + 4));
+    }
+
+    internal static unsafe ATL.CStringData* iaz(ATL.CAtlStringMgr* manager)
+    {
+        ATL.CStringData* nil = (ATL.CStringData*)((byte*)manager + 8);
+        hzs(nil);
+        return nil;
+    }
+
+    internal static unsafe ATL.IAtlStringMgr* iba(ATL.CAtlStringMgr* manager)
+    {
+        return (ATL.IAtlStringMgr*)manager;
+    }
+
+    internal static unsafe bool ibb()
+    {
+        iav();
+        return true;
+    }
+
+    internal static void ibf()
+    {
+        ejj = ibb();
+    }
+
+    internal static unsafe li* ibh(li* target, li* cp)
+    {
+        ibi((lu*)target, (lu*)cp);
+        return target;
+    }
+
+    internal static unsafe lu* ibi(lu* target, lu* cp)
+    {
+        *(int*)target = *(int*)cp;
+        ibr(target);
+        return target;
+    }
+
+    internal static unsafe ushort* ibj(ATL.mv* array, int nIndex)
+    {
+        // EXCEPTION_ARRAY_BOUNDS_EXCEEDED, EXCEPTION_NONCONTINUABLE
+        if (nIndex < 0 || nIndex >= *(int*)((byte*)array + 4))
+        {
+            hxq(0xC000008Cu, 1u);
+        }
+        return *(ushort**)array + nIndex;
+    }
+
+    internal static unsafe void ibk(ATL.mv* array)
+    {
+        // After the free the pointer is set to null, so a second call only rezeroes size and
+        // capacity.
+        if (*(void**)array != null)
+        {
+            free(*(void**)array);
+            *(void**)array = null;
+        }
+        *(int*)((byte*)array + 4) = 0;
+        *(int*)((byte*)array + 8) = 0;
+    }
+
+    internal static unsafe int ibl(ATL.mv* array)
+    {
+        return *(int*)((byte*)array + 4);
+    }
+
+    internal static unsafe ATL.mv* ibm(ATL.mv* array)
+    {
+        int* fields = (int*)array;
+        fields[0] = 0;
+        fields[1] = 0;
+        fields[2] = 0;
+        return array;
+    }
+
+    internal static unsafe ATL.ju* ibo(ATL.ju* target, IUnknown* lp)
+    {
+        ibs((ATL.nc*)target, lp);
+        return target;
+    }
+
+    internal static unsafe int ibu(uint* ptResult, uint tLeft, uint tRight)
+    {
+        // Compares against the remaining headroom instead of adding, so the test itself cannot
+        // wrap. For example, 4294967295 + 1 is rejected.
+        if (uint.MaxValue - tLeft < tRight)
+        {
+            // ERROR_ARITHMETIC_OVERFLOW
+            return HRESULT_FROM_WIN32(534u);
+        }
+
+        *ptResult = tLeft + tRight;
+        return 0;
+    }
+
+    internal static unsafe ATL.ni* ibv(ATL.ni* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe ATL.nk* ibw(ATL.nk* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe ATL.nm* ibx(ATL.nm* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe ATL.np* iby(ATL.np* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe ATL.nr* ibz(ATL.nr* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe ATL.nt* ica(ATL.nt* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe ATL.nv* icb(ATL.nv* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe ATL.nx* icc(ATL.nx* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe ATL.nz* icd(ATL.nz* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe ATL.ob* ice(ATL.ob* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe ATL.od* icf(ATL.od* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe ATL.of* icg(ATL.of* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe ATL.oh* ich(ATL.oh* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe ATL.oj* ici(ATL.oj* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe ATL.ol* icj(ATL.ol* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe ATL.oo* ick(ATL.oo* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe ATL.oq* icl(ATL.oq* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe ATL.ot* icm(ATL.ot* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe ATL.ov* icn(ATL.ov* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe ATL.ox* ico(ATL.ox* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe ATL.oz* icp(ATL.oz* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe ATL.pb* icq(ATL.pb* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe ATL.pd* icr(ATL.pd* category, sbyte* pszCategoryName)
+    {
+        return category;
+    }
+
+    internal static unsafe int ics(uint* ptResult, uint tLeft, uint tRight)
+    {
+        if (uint.MaxValue - tLeft < tRight)
+        {
+            // ERROR_ARITHMETIC_OVERFLOW
+            return HRESULT_FROM_WIN32(534u);
+        }
+
+        *ptResult = tLeft + tRight;
+        return 0;
+    }
+
+    internal static unsafe int ict(int* ptResult, int tLeft, int tRight)
+    {
+        // Same headroom test as the unsigned version, using int.MaxValue.
+        if (int.MaxValue - tLeft < tRight)
+        {
+            // ERROR_ARITHMETIC_OVERFLOW
+            return HRESULT_FROM_WIN32(534u);
+        }
+
+        *ptResult = tLeft + tRight;
+        return 0;
+    }
+
+    internal static unsafe void icu(ATL.mv* array)
+    {
+        ibk(array);
+    }
+
+    internal static int icv(int n, uint nAlign)
+    {
+        // nAlign must be a power of two for the mask to round up correctly. Examples: (13, 8)
+        // gives 16 and (16, 8) stays 16.
+        int mask = (int)nAlign - 1;
+        return (n + mask) & ~mask;
+    }
+
+    internal static unsafe void icw(lu* target)
+    {
+        ibt(target);
+    }
+
+    internal static unsafe void icz(CSuishin* dialog, CDataExchange* pDX)
+    {
+        fnc((CWnd*)dialog, pDX);
+        DDX_Text(pDX, 1032, (double*)((byte*)dialog + 176));
+    }
+
+    internal static unsafe AFX_MSGMAP* ida(CSuishin* dialog)
+    {
+        return idb();
+    }
+
+    internal static unsafe int idc(CSuishin* dialog)
+    {
+        ilo((CDialog*)dialog);
+        idd(dialog);
+        return 1;
+    }
+
+    internal static unsafe CRuntimeClass* ide()
+    {
+        return imn();
+    }
+
+    internal static unsafe void idk(CSuishin2* dialog, CDataExchange* pDX)
+    {
+        fnc((CWnd*)dialog, pDX);
+        DDX_Text(pDX, 1032, (double*)((byte*)dialog + 176));
+    }
+
+    internal static unsafe AFX_MSGMAP* idl(CSuishin2* dialog)
+    {
+        return idm();
+    }
+
+    internal static unsafe int idn(CSuishin2* dialog)
+    {
+        ilo((CDialog*)dialog);
+        ido(dialog);
+        return 1;
+    }
+
+    internal static unsafe void idr(CSys_Color* dialog, CDataExchange* pDX)
+    {
+        byte* fields = (byte*)dialog;
+        fnc((CWnd*)dialog, pDX);
+        DDX_Control(pDX, 1093, (CWnd*)(fields + 184));
+        DDX_Control(pDX, 1092, (CWnd*)(fields + 312));
+        DDX_Control(pDX, 1089, (CWnd*)(fields + 440));
+        DDX_Control(pDX, 1095, (CWnd*)(fields + 568));
+    }
+
+    internal static unsafe AFX_MSGMAP* ids(CSys_Color* dialog)
+    {
+        return idu();
+    }
+
+    internal static unsafe int idv(CSys_Color* dialog)
+    {
+        byte* fields = (byte*)dialog;
+        ilo((CDialog*)dialog);
+
+        // Loads the bitmap resources into the bitmap objects.
+        uint[] bitmapIds = { 173u, 174u, 178u, 179u, 180u, 181u, 182u, 183u, 184u, 185u, 186u, 187u, 188u, 189u, 190u };
+        for (int i = 0; i < bitmapIds.Length; i++)
+        {
+            // Each bitmap object is 8 bytes apart from offset 696, and the bitmaps are loaded in
+            // the order of the ID table.
+            fov((CBitmap*)(fields + 696 + 8 * i), bitmapIds[i]);
+        }
+
+        // Four shorts stored from offset 172 are handed to the four setters in order.
+        short* limits = (short*)(fields + 172);
+        iee(dialog, limits[0]);
+        ief(dialog, limits[1]);
+        ieg(dialog, limits[2]);
+        ieh(dialog, limits[3]);
+
+        return 1;
+    }
+
+    internal static unsafe void iek(CSys_Jikan* dialog, CDataExchange* pDX)
+    {
+        fnc((CWnd*)dialog, pDX);
+        // Integer text at offset 176 and the combo selection index at 180.
+        DDX_Text(pDX, 1028, (int*)((byte*)dialog + 176));
+        DDX_CBIndex(pDX, 1107, (int*)((byte*)dialog + 180));
+    }
+
+    internal static unsafe AFX_MSGMAP* iel(CSys_Jikan* dialog)
+    {
+        return iem();
+    }
+}
