@@ -442,14 +442,14 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void gcl(CPointD* a, CArchive* archive, uint ver)
     {
-        fnf((CObject*)a, archive);
-        if (gwx(archive) != 0)
+        CObject_Serialize((CObject*)a, archive);
+        if (ArchiveIsStoring(archive) != 0)
         {
-            gwu(gwu(archive, *((double*)a + 1u)), *((double*)a + 2u));
+            CArchive_Write(CArchive_Write(archive, *((double*)a + 1u)), *((double*)a + 2u));
         }
         else
         {
-            gwt(gwt(archive, ((double*)a + 1u)), ((double*)a + 2u));
+            CArchive_Read(CArchive_Read(archive, ((double*)a + 1u)), ((double*)a + 2u));
         }
     }
     internal static unsafe CPointF* gco(CPointF* a, CPointF* second)
@@ -464,14 +464,14 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void gcp(CPointF* a, CArchive* archive, uint ver)
     {
-        fnf((CObject*)a, archive);
-        if (gwx(archive) != 0)
+        CObject_Serialize((CObject*)a, archive);
+        if (ArchiveIsStoring(archive) != 0)
         {
-            gwu(gwu(archive, *((float*)a + 1u)), *((float*)a + 2u));
+            CArchive_Write(CArchive_Write(archive, *((float*)a + 1u)), *((float*)a + 2u));
         }
         else
         {
-            gwt(gwt(archive, ((float*)a + 1u)), ((float*)a + 2u));
+            CArchive_Read(CArchive_Read(archive, ((float*)a + 1u)), ((float*)a + 2u));
         }
     }
     internal static unsafe void gcx(CGamen* a)
@@ -693,17 +693,17 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void geb(CSokutenZokusei* a, CArchive* archive, uint ver)
     {
-        fnf((CObject*)a, archive);
+        CObject_Serialize((CObject*)a, archive);
         gcl((CPointD*)((byte*)a + 8), archive, ver);
-        if (gwx(archive) != 0)
+        if (ArchiveIsStoring(archive) != 0)
         {
-            itj(archive, *((int*)a + 9));
-            gwu(archive, *((double*)a + 10u));
+            ArchiveWriteInt(archive, *((int*)a + 9));
+            CArchive_Write(archive, *((double*)a + 10u));
         }
         else
         {
-            iti(archive, ((int*)a + 9));
-            gwt(archive, ((double*)a + 10u));
+            ArchiveReadInt(archive, ((int*)a + 9));
+            CArchive_Read(archive, ((double*)a + 10u));
         }
     }
     internal static unsafe int geg(CSokuten* a)
@@ -879,26 +879,26 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void gfx(CLineZokusei* a, CArchive* archive, uint ver)
     {
-        fnf((CObject*)a, archive);
-        if (gwx(archive) != 0)
+        CObject_Serialize((CObject*)a, archive);
+        if (ArchiveIsStoring(archive) != 0)
         {
-            itj(itj(archive, *((int*)a + 14u)), *((int*)a + 15u));
-            itj(archive, *((int*)a + 20u));
-            itj(archive, *((int*)a + 21u));
-            itj(archive, *((int*)a + 28u));
-            gwu(archive, *((double*)a + 15u));
-            gwu(archive, *((double*)a + 16u));
-            itj(archive, *((int*)a + 34u));
+            ArchiveWriteInt(ArchiveWriteInt(archive, *((int*)a + 14u)), *((int*)a + 15u));
+            ArchiveWriteInt(archive, *((int*)a + 20u));
+            ArchiveWriteInt(archive, *((int*)a + 21u));
+            ArchiveWriteInt(archive, *((int*)a + 28u));
+            CArchive_Write(archive, *((double*)a + 15u));
+            CArchive_Write(archive, *((double*)a + 16u));
+            ArchiveWriteInt(archive, *((int*)a + 34u));
         }
         else
         {
-            iti(iti(archive, ((int*)a + 14u)), ((int*)a + 15u));
-            iti(archive, ((int*)a + 20u));
-            iti(archive, ((int*)a + 21u));
-            iti(archive, ((int*)a + 28u));
-            gwt(archive, ((double*)a + 15u));
-            gwt(archive, ((double*)a + 16u));
-            iti(archive, ((int*)a + 34u));
+            ArchiveReadInt(ArchiveReadInt(archive, ((int*)a + 14u)), ((int*)a + 15u));
+            ArchiveReadInt(archive, ((int*)a + 20u));
+            ArchiveReadInt(archive, ((int*)a + 21u));
+            ArchiveReadInt(archive, ((int*)a + 28u));
+            CArchive_Read(archive, ((double*)a + 15u));
+            CArchive_Read(archive, ((double*)a + 16u));
+            ArchiveReadInt(archive, ((int*)a + 34u));
         }
     }
     internal static unsafe int ggl(CLine* a)
@@ -945,15 +945,15 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ggx(CBlockZokusei* a, CArchive* archive, uint ver)
     {
-        fnf((CObject*)a, archive);
+        CObject_Serialize((CObject*)a, archive);
         gcl((CPointD*)((byte*)a + 8), archive, ver);
-        if (gwx(archive) != 0)
+        if (ArchiveIsStoring(archive) != 0)
         {
-            gwu(archive, *((double*)a + 4u));
+            CArchive_Write(archive, *((double*)a + 4u));
         }
         else if (ver > 3)
         {
-            gwt(archive, ((double*)a + 4u));
+            CArchive_Read(archive, ((double*)a + 4u));
         }
     }
     internal static unsafe int ghc(CBlock* a)
@@ -1002,15 +1002,15 @@ internal partial class Module1
     }
     internal static unsafe void ght(CBlkSamZokusei* a, CArchive* archive, uint ver)
     {
-        fnf((CObject*)a, archive);
+        CObject_Serialize((CObject*)a, archive);
         gcl((CPointD*)((byte*)a + 8), archive, ver);
-        if (gwx(archive) != 0)
+        if (ArchiveIsStoring(archive) != 0)
         {
-            gwu(archive, *((double*)a + 4u));
+            CArchive_Write(archive, *((double*)a + 4u));
         }
         else
         {
-            gwt(archive, ((double*)a + 4u));
+            CArchive_Read(archive, ((double*)a + 4u));
         }
     }
     internal static unsafe int ghy(CBlkSam* a)

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential)]
 public struct CBlkEr
 {
-    public IntPtr pVtbl;  // vtable pointer (4 bytes)
+    public int pVtbl;  // vtable pointer (4 bytes)
     public int cnt;        // number of entries
     public int pcont;      // pointer to an array of 24-byte entries
 }
@@ -12,7 +12,7 @@ public struct CBlkEr
 [StructLayout(LayoutKind.Sequential)]
 public struct CBlkXY
 {
-    public IntPtr pVtbl;  // vtable pointer (4 bytes)
+    public int pVtbl;  // vtable pointer (4 bytes)
     public int cnt;        // number of layers
     public int player;
     public int camera;
@@ -38,10 +38,10 @@ public struct CCalArea
     [FieldOffset(44)] public int mesh;
 }
 
-[StructLayout(LayoutKind.Sequential)]
+[StructLayout(LayoutKind.Sequential, Size = 32)]
 public struct CPolyLine
 {
-    public IntPtr pVtbl;        // vtable pointer; the point list follows at offset 4
+    public int pVtbl;        // vtable pointer; the point list follows at offset 4
 }
 
 [StructLayout(LayoutKind.Explicit)]
@@ -163,14 +163,14 @@ public struct CContGroup
 [StructLayout(LayoutKind.Sequential)]
 public struct CHCheckPoint
 {
-    public IntPtr pVtbl;
+    public int pVtbl;
     public int cnt;
 }
 
 [StructLayout(LayoutKind.Sequential)]
 public struct CHCheckLine
 {
-    public IntPtr pVtbl;
+    public int pVtbl;
     public int cnt;
     public float z1;
     public float z2;
@@ -181,7 +181,7 @@ public struct CHCheckLine
 [StructLayout(LayoutKind.Sequential)]
 public struct CTriLineZokusei
 {
-    public IntPtr pVtbl;
+    public int pVtbl;
     public int stpnt;
     public int edpnt;
 }
@@ -189,7 +189,7 @@ public struct CTriLineZokusei
 [StructLayout(LayoutKind.Sequential)]
 public struct CTriLine
 {
-    public IntPtr pVtbl;
+    public int pVtbl;
     public int cnt;
     public int pzokusei;           // pointer to CTriLineZokusei array (12 bytes each)
 }
@@ -204,18 +204,18 @@ internal partial class Module1
     internal static unsafe void CBlkEr_Serialize(CBlkEr* a, CArchive* archive, uint ver)
     {
         CObject_Serialize((CObject*)a, archive);
-        if (CArchive_IsStoring(archive) != 0)
+        if (ArchiveIsStoring(archive) != 0)
         {
-            CArchive_WriteInt(archive, a->cnt);
+            ArchiveWriteInt(archive, a->cnt);
         }
         else
         {
-            CArchive_ReadInt(archive, &a->cnt);
+            ArchiveReadInt(archive, &a->cnt);
             CBlkEr_Alloc(a);
         }
         for (int i = 0; i < a->cnt; i++)
         {
-            CPointD_Serialize((CPointD*)(a->pcont + i * 24), archive, ver);
+            gcl((CPointD*)(a->pcont + i * 24), archive, ver);
         }
     }
 
@@ -291,50 +291,50 @@ internal partial class Module1
     internal static unsafe void CCalArea_Serialize(CCalArea* a, CArchive* archive, uint ver)
     {
         CObject_Serialize((CObject*)a, archive);
-        CPointD_Serialize((CPointD*)((byte*)a + 8), archive, ver);
-        if (CArchive_IsStoring(archive) != 0)
+        gcl((CPointD*)((byte*)a + 8), archive, ver);
+        if (ArchiveIsStoring(archive) != 0)
         {
             CArchive_Write(archive, a->pit);
-            CArchive_WriteInt(CArchive_WriteInt(archive, a->mesh2), a->mesh);
+            ArchiveWriteInt(ArchiveWriteInt(archive, a->mesh2), a->mesh);
         }
         else
         {
             CArchive_Read(archive, &a->pit);
-            CArchive_ReadInt(CArchive_ReadInt(archive, &a->mesh2), &a->mesh);
+            ArchiveReadInt(ArchiveReadInt(archive, &a->mesh2), &a->mesh);
         }
     }
 
     internal static unsafe int CPolyLine_GetCount(CPolyLine* a)
     {
-        PointDTypedList* list = (PointDTypedList*)((byte*)a + 4);
-        if (PointDTypedList_IsEmpty(list) != 0)
+        PointList* list = (PointList*)((byte*)a + 4);
+        if (PointListIsEmpty(list) != 0)
         {
             return 0;
         }
-        return PointDTypedList_GetCount(list);
+        return PointListGetCount(list);
     }
 
     internal static unsafe void CPolyLine_AddPoint(CPolyLine* a, CPointD* aPoint)
     {
-        PointDTypedList_AddTail((PointDTypedList*)((byte*)a + 4), aPoint);
+        PointListAddTail((PointList*)((byte*)a + 4), aPoint);
     }
 
     internal static unsafe __POSITION* CPolyLine_GetHeadPosition(CPolyLine* a)
     {
-        return PointDTypedList_GetHeadPosition((PointDTypedList*)((byte*)a + 4));
+        return PointListGetHeadPosition((PointList*)((byte*)a + 4));
     }
 
     internal static unsafe __POSITION* CPolyLine_GetTailPosition(CPolyLine* a)
     {
-        return PointDTypedList_GetTailPosition((PointDTypedList*)((byte*)a + 4));
+        return PointListGetTailPosition((PointList*)((byte*)a + 4));
     }
 
-    internal static unsafe void PolyLineTypedList_Destruct(PolyLineTypedList* a)
+    internal static unsafe void PolyLineTypedList_Destruct(PolyLineList* a)
     {
-        PolyLineTypedListBase_Destruct((PolyLineTypedListBase*)a);
+        PolyLineTypedListBase_Destruct((PolyLineList*)a);
     }
 
-    internal static unsafe void PolyLineTypedListBase_Destruct(PolyLineTypedListBase* a)
+    internal static unsafe void PolyLineTypedListBase_Destruct(PolyLineList* a)
     {
         CObList_Destruct((CObList*)a);
     }
@@ -342,7 +342,7 @@ internal partial class Module1
     internal static unsafe void CAveArea_Serialize(CAveArea* a, CArchive* archive, uint ver)
     {
         CObject_Serialize((CObject*)a, archive);
-        if (CArchive_IsStoring(archive) == 0)
+        if (ArchiveIsStoring(archive) == 0)
         {
             a->wNum = a->cntNow / a->cnt * a->cnt + a->cnt;
             CAveArea_FreeLine(a);
@@ -355,35 +355,35 @@ internal partial class Module1
     internal static unsafe int CAveArea_GetCount(CAveArea* a)
     {
         CObList* list = (CObList*)((byte*)a + 4);
-        if (CObList_IsEmpty(list) != 0)
+        if (ObListIsEmpty(list) != 0)
         {
             return 0;
         }
-        return CObList_GetCount(list);
+        return ObListGetCount(list);
     }
 
     internal static unsafe void CAveArea_AddLine(CAveArea* a, CPolyLine* pline)
     {
-        PolyLineTypedList_AddTail((PolyLineTypedList*)((byte*)a + 4), pline);
+        PolyLineListAddTail((PolyLineList*)((byte*)a + 4), pline);
     }
 
     internal static unsafe void CAveArea_FreeLine(CAveArea* a)
     {
         if (a->pline != 0)
         {
-            OperatorDelete((void*)a->pline);
+            ild((void*)a->pline);
             a->pline = 0;
         }
     }
 
     internal static unsafe __POSITION* CAveArea_GetHeadPosition(CAveArea* a)
     {
-        return CObList_GetHeadPosition((CObList*)((byte*)a + 4));
+        return ObListGetHeadPosition((CObList*)((byte*)a + 4));
     }
 
     internal static unsafe CPolyLine* CAveArea_GetNextLine(CAveArea* a, __POSITION** aPos)
     {
-        return *(CPolyLine**)PolyLineTypedListBase_GetNext((PolyLineTypedListBase*)((byte*)a + 4), aPos);
+        return *(CPolyLine**)PolyLineListGetNext((PolyLineList*)((byte*)a + 4), aPos);
     }
 
     internal static unsafe int CAveArea_GetCntNow(CAveArea* a)
@@ -458,7 +458,7 @@ internal partial class Module1
 
     internal static unsafe CCalValue* CCalValue_Assign(CCalValue* a, CCalValue* second)
     {
-        CPointF_Assign((CPointF*)((byte*)a + 4), (CPointF*)((byte*)second + 4));
+        gco((CPointF*)((byte*)a + 4), (CPointF*)((byte*)second + 4));
         a->pn = second->pn;
         a->h = second->h;
         a->kd = second->kd;
@@ -469,7 +469,7 @@ internal partial class Module1
     internal static unsafe void CCalValue_Serialize(CCalValue* a, CArchive* archive, uint ver)
     {
         CObject_Serialize((CObject*)a, archive);
-        if (CArchive_IsStoring(archive) != 0)
+        if (ArchiveIsStoring(archive) != 0)
         {
             CArchive_Write(archive, a->h);
             CArchive_Write(archive, a->kd);
@@ -534,7 +534,7 @@ internal partial class Module1
 
     internal static unsafe CBndValue* CBndValue_Assign(CBndValue* a, CBndValue* second)
     {
-        CPointF_Assign((CPointF*)((byte*)a + 4), (CPointF*)((byte*)second + 4));
+        gco((CPointF*)((byte*)a + 4), (CPointF*)((byte*)second + 4));
         a->pn = second->pn;
         a->htbl = second->htbl;
         a->kt = second->kt;
@@ -545,10 +545,10 @@ internal partial class Module1
     internal static unsafe void CBndValue_Serialize(CBndValue* a, CArchive* archive, uint ver)
     {
         CObject_Serialize((CObject*)a, archive);
-        if (CArchive_IsStoring(archive) != 0)
+        if (ArchiveIsStoring(archive) != 0)
         {
-            CArchive_Write(archive, a->pn);
-            CArchive_Write(archive, a->htbl);
+            ArchiveWriteShort(archive, a->pn);
+            ArchiveWriteShort(archive, a->htbl);
             CArchive_Write(archive, a->kt);
             CArchive_Write(archive, a->w);
         }
@@ -556,9 +556,9 @@ internal partial class Module1
         {
             if (ver > 3u)
             {
-                CArchive_Read(archive, &a->pn);
+                ArchiveReadShort(archive, &a->pn);
             }
-            CArchive_Read(archive, &a->htbl);
+            ArchiveReadShort(archive, &a->htbl);
             if (ver > 3u)
             {
                 CArchive_Read(archive, &a->kt);
@@ -614,7 +614,7 @@ internal partial class Module1
     {
         if (a->htbl != 0)
         {
-            OperatorDelete((void*)a->htbl);
+            ild((void*)a->htbl);
             a->htbl = 0;
         }
     }
@@ -623,7 +623,7 @@ internal partial class Module1
     {
         if (a->strngtbl != 0)
         {
-            OperatorDelete((void*)a->strngtbl);
+            ild((void*)a->strngtbl);
             a->strngtbl = 0;
         }
     }
@@ -632,7 +632,7 @@ internal partial class Module1
     {
         if (a->buf != 0)
         {
-            OperatorDelete((void*)a->buf);
+            ild((void*)a->buf);
             a->buf = 0;
         }
     }
@@ -641,7 +641,7 @@ internal partial class Module1
     {
         if (a->strbuf != 0)
         {
-            OperatorDelete((void*)a->strbuf);
+            ild((void*)a->strbuf);
             a->strbuf = 0;
         }
     }
@@ -842,7 +842,7 @@ internal partial class Module1
     {
         if (a->plclrl != 0)
         {
-            OperatorDelete((void*)a->plclrl);
+            ild((void*)a->plclrl);
             a->plclrl = 0;
         }
     }
@@ -971,24 +971,24 @@ internal partial class Module1
     {
         if (a->pz != 0)
         {
-            OperatorDelete((void*)a->pz);
+            ild((void*)a->pz);
             a->pz = 0;
         }
         if (a->px != 0)
         {
-            OperatorDelete((void*)a->px);
+            ild((void*)a->px);
             a->px = 0;
         }
         if (a->py != 0)
         {
-            OperatorDelete((void*)a->py);
+            ild((void*)a->py);
             a->py = 0;
         }
     }
 
     internal static unsafe CContPoint* CContPoint_Assign(CContPoint* a, CContPoint* second)
     {
-        CPointF_Assign((CPointF*)((byte*)a + 4), (CPointF*)((byte*)second + 4));
+        gco((CPointF*)((byte*)a + 4), (CPointF*)((byte*)second + 4));
         a->atr1 = second->atr1;
         a->atr2 = second->atr2;
         a->atr3 = second->atr3;
@@ -998,7 +998,7 @@ internal partial class Module1
     internal static unsafe void CContPoint_Serialize(CContPoint* a, CArchive* archive, uint ver)
     {
         CObject_Serialize((CObject*)a, archive);
-        CPointF_Serialize((CPointF*)((byte*)a + 4), archive, ver);
+        gcp((CPointF*)((byte*)a + 4), archive, ver);
     }
 
     internal static unsafe int CContPolyLine_GetCount(CContPolyLine* a)
@@ -1032,14 +1032,14 @@ internal partial class Module1
     internal static unsafe void CContPolyLine_Serialize(CContPolyLine* a, CArchive* archive, uint ver)
     {
         CObject_Serialize((CObject*)a, archive);
-        if (CArchive_IsStoring(archive) != 0)
+        if (ArchiveIsStoring(archive) != 0)
         {
-            CArchive_WriteInt(archive, a->cnt);
+            ArchiveWriteInt(archive, a->cnt);
             CArchive_Write(archive, a->z);
         }
         else
         {
-            CArchive_ReadInt(archive, &a->cnt);
+            ArchiveReadInt(archive, &a->cnt);
             CArchive_Read(archive, &a->z);
             CContPolyLine_Alloc(a);
         }
@@ -1119,17 +1119,17 @@ internal partial class Module1
     internal static unsafe void CContGroup_Serialize(CContGroup* a, CArchive* archive, uint ver)
     {
         CObject_Serialize((CObject*)a, archive);
-        if (CArchive_IsStoring(archive) != 0)
+        if (ArchiveIsStoring(archive) != 0)
         {
-            CArchive_WriteInt(archive, a->cnt);
-            CArchive_WriteInt(archive, a->cntmax);
-            CArchive_WriteInt(archive, a->wnum);
+            ArchiveWriteInt(archive, a->cnt);
+            ArchiveWriteInt(archive, a->cntmax);
+            ArchiveWriteInt(archive, a->wnum);
         }
         else
         {
-            CArchive_ReadInt(archive, &a->cnt);
-            CArchive_ReadInt(archive, &a->cntmax);
-            CArchive_ReadInt(archive, &a->wnum);
+            ArchiveReadInt(archive, &a->cnt);
+            ArchiveReadInt(archive, &a->cntmax);
+            ArchiveReadInt(archive, &a->wnum);
             if (a->cnt < 0)
             {
                 a->cnt = 0;
@@ -1209,12 +1209,12 @@ internal partial class Module1
     {
         if (a->pbuf1 != 0)
         {
-            OperatorDelete((void*)a->pbuf1);
+            ild((void*)a->pbuf1);
             a->pbuf1 = 0;
         }
         if (a->pbuf2 != 0)
         {
-            OperatorDelete((void*)a->pbuf2);
+            ild((void*)a->pbuf2);
             a->pbuf2 = 0;
         }
     }
@@ -1254,13 +1254,13 @@ internal partial class Module1
     internal static unsafe void CTriLineZokusei_Serialize(CTriLineZokusei* a, CArchive* archive, uint ver)
     {
         CObject_Serialize((CObject*)a, archive);
-        if (CArchive_IsStoring(archive) != 0)
+        if (ArchiveIsStoring(archive) != 0)
         {
-            CArchive_WriteInt(CArchive_WriteInt(archive, a->stpnt), a->edpnt);
+            ArchiveWriteInt(ArchiveWriteInt(archive, a->stpnt), a->edpnt);
         }
         else
         {
-            CArchive_ReadInt(CArchive_ReadInt(archive, &a->stpnt), &a->edpnt);
+            ArchiveReadInt(ArchiveReadInt(archive, &a->stpnt), &a->edpnt);
         }
     }
 
@@ -1277,18 +1277,179 @@ internal partial class Module1
     internal static unsafe void CTriLine_Serialize(CTriLine* a, CArchive* archive, uint ver)
     {
         CObject_Serialize((CObject*)a, archive);
-        if (CArchive_IsStoring(archive) != 0)
+        if (ArchiveIsStoring(archive) != 0)
         {
-            CArchive_WriteInt(archive, a->cnt);
+            ArchiveWriteInt(archive, a->cnt);
         }
         else
         {
-            CArchive_ReadInt(archive, &a->cnt);
+            ArchiveReadInt(archive, &a->cnt);
             CTriLine_Alloc(a);
         }
         for (int i = 0; i < a->cnt; i++)
         {
             CTriLineZokusei_Serialize((CTriLineZokusei*)(a->pzokusei + i * 12), archive, ver);
+        }
+    }
+
+    internal static unsafe void CBlkEr_Alloc(CBlkEr* a)
+    {
+        if (a->cnt > 0)
+        {
+            uint count = (uint)a->cnt;
+            a->pcont = (int)OperatorNew(count <= 178956970u ? count * 24u : uint.MaxValue);
+            if (a->pcont == 0)
+            {
+                exit(1);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Frees each line's point list and the line itself, then the list's nodes.
+    /// </summary>
+    internal static unsafe void CAveArea_RemoveAll(CAveArea* a)
+    {
+        __POSITION* pos = CAveArea_GetHeadPosition(a);
+        while (pos != null)
+        {
+            CPolyLine* pline = CAveArea_GetNextLine(a, &pos);
+            CObList_Destruct((CObList*)((byte*)pline + 4));
+            ild(pline);
+        }
+        PolyLineTypedList_Destruct((PolyLineList*)((byte*)a + 4));
+    }
+
+    /// <summary>
+    /// The line buffer holds one double for each of the cnt lines of a window.
+    /// </summary>
+    internal static unsafe void CAveArea_AllocBuffer(CAveArea* a)
+    {
+        if (a->cnt > 0)
+        {
+            uint count = (uint)a->cnt;
+            a->pline = (int)OperatorNew(count <= 536870911u ? count * 8u : uint.MaxValue);
+            if (a->pline == 0)
+            {
+                exit(1);
+            }
+        }
+    }
+
+    internal static unsafe void CAveArea_Reset(CAveArea* a)
+    {
+        a->cntNow = 0;
+    }
+
+    /// <summary>
+    /// The four per-cell state flags (0, 1 or 2) are kept in buf, four bytes a cell, made on the
+    /// first write.
+    /// </summary>
+    static unsafe byte* CDigitalMap_States(CDigitalMap* a)
+    {
+        if (a->buf == 0 && a->gtnum > 0)
+        {
+            a->buf = (int)OperatorNew((uint)a->gtnum * 4u);
+            if (a->buf == 0)
+            {
+                exit(1);
+            }
+        }
+        return (byte*)a->buf;
+    }
+
+    internal static unsafe int CDigitalMap_GetState0(CDigitalMap* a, int i)
+    {
+        return a->buf == 0 ? 0 : *((byte*)a->buf + i * 4);
+    }
+
+    internal static unsafe int CDigitalMap_GetState1(CDigitalMap* a, int i)
+    {
+        return a->buf == 0 ? 0 : *((byte*)a->buf + i * 4 + 1);
+    }
+
+    internal static unsafe int CDigitalMap_GetState2(CDigitalMap* a, int i)
+    {
+        return a->buf == 0 ? 0 : *((byte*)a->buf + i * 4 + 2);
+    }
+
+    internal static unsafe void CDigitalMap_SetState0(CDigitalMap* a, int i, int state)
+    {
+        *(CDigitalMap_States(a) + i * 4) = (byte)state;
+    }
+
+    internal static unsafe void CDigitalMap_SetState1(CDigitalMap* a, int i, int state)
+    {
+        *(CDigitalMap_States(a) + i * 4 + 1) = (byte)state;
+    }
+
+    internal static unsafe void CDigitalMap_SetState2(CDigitalMap* a, int i, int state)
+    {
+        *(CDigitalMap_States(a) + i * 4 + 2) = (byte)state;
+    }
+
+    internal static unsafe void CDigitalMap_SetState3(CDigitalMap* a, int i, int state)
+    {
+        *(CDigitalMap_States(a) + i * 4 + 3) = (byte)state;
+    }
+
+    /// <summary>
+    /// The cell of grid point (row, col). The map keeps its column count in the int at offset 44,
+    /// between strbuf and minkoudo.
+    /// </summary>
+    internal static unsafe int gnx(CDigitalMap* a, int row, int col)
+    {
+        return row * *(int*)((byte*)a + 44) + col;
+    }
+
+    internal static unsafe void CContPolyLine_Alloc(CContPolyLine* a)
+    {
+        if (a->cnt > 0)
+        {
+            uint count = (uint)a->cnt;
+            a->player = (int)OperatorNew(count <= 178956970u ? count * 24u : uint.MaxValue);
+            if (a->player == 0)
+            {
+                exit(1);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Room for cntmax lines, the bound that the line setters write to.
+    /// </summary>
+    internal static unsafe void CContGroup_Alloc(CContGroup* a)
+    {
+        if (a->cntmax > 0)
+        {
+            uint count = (uint)a->cntmax;
+            a->player = (int)OperatorNew(count <= 178956970u ? count * 24u : uint.MaxValue);
+            if (a->player == 0)
+            {
+                exit(1);
+            }
+        }
+    }
+
+    internal static unsafe void CTriLine_Alloc(CTriLine* a)
+    {
+        if (a->cnt > 0)
+        {
+            uint count = (uint)a->cnt;
+            a->pzokusei = (int)OperatorNew(count <= 357913941u ? count * 12u : uint.MaxValue);
+            if (a->pzokusei == 0)
+            {
+                exit(1);
+            }
+        }
+    }
+
+    internal static unsafe void guo(CTriLine* a)
+    {
+        if (a->pzokusei != 0)
+        {
+            ild((void*)a->pzokusei);
+            a->pzokusei = 0;
         }
     }
 }

@@ -63,14 +63,14 @@ internal static unsafe partial class Module1
 	/// </summary>
 	internal static bool GetTabletSettings(CTablet* tablet, CPointD* pointA, CPointD* pointB, double* scale, int* setting)
 	{
-		PointAssign(pointA, (CPointD*)tablet);
-		PointAssign(pointB, (CPointD*)At(tablet, 24));
+		gck(pointA, (CPointD*)tablet);
+		gck(pointB, (CPointD*)At(tablet, 24));
 		*scale = *(double*)At(tablet, 48);
 		*setting = *(int*)At(tablet, 56);
 		return true;
 	}
 
-	internal static CPolyLine** PolyLineListGetNext(ConstPolyLineList* list, __POSITION** rPosition)
+	internal static CPolyLine** PolyLineListGetNext(PolyLineList* list, __POSITION** rPosition)
 	{
 		return (CPolyLine**)ObListGetNext((CObList*)list, rPosition);
 	}
@@ -112,6 +112,27 @@ internal static unsafe partial class Module1
 			AfxThrowInvalidArgException();
 		}
 		return (CPointD*)At(tail, 8);
+	}
+
+	/// <summary>
+	/// A new 32-byte node at the tail: next at 0, previous at 4, and a copy of the point at 8.
+	/// </summary>
+	internal static __POSITION* PointListAddTail(PointList* list, CPointD* newElement)
+	{
+		PointList.CNode* node = (PointList.CNode*)OperatorNew((uint)sizeof(PointList.CNode));
+		*(int*)At(node, 4) = *(int*)At(list, 8);
+		gck((CPointD*)At(node, 8), newElement);
+		if (*(int*)At(list, 8) != 0)
+		{
+			*(int*)*(int*)At(list, 8) = (int)node;
+		}
+		else
+		{
+			*(int*)At(list, 4) = (int)node;
+		}
+		*(int*)At(list, 8) = (int)node;
+		*(int*)At(list, 12) += 1;
+		return (__POSITION*)node;
 	}
 
 	internal static __POSITION* PointListGetHeadPosition(PointList* list)
@@ -170,10 +191,10 @@ internal static unsafe partial class Module1
 	/// The length prefix is written before the characters, and the characters go out without a
 	/// terminator. A reader must take the prefix first to know how many bytes follow.
 	/// </summary>
-	internal static CArchive* ArchiveWriteString(CArchive* ar, ATL.CString* str)
+	internal static CArchive* ArchiveWriteString(CArchive* ar, ATL.cv* str)
 	{
-		AfxWriteStringLength(ar, (uint)StringGetLength((ATL.CSimpleString*)str), 0);
-		ArchiveWrite(ar, (void*)StringGetString((ATL.CSimpleString*)str), (uint)StringGetLength((ATL.CSimpleString*)str));
+		AfxWriteStringLength(ar, (uint)StringGetLength((ATL.df*)str), 0);
+		ArchiveWrite(ar, (void*)ilt((ATL.df*)str), (uint)StringGetLength((ATL.df*)str));
 		return ar;
 	}
 
@@ -572,7 +593,7 @@ internal static unsafe partial class Module1
 
 	internal static int PenCreate(CPen* pen, int nPenStyle, int nWidth, uint crColor)
 	{
-		return GdiObjectAttach((CGdiObject*)pen, (void*)CreatePen(nPenStyle, nWidth, crColor));
+		return iln((CGdiObject*)pen, (void*)CreatePen(nPenStyle, nWidth, crColor));
 	}
 
 	internal static AFX_MSGMAP* AppGetMessageMap(CMild_WinApp* app)
@@ -592,7 +613,7 @@ internal static unsafe partial class Module1
 
 	internal static void AboutDoDataExchange(CAboutDlg* dialog, CDataExchange* pDX)
 	{
-		WndDoDataExchange((CWnd*)dialog, pDX);
+		fnc((CWnd*)dialog, pDX);
 	}
 
 	internal static AFX_MSGMAP* AboutGetMessageMap(CAboutDlg* dialog)
@@ -610,7 +631,7 @@ internal static unsafe partial class Module1
 		return WinAppExitInstance((CWinApp*)app);
 	}
 
-	internal static bool StringNotEquals(ATL.CString* str1, sbyte* psz2)
+	internal static bool StringNotEquals(ATL.cv* str1, sbyte* psz2)
 	{
 		return StringCompare(str1, psz2) != 0;
 	}
@@ -664,7 +685,7 @@ internal static unsafe partial class Module1
 		return *(int*)At(app, AppRestartFlagsOffset) & 1;
 	}
 
-	internal static bool StringEquals(ATL.CString* str1, sbyte* psz2)
+	internal static bool StringEquals(ATL.cv* str1, sbyte* psz2)
 	{
 		return StringCompare(str1, psz2) == 0;
 	}
@@ -738,7 +759,7 @@ internal static unsafe partial class Module1
 	/// </summary>
 	internal static void DocSetPathName(CMild_WinDoc* doc, sbyte* lpszPathName, int bAddToMRU)
 	{
-		StringAssign((ATL.CString*)At(doc, DocPathOffset), lpszPathName);
+		StringAssign((ATL.cv*)At(doc, DocPathOffset), lpszPathName);
 		DocumentSetPathName((CDocument*)doc, lpszPathName, bAddToMRU);
 	}
 
@@ -781,14 +802,14 @@ internal static unsafe partial class Module1
 		return *(int*)At(doc, 72);
 	}
 
-	internal static ATL.CString* DocumentGetTitle(CDocument* doc)
+	internal static ATL.cv* DocumentGetTitle(CDocument* doc)
 	{
-		return (ATL.CString*)At(doc, 32);
+		return (ATL.cv*)At(doc, 32);
 	}
 
-	internal static ATL.CString* DocumentGetPathName(CDocument* doc)
+	internal static ATL.cv* DocumentGetPathName(CDocument* doc)
 	{
-		return (ATL.CString*)At(doc, 36);
+		return (ATL.cv*)At(doc, 36);
 	}
 
 	internal static int CopyFile(sbyte* lpExistingFileName, sbyte* lpNewFileName, int bFailIfExists)
@@ -847,9 +868,9 @@ internal static unsafe partial class Module1
 		if (*ViewMode(view) == 16)
 		{
 			*ViewMode(view) = 15;
-			SetCursor(AppLoadCursor(AfxGetApp(), 223u));
+			SetCursor(hmf(AfxGetApp(), 223u));
 		}
-		BaseWndOnNcMouseMove((CWnd*)view, nHitTest, point);
+		hme((CWnd*)view, nHitTest, point);
 	}
 
 	/// <summary>
@@ -860,19 +881,19 @@ internal static unsafe partial class Module1
 	{
 		if (*ViewMode(view) == 10 || *ViewMode(view) == 20)
 		{
-			SetCursor(AppLoadCursor(AfxGetApp(), 135u));
+			SetCursor(hmf(AfxGetApp(), 135u));
 		}
 		else if (*ViewMode(view) == 15)
 		{
-			SetCursor(AppLoadCursor(AfxGetApp(), 223u));
+			SetCursor(hmf(AfxGetApp(), 223u));
 		}
 		else if (*ViewMode(view) == 16)
 		{
-			SetCursor(AppLoadCursor(AfxGetApp(), 224u));
+			SetCursor(hmf(AfxGetApp(), 224u));
 		}
 		else
 		{
-			SetCursor(AppLoadCursor(AfxGetApp(), 134u));
+			SetCursor(hmf(AfxGetApp(), 134u));
 		}
 		return 1;
 	}
@@ -983,7 +1004,7 @@ internal static unsafe partial class Module1
 		if (*(int*)At(doc, DocRotatedOffset) == 0)
 		{
 			*(double*)At(doc, DocSavedAngleOffset) = *(double*)At(doc, DocViewAngleOffset);
-			GamenSetAngle((CGamen*)At(view, ViewGamenOffset), -*(double*)At(doc, DocAngleOffset));
+			gcz((CGamen*)At(view, ViewGamenOffset), -*(double*)At(doc, DocAngleOffset));
 			*(double*)At(doc, DocViewAngleOffset) = -*(double*)At(doc, DocAngleOffset);
 		}
 		else

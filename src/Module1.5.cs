@@ -3,17 +3,17 @@ using System;
 internal partial class Module1
 {
     /// <summary>
-    /// Sets the view mode and sets the document flag at offset 592 once. The fri call then runs
+    /// Sets the view mode and sets the document flag at offset 592 once. The redraw then runs
     /// only the first time.
     /// </summary>
     internal static unsafe void hjs(CMild_WinView* view)
     {
-        var doc = fqu(view);
+        var doc = ViewGetDocument(view);
         *(int*)((byte*)view + 352) = 122;
         if (*(int*)((byte*)doc + 592) == 0)
         {
             *(int*)((byte*)doc + 592) = 1;
-            fri((CWnd*)view, 0, 1);
+            WndInvalidateRect((CWnd*)view, null, 1);
         }
     }
 
@@ -23,7 +23,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void hjy(CMild_WinView* view)
     {
-        var doc = fqu(view);
+        var doc = ViewGetDocument(view);
         if (*(int*)((byte*)doc + 456) == 0)
         {
             return;
@@ -34,7 +34,7 @@ internal partial class Module1
 
     internal static unsafe void hjz(CMild_WinView* view)
     {
-        var doc = fqu(view);
+        var doc = ViewGetDocument(view);
         if (*(int*)((byte*)doc + 456) == 0)
         {
             return;
@@ -67,7 +67,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void hkk(CMild_WinView* view)
     {
-        var doc = fqu(view);
+        var doc = ViewGetDocument(view);
         if (*(int*)((byte*)doc + 228) <= 1)
         {
             hkm(view, 0, *(int*)((byte*)doc + 340));
@@ -80,7 +80,7 @@ internal partial class Module1
 
     internal static unsafe void hkl(CMild_WinView* view)
     {
-        var doc = fqu(view);
+        var doc = ViewGetDocument(view);
         if (*(int*)((byte*)doc + 228) != 1)
         {
             return;
@@ -94,12 +94,12 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void hkq(CMild_WinView* view)
     {
-        var doc = fqu(view);
+        var doc = ViewGetDocument(view);
         if (*(int*)((byte*)doc + 492) < 2)
         {
             return;
         }
-        if (grz((CContGroup*)((byte*)doc + 1736 + *(int*)((byte*)doc + 488) * 40)) <= 0)
+        if (CContGroup_GetCount((CContGroup*)((byte*)doc + 1736 + *(int*)((byte*)doc + 488) * 40)) <= 0)
         {
             return;
         }
@@ -108,12 +108,12 @@ internal partial class Module1
 
     internal static unsafe void hkr(CMild_WinView* view)
     {
-        var doc = fqu(view);
+        var doc = ViewGetDocument(view);
         if (*(int*)((byte*)doc + 492) < 2)
         {
             return;
         }
-        if (grz((CContGroup*)((byte*)doc + 1736 + *(int*)((byte*)doc + 488) * 40)) <= 0)
+        if (CContGroup_GetCount((CContGroup*)((byte*)doc + 1736 + *(int*)((byte*)doc + 488) * 40)) <= 0)
         {
             return;
         }
@@ -122,12 +122,12 @@ internal partial class Module1
 
     internal static unsafe void hks(CMild_WinView* view)
     {
-        var doc = fqu(view);
+        var doc = ViewGetDocument(view);
         if (*(int*)((byte*)doc + 492) < 2)
         {
             return;
         }
-        if (grz((CContGroup*)((byte*)doc + 1736 + *(int*)((byte*)doc + 488) * 40)) <= 0)
+        if (CContGroup_GetCount((CContGroup*)((byte*)doc + 1736 + *(int*)((byte*)doc + 488) * 40)) <= 0)
         {
             return;
         }
@@ -136,13 +136,13 @@ internal partial class Module1
 
     internal static unsafe void hlo(CMild_WinView* view)
     {
-        var doc = fqu(view);
+        var doc = ViewGetDocument(view);
         hdu(doc);
     }
 
     internal static unsafe void hlp(CMild_WinView* view)
     {
-        var doc = fqu(view);
+        var doc = ViewGetDocument(view);
         hdv(doc);
     }
 
@@ -468,10 +468,10 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void hnm(CMild_WinDoc* doc)
     {
-        gto((CHCheckLine*)((byte*)doc + 1884), 0f);
-        gtq((CHCheckLine*)((byte*)doc + 1884), 0f);
+        CHCheckLine_SetZ1((CHCheckLine*)((byte*)doc + 1884), 0f);
+        CHCheckLine_SetZ2((CHCheckLine*)((byte*)doc + 1884), 0f);
         guo((CTriLine*)((byte*)doc + 1816));
-        gum((CTriLine*)((byte*)doc + 1816), 0);
+        CTriLine_SetCount((CTriLine*)((byte*)doc + 1816), 0);
         if (*(int*)((byte*)doc + 1920) != 0)
         {
             ild((void*)*(int*)((byte*)doc + 1920));
@@ -525,10 +525,10 @@ internal partial class Module1
     {
         var area = (CCalArea*)((byte*)doc + 1144);
         var map = (CDigitalMap*)((byte*)doc + 1288);
-        int colCount = gkb(area);
-        int rowCount = gkc(area);
-        double cellSize = gka(area);
-        int cellTotal = gne(map);
+        int colCount = CCalArea_GetMesh2(area);
+        int rowCount = CCalArea_GetMesh(area);
+        double cellSize = CCalArea_GetPit(area);
+        int cellTotal = CDigitalMap_GetGtNum(map);
         int startRow, startCol, rowStep, colStep;
         // A sw of 0, 1 or 2 picks its own flag setter and offset fields. Any other value falls
         // through to the last branch. Every flag in the map is cleared to 0 before the chosen grid
@@ -537,7 +537,7 @@ internal partial class Module1
         {
             for (var i = 0; i < cellTotal; ++i)
             {
-                gnr(map, i, 0);
+                CDigitalMap_SetState1(map, i, 0);
             }
 
             // Each offset is divided by the cell size and rounded with +0.501, not +0.5, so a
@@ -554,7 +554,7 @@ internal partial class Module1
         {
             for (var i = 0; i < cellTotal; ++i)
             {
-                gnv(map, i, 0);
+                CDigitalMap_SetState3(map, i, 0);
             }
 
             startRow = (int)Math.Floor(*(float*)((byte*)doc + 912) / cellSize + 0.501);
@@ -566,7 +566,7 @@ internal partial class Module1
         {
             for (var i = 0; i < cellTotal; ++i)
             {
-                gnp(map, i, 0);
+                CDigitalMap_SetState0(map, i, 0);
             }
 
             startRow = (int)Math.Floor(*(float*)((byte*)doc + 816) / cellSize + 0.501);
@@ -578,7 +578,7 @@ internal partial class Module1
         {
             for (var i = 0; i < cellTotal; ++i)
             {
-                gnt(map, i, 0);
+                CDigitalMap_SetState2(map, i, 0);
             }
 
             startRow = (int)Math.Floor(*(float*)((byte*)doc + 880) / cellSize + 0.501);
@@ -598,19 +598,19 @@ internal partial class Module1
                 var cell = gnx(map, row, col);
                 if (sw == 0)
                 {
-                    gnr(map, cell, 1);
+                    CDigitalMap_SetState1(map, cell, 1);
                 }
                 else if (sw == 1)
                 {
-                    gnv(map, cell, 1);
+                    CDigitalMap_SetState3(map, cell, 1);
                 }
                 else if (sw == 2)
                 {
-                    gnp(map, cell, 1);
+                    CDigitalMap_SetState0(map, cell, 1);
                 }
                 else
                 {
-                    gnt(map, cell, 1);
+                    CDigitalMap_SetState2(map, cell, 1);
                 }
             }
 
@@ -619,19 +619,19 @@ internal partial class Module1
                 var cell = gnx(map, row, col);
                 if (sw == 0)
                 {
-                    gnr(map, cell, 1);
+                    CDigitalMap_SetState1(map, cell, 1);
                 }
                 else if (sw == 1)
                 {
-                    gnv(map, cell, 1);
+                    CDigitalMap_SetState3(map, cell, 1);
                 }
                 else if (sw == 2)
                 {
-                    gnp(map, cell, 1);
+                    CDigitalMap_SetState0(map, cell, 1);
                 }
                 else
                 {
-                    gnt(map, cell, 1);
+                    CDigitalMap_SetState2(map, cell, 1);
                 }
             }
         }
@@ -643,19 +643,19 @@ internal partial class Module1
                 var cell = gnx(map, row, col);
                 if (sw == 0)
                 {
-                    gnr(map, cell, 1);
+                    CDigitalMap_SetState1(map, cell, 1);
                 }
                 else if (sw == 1)
                 {
-                    gnv(map, cell, 1);
+                    CDigitalMap_SetState3(map, cell, 1);
                 }
                 else if (sw == 2)
                 {
-                    gnp(map, cell, 1);
+                    CDigitalMap_SetState0(map, cell, 1);
                 }
                 else
                 {
-                    gnt(map, cell, 1);
+                    CDigitalMap_SetState2(map, cell, 1);
                 }
             }
 
@@ -664,19 +664,19 @@ internal partial class Module1
                 var cell = gnx(map, row, col);
                 if (sw == 0)
                 {
-                    gnr(map, cell, 1);
+                    CDigitalMap_SetState1(map, cell, 1);
                 }
                 else if (sw == 1)
                 {
-                    gnv(map, cell, 1);
+                    CDigitalMap_SetState3(map, cell, 1);
                 }
                 else if (sw == 2)
                 {
-                    gnp(map, cell, 1);
+                    CDigitalMap_SetState0(map, cell, 1);
                 }
                 else
                 {
-                    gnt(map, cell, 1);
+                    CDigitalMap_SetState2(map, cell, 1);
                 }
             }
         }

@@ -695,7 +695,7 @@ internal unsafe partial class Module1
             {
                 s = -1;
             }
-            a = (int*)ile((uint)s);
+            a = (int*)OperatorNew((uint)s);
             if (a == null)
             {
                 exit(1);
@@ -912,7 +912,7 @@ internal unsafe partial class Module1
     {
         int b;
         uint c;
-        CMild_WinDoc* d = fqu(a);
+        CMild_WinDoc* d = ViewGetDocument(a);
         if (*(int*)((nint)d + 500) == 0)
         {
             if (h < *(double*)((nint)hgrd + 16 * 0 + 8 * 0) || h > *(double*)((nint)hgrd + 16 * 4 + 8 * 0))
@@ -1008,8 +1008,8 @@ internal unsafe partial class Module1
     internal static void hsq(CMild_WinView* a, CDC* pDC, int cntx, int cnty, int sw)
     {
         int b, c;
-        CMild_WinDoc* d = fqu(a);
-        c = gln((CAveArea*)((nint)d + 1192));
+        CMild_WinDoc* d = ViewGetDocument(a);
+        c = CAveArea_GetCount((CAveArea*)((nint)d + 1192));
         b = 0;
         while (b < c)
         {
@@ -1061,7 +1061,7 @@ internal unsafe partial class Module1
     }
     internal static void htg(CMojiDlg* a)
     {
-        CMild_WinDoc* b = fqu(*(int*)((nint)a + 168));
+        CMild_WinDoc* b = ViewGetDocument((CMild_WinView*)*(int*)((nint)a + 168));
         ilm((CWnd*)a, 1119, ilt((ATL.df*)((nint)b + 372)));
     }
     internal static CPointPF* hti(CPointPF* a)

@@ -272,7 +272,7 @@ internal unsafe partial class Module1
 
     internal static unsafe bool hcs(ATL.cv* str1, ATL.cv* str2)
     {
-        return iou(str1, ilt((ATL.df*)str2)) == 0;
+        return StringCompare(str1, ilt((ATL.df*)str2)) == 0;
     }
 
     internal static unsafe ATL.CTimeSpan* hva(ATL.CTimeSpan* span, int lDays, int nHours, int nMins, int nSecs)

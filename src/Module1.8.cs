@@ -551,7 +551,7 @@ internal unsafe partial class Module1
 		int num;
 		// The result is true when iou returns nonzero. Its sense as equal or unequal depends on
 		// iou.
-		if (iou(str1, ilt((ATL.df*)str2)) != 0)
+		if (StringCompare(str1, ilt((ATL.df*)str2)) != 0)
 		{
 			num = 1;
 		}
