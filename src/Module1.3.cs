@@ -383,7 +383,7 @@ internal partial class Module1
 
     internal static unsafe CPolyLine* CAveArea_GetNextLine(CAveArea* a, __POSITION** aPos)
     {
-        return *(CPolyLine**)PolyLineListGetNext((PolyLineList*)((byte*)a + 4), aPos);
+        return (CPolyLine*)*(int*)PolyLineListGetNext((PolyLineList*)((byte*)a + 4), aPos);
     }
 
     internal static unsafe int CAveArea_GetCntNow(CAveArea* a)

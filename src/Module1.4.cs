@@ -96,7 +96,7 @@ internal static unsafe partial class Module1
 	/// </summary>
 	internal static CPointD* PointListGetHead(PointList* list)
 	{
-		PointList.CNode* head = *(PointList.CNode**)At(list, 4);
+		PointList.CNode* head = (PointList.CNode*)*(int*)At(list, 4);
 		if (head == null)
 		{
 			AfxThrowInvalidArgException();
@@ -106,7 +106,7 @@ internal static unsafe partial class Module1
 
 	internal static CPointD* PointListGetTail(PointList* list)
 	{
-		PointList.CNode* tail = *(PointList.CNode**)At(list, 8);
+		PointList.CNode* tail = (PointList.CNode*)*(int*)At(list, 8);
 		if (tail == null)
 		{
 			AfxThrowInvalidArgException();
@@ -137,12 +137,12 @@ internal static unsafe partial class Module1
 
 	internal static __POSITION* PointListGetHeadPosition(PointList* list)
 	{
-		return *(__POSITION**)At(list, 4);
+		return (__POSITION*)*(int*)At(list, 4);
 	}
 
 	internal static __POSITION* PointListGetTailPosition(PointList* list)
 	{
-		return *(__POSITION**)At(list, 8);
+		return (__POSITION*)*(int*)At(list, 8);
 	}
 
 	/// <summary>
@@ -152,14 +152,14 @@ internal static unsafe partial class Module1
 	internal static CPointD* PointListGetNext(PointList* list, __POSITION** rPosition)
 	{
 		PointList.CNode* node = (PointList.CNode*)*rPosition;
-		*rPosition = *(__POSITION**)node;
+		*rPosition = (__POSITION*)*(int*)node;
 		return (CPointD*)At(node, 8);
 	}
 
 	internal static CPointD* PointListGetPrev(PointList* list, __POSITION** rPosition)
 	{
 		PointList.CNode* node = (PointList.CNode*)*rPosition;
-		*rPosition = *(__POSITION**)At(node, 4);
+		*rPosition = (__POSITION*)*(int*)At(node, 4);
 		return (CPointD*)At(node, 8);
 	}
 
@@ -179,10 +179,10 @@ internal static unsafe partial class Module1
 		{
 			return null;
 		}
-		PointList.CNode* node = *(PointList.CNode**)At(list, 4);
+		PointList.CNode* node = (PointList.CNode*)*(int*)At(list, 4);
 		while (nIndex-- != 0)
 		{
-			node = *(PointList.CNode**)node;
+			node = (PointList.CNode*)*(int*)node;
 		}
 		return (__POSITION*)node;
 	}
@@ -204,14 +204,14 @@ internal static unsafe partial class Module1
 	/// </summary>
 	internal static ATL.WideTempBuffer* WideTempBufferInit(ATL.WideTempBuffer* buffer, uint nElements)
 	{
-		*(char**)buffer = null;
+		*(int*)buffer = 0;
 		WideTempBufferAllocate(buffer, nElements);
 		return buffer;
 	}
 
 	internal static ATL.AnsiTempBuffer* AnsiTempBufferInit(ATL.AnsiTempBuffer* buffer, uint nElements)
 	{
-		*(sbyte**)buffer = null;
+		*(int*)buffer = 0;
 		AnsiTempBufferAllocate(buffer, nElements);
 		return buffer;
 	}
@@ -223,7 +223,7 @@ internal static unsafe partial class Module1
 		{
 			ThrowHResult(E_OUTOFMEMORY);
 		}
-		*(sbyte**)buffer = data;
+		*(int*)buffer = (int)data;
 	}
 
 	/// <summary>
@@ -238,9 +238,9 @@ internal static unsafe partial class Module1
 		}
 		else
 		{
-			*(sbyte**)buffer = (sbyte*)At(buffer, 4);
+			*(int*)buffer = (int)At(buffer, 4);
 		}
-		return *(sbyte**)buffer;
+		return (sbyte*)*(int*)buffer;
 	}
 
 	internal static sbyte* AnsiTempBufferAllocate(ATL.AnsiTempBuffer* buffer, uint nElements)
@@ -260,7 +260,7 @@ internal static unsafe partial class Module1
 		{
 			ThrowHResult(E_OUTOFMEMORY);
 		}
-		*(char**)buffer = data;
+		*(int*)buffer = (int)data;
 	}
 
 	/// <summary>
@@ -275,9 +275,9 @@ internal static unsafe partial class Module1
 		}
 		else
 		{
-			*(char**)buffer = (char*)At(buffer, 4);
+			*(int*)buffer = (int)At(buffer, 4);
 		}
-		return *(char**)buffer;
+		return (char*)*(int*)buffer;
 	}
 
 	/// <summary>
@@ -317,12 +317,12 @@ internal static unsafe partial class Module1
 
 	internal static char* WideTempBufferPointer(ATL.WideTempBuffer* buffer)
 	{
-		return *(char**)buffer;
+		return (char*)*(int*)buffer;
 	}
 
 	internal static void WideTempBufferFreeHeap(ATL.WideTempBuffer* buffer)
 	{
-		FreeMemory(*(char**)buffer);
+		FreeMemory((char*)*(int*)buffer);
 	}
 
 	/// <summary>
@@ -331,7 +331,7 @@ internal static unsafe partial class Module1
 	/// </summary>
 	internal static void WideTempBufferRelease(ATL.WideTempBuffer* buffer)
 	{
-		if (*(byte**)buffer != At(buffer, 4))
+		if ((byte*)*(int*)buffer != At(buffer, 4))
 		{
 			WideTempBufferFreeHeap(buffer);
 		}
@@ -339,7 +339,7 @@ internal static unsafe partial class Module1
 
 	internal static sbyte* AnsiTempBufferPointer(ATL.AnsiTempBuffer* buffer)
 	{
-		return *(sbyte**)buffer;
+		return (sbyte*)*(int*)buffer;
 	}
 
 	internal static void FreeMemory(void* p)
@@ -349,7 +349,7 @@ internal static unsafe partial class Module1
 
 	internal static void AnsiTempBufferFreeHeap(ATL.AnsiTempBuffer* buffer)
 	{
-		FreeMemory(*(sbyte**)buffer);
+		FreeMemory((sbyte*)*(int*)buffer);
 	}
 
 	/// <summary>
@@ -357,7 +357,7 @@ internal static unsafe partial class Module1
 	/// </summary>
 	internal static void AnsiTempBufferRelease(ATL.AnsiTempBuffer* buffer)
 	{
-		if (*(byte**)buffer != At(buffer, 4))
+		if ((byte*)*(int*)buffer != At(buffer, 4))
 		{
 			AnsiTempBufferFreeHeap(buffer);
 		}
@@ -374,7 +374,7 @@ internal static unsafe partial class Module1
 		{
 			AfxThrowInvalidArgException();
 		}
-		*rPosition = *(__POSITION**)node;
+		*rPosition = (__POSITION*)*(int*)node;
 		return (CObject**)At(node, 8);
 	}
 
@@ -390,7 +390,7 @@ internal static unsafe partial class Module1
 
 	internal static __POSITION* ObListGetHeadPosition(CObList* list)
 	{
-		return *(__POSITION**)At(list, 4);
+		return (__POSITION*)*(int*)At(list, 4);
 	}
 
 	internal static void ArchiveEnsureRead(CArchive* ar, void* lpBuf, uint nCount)
@@ -704,22 +704,22 @@ internal static unsafe partial class Module1
 
 	internal static void WndDrawMenuBar(CWnd* wnd)
 	{
-		DrawMenuBar(*(HWND__**)At(wnd, WndHandleOffset));
+		DrawMenuBar((HWND__*)*(int*)At(wnd, WndHandleOffset));
 	}
 
 	internal static int MenuDeleteItem(CMenu* menu, uint nPosition, uint nFlags)
 	{
-		return DeleteMenu(*(HMENU__**)At(menu, MenuHandleOffset), nPosition, nFlags);
+		return DeleteMenu((HMENU__*)*(int*)At(menu, MenuHandleOffset), nPosition, nFlags);
 	}
 
 	internal static void WndUpdateWindow(CWnd* wnd)
 	{
-		UpdateWindow(*(HWND__**)At(wnd, WndHandleOffset));
+		UpdateWindow((HWND__*)*(int*)At(wnd, WndHandleOffset));
 	}
 
 	internal static void WndDragAcceptFiles(CWnd* wnd, int bAccept)
 	{
-		DragAcceptFiles(*(HWND__**)At(wnd, WndHandleOffset), bAccept);
+		DragAcceptFiles((HWND__*)*(int*)At(wnd, WndHandleOffset), bAccept);
 	}
 
 	internal static int MessageBox(HWND__* hWnd, sbyte* lpText, sbyte* lpCaption, uint uType)

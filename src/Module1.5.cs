@@ -1098,7 +1098,7 @@ internal partial class Module1
 
         for (var i = 0; i < count; ++i)
         {
-            var ltype = *(CLtype**)((byte*)Ltype + i * 4);
+            var ltype = (CLtype*)*(int*)((byte*)Ltype + i * 4);
             if (ltype != null)
             {
                 hpu(ltype, 3u);
@@ -1107,7 +1107,7 @@ internal partial class Module1
 
         for (var i = 0; i < count; ++i)
         {
-            var layer = *(CLayer**)((byte*)Layer + i * 4);
+            var layer = (CLayer*)*(int*)((byte*)Layer + i * 4);
             if (layer != null)
             {
                 hpv(layer, 3u);
@@ -1116,7 +1116,7 @@ internal partial class Module1
 
         for (var i = 0; i < count; ++i)
         {
-            var dline = *(CDline**)((byte*)Dline + i * 4);
+            var dline = (CDline*)*(int*)((byte*)Dline + i * 4);
             if (dline != null)
             {
                 hpw(dline, 3u);
@@ -1125,7 +1125,7 @@ internal partial class Module1
 
         for (var i = 0; i < count; ++i)
         {
-            var plline = *(CPlline**)((byte*)Plline + i * 4);
+            var plline = (CPlline*)*(int*)((byte*)Plline + i * 4);
             if (plline != null)
             {
                 hpx(plline, 3u);
@@ -1134,7 +1134,7 @@ internal partial class Module1
 
         for (var i = 0; i < count; ++i)
         {
-            var aploff = *(CAploff**)((byte*)Aploff + i * 4);
+            var aploff = (CAploff*)*(int*)((byte*)Aploff + i * 4);
             if (aploff != null)
             {
                 hpy(aploff, 3u);
@@ -1143,7 +1143,7 @@ internal partial class Module1
 
         for (var i = 0; i < count; ++i)
         {
-            var delips = *(CDelips**)((byte*)Delips + i * 4);
+            var delips = (CDelips*)*(int*)((byte*)Delips + i * 4);
             if (delips != null)
             {
                 hpz(delips, 3u);
@@ -1152,7 +1152,7 @@ internal partial class Module1
 
         for (var i = 0; i < count; ++i)
         {
-            var gcir = *(CGcir**)((byte*)Gcir + i * 4);
+            var gcir = (CGcir*)*(int*)((byte*)Gcir + i * 4);
             if (gcir != null)
             {
                 hqa(gcir, 3u);
@@ -1161,7 +1161,7 @@ internal partial class Module1
 
         for (var i = 0; i < count; ++i)
         {
-            var arohd = *(CArohd**)((byte*)Arohd + i * 4);
+            var arohd = (CArohd*)*(int*)((byte*)Arohd + i * 4);
             if (arohd != null)
             {
                 hqb(arohd, 3u);
@@ -1170,7 +1170,7 @@ internal partial class Module1
 
         for (var i = 0; i < count; ++i)
         {
-            var vkanji = *(CVkanji**)((byte*)Vkanji + i * 4);
+            var vkanji = (CVkanji*)*(int*)((byte*)Vkanji + i * 4);
             if (vkanji != null)
             {
                 hqc(vkanji, 3u);
@@ -1179,7 +1179,7 @@ internal partial class Module1
 
         for (var i = 0; i < count; ++i)
         {
-            var jun = *(CJun**)((byte*)Jun + i * 4);
+            var jun = (CJun*)*(int*)((byte*)Jun + i * 4);
             if (jun != null)
             {
                 hqd(jun, 3u);

@@ -249,7 +249,7 @@ internal unsafe partial class Module1
     internal static unsafe sbyte* AfxGetAppName()
     {
         // The application name pointer sits at offset 16 of the module state.
-        return *(sbyte**)((byte*)AfxGetModuleState() + 16);
+        return (sbyte*)*(int*)((byte*)AfxGetModuleState() + 16);
     }
 
     internal static unsafe long huz(ATL.CTimeSpan* span)
@@ -357,13 +357,13 @@ internal unsafe partial class Module1
         {
             return null;
         }
-        return *(_IMAGELIST**)((byte*)imageList + 4);
+        return (_IMAGELIST*)*(int*)((byte*)imageList + 4);
     }
 
     internal static unsafe CImageList* hwj(CComboBoxEx* comboBox, CImageList* pImageList)
     {
         const uint CBEM_SETIMAGELIST = 0x0402;
-        HWND__* hWnd = *(HWND__**)((byte*)comboBox + 32);
+        HWND__* hWnd = (HWND__*)*(int*)((byte*)comboBox + 32);
         // A null image list is sent as 0, which removes the list from the combo box.
         // CBEM_SETIMAGELIST returns the previous list.
         return isc((_IMAGELIST*)SendMessage(hWnd, CBEM_SETIMAGELIST, 0u, (int)hwi(pImageList)));
@@ -372,7 +372,7 @@ internal unsafe partial class Module1
     internal static unsafe int hwk(CImageList* imageList, CBitmap* pbmImage, uint crMask)
     {
         // Pixels matching crMask become transparent in the added image.
-        return ImageList_AddMasked(*(_IMAGELIST**)((byte*)imageList + 4), (HBITMAP__*)hmu((CGdiObject*)pbmImage), crMask);
+        return ImageList_AddMasked((_IMAGELIST*)*(int*)((byte*)imageList + 4), (HBITMAP__*)hmu((CGdiObject*)pbmImage), crMask);
     }
 
     internal static unsafe void hwp(CSplshDlg* dialog, CDataExchange* pDX)
@@ -441,7 +441,7 @@ internal unsafe partial class Module1
 
     internal static unsafe void* hxy(ATL.CWin32Heap* heap, uint nBytes)
     {
-        return HeapAlloc(*(void**)((byte*)heap + 4), 0u, nBytes);
+        return HeapAlloc((void*)*(int*)((byte*)heap + 4), 0u, nBytes);
     }
 
     internal static unsafe void hxz(ATL.CWin32Heap* heap, void* p)
@@ -449,24 +449,24 @@ internal unsafe partial class Module1
         // A null pointer is ignored.
         if (p != null)
         {
-            HeapFree(*(void**)((byte*)heap + 4), 0u, p);
+            HeapFree((void*)*(int*)((byte*)heap + 4), 0u, p);
         }
     }
 
     internal static unsafe uint hyb(ATL.CWin32Heap* heap, void* p)
     {
-        return HeapSize(*(void**)((byte*)heap + 4), 0u, p);
+        return HeapSize((void*)*(int*)((byte*)heap + 4), 0u, p);
     }
 
     internal static unsafe ATL.js* hyd(ATL.js* target, ATL.js* lp)
     {
-        ibq((ATL.ne*)target, *(IUnknown**)lp);
+        ibq((ATL.ne*)target, (IUnknown*)*(int*)lp);
         return target;
     }
 
     internal static unsafe ATL.jt* hye(ATL.jt* target, ATL.jt* lp)
     {
-        ibo((ATL.ju*)target, *(IUnknown**)lp);
+        ibo((ATL.ju*)target, (IUnknown*)*(int*)lp);
         return target;
     }
 
@@ -477,7 +477,7 @@ internal unsafe partial class Module1
 
     internal static unsafe ATL.CComBSTR* hyg(ATL.CComBSTR* target, ATL.CComBSTR* src)
     {
-        *(char**)target = hyh(src);
+        *(int*)target = (int)hyh(src);
         // A null source gives a null copy with no error. Only a non-null source that yields null
         // counts as out of memory.
         if (!hyi(src) && hyi(target))
@@ -495,7 +495,7 @@ internal unsafe partial class Module1
             return null;
         }
 
-        char* str = *(char**)bstr;
+        char* str = (char*)*(int*)bstr;
         if (str != null)
         {
             // The byte length is copied rather than a character count, so odd byte lengths and
@@ -508,7 +508,7 @@ internal unsafe partial class Module1
 
     internal static unsafe bool hyi(ATL.CComBSTR* bstr)
     {
-        return *(char**)bstr == null;
+        return (char*)*(int*)bstr == null;
     }
 
     internal static unsafe ATL.CComVariant* hzp(ATL.CComVariant* target, ATL.CComVariant* varSrc)
@@ -556,7 +556,7 @@ internal unsafe partial class Module1
 
     internal static unsafe void hzu(ATL.CNilStringData* data, ATL.IAtlStringMgr* pMgr)
     {
-        *(ATL.IAtlStringMgr**)data = pMgr;
+        *(int*)data = (int)pMgr;
     }
 
     internal static unsafe ATL.CFileTimeSpan* hzv(ATL.CFileTimeSpan* target, ATL.CFileTimeSpan* span)
@@ -583,7 +583,7 @@ internal unsafe partial class Module1
 
     internal static unsafe ATL.CHandle* hzy(ATL.CHandle* target, ATL.CHandle* h)
     {
-        *(void**)target = null;
+        *(int*)target = 0;
         // The source handle is moved, not duplicated; afterwards h holds null.
         hzz(target, iaa(h));
         return target;
@@ -591,14 +591,14 @@ internal unsafe partial class Module1
 
     internal static unsafe void hzz(ATL.CHandle* handle, void* h)
     {
-        *(void**)handle = h;
+        *(int*)handle = (int)h;
     }
 
     internal static unsafe void* iaa(ATL.CHandle* handle)
     {
         // Moves the handle out and leaves the source null, so only one holder keeps it.
-        void* h = *(void**)handle;
-        *(void**)handle = null;
+        void* h = (void*)*(int*)handle;
+        *(int*)handle = 0;
         return h;
     }
 
@@ -609,17 +609,17 @@ internal unsafe partial class Module1
 
     internal static unsafe ATL.CRegKey* iao(ATL.CRegKey* target, ATL.CRegKey* key)
     {
-        *(HKEY__**)target = null;
+        *(int*)target = 0;
 
         uint samWOW64 = *(uint*)((byte*)key + 4);
-        ATL.CAtlTransactionManager* transactionManager = *(ATL.CAtlTransactionManager**)((byte*)key + 8);
+        ATL.CAtlTransactionManager* transactionManager = (ATL.CAtlTransactionManager*)*(int*)((byte*)key + 8);
 
         // samWOW64 and the transaction manager are read before iap clears them on the source and
         // iaq zeroes them on the target, then written back, so the move keeps both.
         iaq(target, iap(key));
 
         *(uint*)((byte*)target + 4) = samWOW64;
-        *(ATL.CAtlTransactionManager**)((byte*)target + 8) = transactionManager;
+        *(int*)((byte*)target + 8) = (int)transactionManager;
         return target;
     }
 
@@ -627,9 +627,9 @@ internal unsafe partial class Module1
     {
         // Hands over ownership of the key. The source is left with no key and zeroed flags, so it
         // no longer refers to the key.
-        HKEY__* hKey = *(HKEY__**)key;
+        HKEY__* hKey = (HKEY__*)*(int*)key;
 
-        *(HKEY__**)key = null;
+        *(int*)key = 0;
         *(int*)((byte*)key + 4) = 0;
         *(int*)((byte*)key + 8) = 0;
         return hKey;
@@ -637,7 +637,7 @@ internal unsafe partial class Module1
 
     internal static unsafe void iaq(ATL.CRegKey* key, HKEY__* hKey)
     {
-        *(HKEY__**)key = hKey;
+        *(int*)key = (int)hKey;
         *(int*)((byte*)key + 4) = 0;
         *(int*)((byte*)key + 8) = 0;
     }
@@ -743,17 +743,17 @@ internal unsafe partial class Module1
         {
             hxq(0xC000008Cu, 1u);
         }
-        return *(ushort**)array + nIndex;
+        return (ushort*)*(int*)array + nIndex;
     }
 
     internal static unsafe void ibk(ATL.mv* array)
     {
         // After the free the pointer is set to null, so a second call only rezeroes size and
         // capacity.
-        if (*(void**)array != null)
+        if ((void*)*(int*)array != null)
         {
-            free(*(void**)array);
-            *(void**)array = null;
+            free((void*)*(int*)array);
+            *(int*)array = 0;
         }
         *(int*)((byte*)array + 4) = 0;
         *(int*)((byte*)array + 8) = 0;
