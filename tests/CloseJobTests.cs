@@ -1,0 +1,231 @@
+using System.IO;
+using Xunit;
+using static Module1;
+
+public unsafe class CloseJobTests : Start
+{
+    static byte* At(void* p, int offset) => (byte*)p + offset;
+    static int New(uint size) => (int)CRuntime.OperatorNew(size);
+    static sbyte* Ansi(string s) => Mfc.NewAnsi(s);
+    static string Str(void* s) => new string(Mfc.ilt((ATL.df*)s));
+    static Win32.Window W(void* wnd) => Win32.Wnd(*(int*)At(wnd, 32));
+    CMainFrame* Frame => (CMainFrame*)Mfc.iqy(Win32.GetParent(*(int*)At(View, 32)));
+
+    static void Text(int slot, string text)
+    {
+        sbyte* s = Ansi(text);
+        Mfc.StringAssign((ATL.cv*)slot, s);
+        CRuntime.free(s);
+    }
+
+    static T* Control<T>(int parent, int id) where T : unmanaged
+    {
+        T* c = (T*)New((uint)sizeof(T));
+        *(int*)At(c, 32) = Win32.CreateWindowA(parent, id);
+        return c;
+    }
+
+    // Ten tables of count slots; Ltype's and Vkanji's records hold a string.
+    static void Tables(CMild_WinDoc* doc, int count)
+    {
+        *(int*)At(doc, 1944) = count;
+        uint size = (uint)count * 4;
+        (Ltype, Layer, Dline, Plline, Aploff) = (New(size), New(size), New(size), New(size), New(size));
+        (Delips, Gcir, Arohd, Vkanji, Jun) = (New(size), New(size), New(size), New(size), New(size));
+        for (int i = 0; i < count; i++)
+        {
+            *(int*)(Ltype + i * 4) = New(28);
+            Text(*(int*)(Ltype + i * 4) + 24, "dash");
+            *(int*)(Vkanji + i * 4) = New(56);
+            Text(*(int*)(Vkanji + i * 4) + 32, "note");
+        }
+        *(int*)At(doc, 1948) = New(40);
+        *(int*)At(doc, 2024) = New(40);
+    }
+
+    [Fact]
+    public void ClosesTheDocumentAndWorksTheFrameAndHelpers()
+    {
+        CMild_WinDoc* doc = Doc;
+        int held = CRuntime.HeapBlockCount;
+        Text((int)At(doc, 372), "Bay survey");
+        *(int*)At(doc, 980) = 2;
+        *(int*)At(doc, 992) = New(2 * 88);
+        Text(*(int*)At(doc, 992) + 32, "P1");
+        Text(*(int*)At(doc, 992) + 120, "P2");
+        *(int*)At(doc, 1052) = 1;
+        *(int*)At(doc, 1064) = New(144);
+        *(int*)At(doc, 1076) = 1;
+        *(int*)At(doc, 1088) = New(40);
+        CAveArea* area = (CAveArea*)At(doc, 1192);
+        area->cnt = 2;
+        CAveArea_AllocBuffer(area);
+        CPolyLine* line = (CPolyLine*)New(32);
+        CPointD* p = (CPointD*)New(24);
+        CPolyLine_AddPoint(line, p);
+        CPolyLine_AddPoint(line, p);
+        CRuntime.free(p);
+        CAveArea_AddLine(area, line);
+        Tables(doc, 3);
+        for (int offset = 1912; offset <= 1936; offset += 4)
+        {
+            *(int*)At(doc, offset) = New(16);
+        }
+        *(int*)At(doc, 1820) = 4;
+        CTriLine_Alloc((CTriLine*)At(doc, 1816));
+        *(float*)At(doc, 1892) = 1.5f;
+        // members 11, tables 24 (10 arrays, 6 records, 6 strings, 2 buffers), hnm's 7 + 1
+        Assert.Equal(held + 43, CRuntime.HeapBlockCount);
+        DocDestroyMembers(doc);
+        Assert.Equal(held + 32, CRuntime.HeapBlockCount);
+        hqe(doc);
+        hnm(doc);
+        hnm(doc);
+        Assert.Equal(held, CRuntime.HeapBlockCount);
+        Assert.Equal((0, 0, 0f, 0), (*(int*)At(doc, 980), *(int*)At(doc, 992), *(float*)At(doc, 1892), *(int*)At(doc, 1820)));
+
+        fwi(Frame, 0u, 640, 480);
+        tagRECT r;
+        hlx((CWnd*)View, &r);
+        Assert.Equal((0, 0, 640, 480), (r.left, r.top, r.right, r.bottom));
+
+        CProgressCtrl* bar = Control<CProgressCtrl>(0, 1079);
+        hlv(bar, 0, 200);
+        hlt(bar, 10);
+        hlr(bar);
+        hlr(bar);
+        Assert.Equal(20, hlr(bar));
+        Assert.Equal(30, hoc(bar, 5));
+        Assert.Equal(35, hls(bar));
+
+        CRect* rect = (CRect*)New(16);
+        int* e = (int*)rect;
+        fwt(rect, 10, 20, 110, 70);
+        Assert.Equal((50, 100), (fwo(rect), fwp(rect)));
+        fwr(rect, 5, -5);
+        Assert.Equal((15, 15, 115, 65), (e[0], e[1], e[2], e[3]));
+        fwt(rect, 110, 70, 10, 20);
+        hmh(rect);
+        Assert.Equal((10, 20, 110, 70), (e[0], e[1], e[2], e[3]));
+    }
+
+    [Fact]
+    public void TheDrawingTablesAreFreedOnlyWhileCounted()
+    {
+        int held = CRuntime.HeapBlockCount;
+        Tables(Doc, 1); // 10 arrays, 2 records, 2 strings, 2 buffers
+        *(int*)At(Doc, 1944) = 0;
+        hqe(Doc);
+        Assert.Equal(held + 16, CRuntime.HeapBlockCount);
+        *(int*)At(Doc, 1944) = 1;
+        hqe(Doc);
+        Assert.Equal(held, CRuntime.HeapBlockCount);
+    }
+
+    [Fact]
+    public void PathsTitlesCopiesAndThePlotFile()
+    {
+        DocSetPathName(Doc, Ansi("C:\\data\\bay.mld"), 1);
+        Assert.Equal("C:\\data\\bay.mld", Str(At(Doc, 1940)));
+        Assert.Equal("C:\\data\\bay.mld", Str(DocumentGetPathName((CDocument*)Doc)));
+        Assert.Equal("bay.mld", Str(DocumentGetTitle((CDocument*)Doc)));
+
+        string dir = Directory.CreateTempSubdirectory().FullName, name = Path.Combine(dir, "a.mld");
+        File.WriteAllText(name, "xyz");
+        sbyte* from = Ansi(name), to = Ansi(name + "2");
+        Assert.Equal(1, CopyFile(from, to, 1));
+        Assert.Equal((0, 80u), (CopyFile(from, to, 1), Win32.GetLastError()));
+        Assert.Equal((0, 2u), (CopyFile(Ansi(name + "x"), to, 0), Win32.GetLastError()));
+
+        p_df = CRuntime.fopen(to, Ansi("w"));
+        Assert.Equal(0, p_close());
+        Assert.Equal(-1, CRuntime.fclose(p_df));
+        Directory.Delete(dir, true);
+    }
+
+    [Fact]
+    public void TheFrameLaysOutAfterItsBase()
+    {
+        CMainFrame* frame = Frame;
+        fwi(frame, 0u, 640, 480);
+        fwi(frame, 1u, 20, 10); // minimised: kept
+        Assert.Equal((640, 480), (W(View).Width, W(View).Height));
+        Win32.MoveWindow(*(int*)At(frame, 32), 30, 40, 300, 200, 0);
+        fwh(frame, 30, 40);
+        tagRECT r;
+        fws((CWnd*)View, &r);
+        Assert.Equal((30, 40, 330, 240), (r.left, r.top, r.right, r.bottom));
+        CWnd* w = (CWnd*)frame;
+        CPoint pt = default; // 8 handlers + fwh's move
+        hlw(w, 0, pt); hly(w, 0, pt); hlz(w, 0, pt); hme(w, 0, pt); hmg(w, 0, pt); hne(w); hnf(w, null); fwn(w, 1, 2);
+        Assert.Equal(9, W(frame).DefaultCalls);
+    }
+
+    [Fact]
+    public void RectsNormaliseEachAxisAndHoldHalfOpen()
+    {
+        CRect* rect = (CRect*)New(16);
+        int* e = (int*)rect;
+        fwt(rect, 110, 20, 10, 70);
+        hmh(rect);
+        Assert.Equal((10, 20, 110, 70), (e[0], e[1], e[2], e[3]));
+        fwt(rect, 10, 70, 110, 20);
+        hmh(rect);
+        Assert.Equal((10, 20, 110, 70), (e[0], e[1], e[2], e[3]));
+        Assert.Equal((1, 0), (RectContainsPoint(rect, new tagPOINT { x = 10, y = 20 }), RectContainsPoint(rect, new tagPOINT { x = 110, y = 69 })));
+    }
+
+    [Fact]
+    public void ControlsAnswerThroughTheirHandles()
+    {
+        CButton* button = Control<CButton>(0, 5);
+        Assert.Equal(1, CWnd_PostMessage((CWnd*)button, 241u, 1u, 0)); // BM_SETCHECK, posted
+        Assert.Equal(0, CButton_GetCheck(button));
+        tagMSG* msg = (tagMSG*)New(28);
+        while (Win32.GetMessageA(msg, null, 0u, 0u) != 0)
+        {
+            DispatchMessage(msg);
+        }
+        Assert.Equal(1, CButton_GetCheck(button));
+        Win32.DestroyWindow(*(int*)At(button, 32));
+        Assert.Equal(0, CWnd_PostMessage((CWnd*)button, 241u, 0u, 0));
+        Assert.True(CWnd_GetSafeHwnd(null) == null);
+
+        CMDIChildWnd* child = Control<CMDIChildWnd>(*(int*)At(Frame, 32), 7);
+        hmk(child);
+        Assert.Equal(1, hml((CWnd*)child));
+        hmq(child);
+        Assert.Equal(0, hml((CWnd*)child));
+    }
+
+    [Fact]
+    public void MenusAndImageListsKeepTheirItems()
+    {
+        CMenu* menu = (CMenu*)New(8);
+        Assert.Equal(1, hmd(menu, 128));
+        CMenu* sub = hmc(menu, 0);
+        Assert.Equal(1, hmb(sub, 200, 0, 201, Ansi("Item")));
+        Assert.Equal((201u, "Item", 0u), Win32.MenuItems((int)hmm(sub)).Items[0]);
+        Assert.Equal((0u, 1u), (hmn(sub, 201, 1), hmn(sub, 201, 0)));
+        Assert.Equal((1, 0), (MenuDeleteItem(sub, 0, 0x400), MenuDeleteItem(sub, 0, 0x400)));
+
+        CImageList* list = (CImageList*)New(8);
+        *(int*)At(list, 4) = (int)Win32.ImageList_Create(16, 16);
+        CBitmap* bitmap = (CBitmap*)New(8);
+        Mfc.fov(bitmap, 173);
+        Assert.Equal((0, 1, -1), (hwk(list, bitmap, 0xFF00FF), hwk(list, bitmap, 0), hwk(list, (CBitmap*)New(8), 0)));
+        CComboBoxEx* combo = Control<CComboBoxEx>(0, 8);
+        W(combo).Class = "ComboBoxEx32";
+        Assert.True(hwj(combo, list) == null && hwi(hwj(combo, null)) == hwi(list) && hwi(null) == null);
+    }
+
+    [Fact]
+    public void RestartQueriesReadOneBitEach()
+    {
+        CWinApp* app = (CWinApp*)App;
+        *(int*)At(app, 172) = 0x2A; // restore, interval, recovery
+        Assert.Equal((32, 0, 8, 0, 2, 0), (RestoreAutosavedFilesAtRestart(app), ReopenPreviousFilesAtRestart(app),
+            SupportsAutosaveAtInterval(app), SupportsAutosaveAtRestart(app), SupportsApplicationRecovery(app), SupportsRestartManager(app)));
+        *(int*)At(app, 172) = 0;
+    }
+}
