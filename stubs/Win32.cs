@@ -578,8 +578,19 @@ public static unsafe class Win32
 
     public static void DeleteCriticalSection(_RTL_CRITICAL_SECTION* section) => new Span<byte>(section, sizeof(_RTL_CRITICAL_SECTION)).Clear();
 
-    /// <summary>A process heap handle is any non-zero value; blocks come from the C heap.</summary>
-    public static void* HeapAlloc(void* heap, uint flags, uint bytes) => heap == null ? null : malloc(bytes);
+    static readonly Dictionary<int, uint> heapSizes = new Dictionary<int, uint>();
+
+    /// <summary>A process heap handle is any non-zero value; blocks come from the C heap, and
+    /// each keeps the size asked for, which HeapSize answers.</summary>
+    public static void* HeapAlloc(void* heap, uint flags, uint bytes)
+    {
+        void* p = heap == null ? null : malloc(bytes);
+        if (p != null)
+        {
+            heapSizes[(int)p] = bytes;
+        }
+        return p;
+    }
 
     public static int HeapFree(void* heap, uint flags, void* p)
     {
@@ -588,11 +599,12 @@ public static unsafe class Win32
             lastError = 87; // ERROR_INVALID_PARAMETER
             return 0;
         }
+        heapSizes.Remove((int)p);
         free(p);
         return 1;
     }
 
-    public static uint HeapSize(void* heap, uint flags, void* p) => heap == null || BlockSize(p) == 0 ? uint.MaxValue : BlockSize(p);
+    public static uint HeapSize(void* heap, uint flags, void* p) => heap == null || BlockSize(p) == 0 || !heapSizes.TryGetValue((int)p, out uint size) ? uint.MaxValue : size;
 
     public static int CopyFileA(sbyte* existing, sbyte* newName, int failIfExists)
     {

@@ -1,0 +1,215 @@
+using System.IO;
+using Xunit;
+using static Module1;
+
+/// <summary>Job 8: the runtime helpers of Module1.4 and Module1.7, on low-heap objects.</summary>
+public unsafe class RuntimeJobTests : Start
+{
+    const int Overflow = unchecked((int)0x80070216), InvalidArg = unchecked((int)0x80070057);
+    static int* N(uint n) => (int*)CRuntime.OperatorNew(n);
+
+    static ATL.cv* Str(string s)
+    {
+        var str = (ATL.cv*)N(4);
+        sbyte* t = (sbyte*)N(8);
+        for (int i = 0; i < s.Length; i++) t[i] = (sbyte)s[i];
+        Mfc.StringAssign(str, t);
+        return str;
+    }
+
+    [Fact]
+    public void AStringAndAFlagAreStoredWithTheirLengthPrefix()
+    {
+        var stream = new MemoryStream();
+        var ar = (CArchive*)N((uint)sizeof(CArchive));
+        Mfc.CArchive_Construct(ar, stream, 0);
+        ATL.cv* name = Str("abc");
+        Assert.Equal(0, ArchiveIsLoading(ar));
+        ArchiveWriteBool(ArchiveWriteString(ar, name), true);
+        Assert.Equal(new byte[] { 3, 97, 98, 99, 1 }, stream.ToArray());
+        Assert.True(StringEquals(name, Mfc.ilt((ATL.df*)Str("abc"))));
+        Assert.Equal((int)((int*)Mfc.AfxGetModuleState())[4], (int)AfxGetAppName());
+    }
+
+    [Fact]
+    public void TempBuffersStayInlineUpTo128BytesAndFreeOnlyTheHeap()
+    {
+        var a = (ATL.AnsiTempBuffer*)N((uint)sizeof(ATL.AnsiTempBuffer));
+        var w = (ATL.WideTempBuffer*)N((uint)sizeof(ATL.WideTempBuffer));
+        int blocks = CRuntime.HeapBlockCount;
+        Assert.Equal((int)a + 4, (int)AnsiTempBufferPointer(AnsiTempBufferInit(a, 128)));
+        AnsiTempBufferRelease(a);
+        Assert.Equal((int)w + 4, (int)WideTempBufferPointer(WideTempBufferInit(w, 64)));
+        WideTempBufferRelease(w);
+        Assert.Equal(blocks, CRuntime.HeapBlockCount);
+        AnsiTempBufferInit(a, 129);
+        WideTempBufferInit(w, 65);
+        Assert.Equal(blocks + 2, CRuntime.HeapBlockCount);
+        Assert.Equal(144u, CRuntime.BlockSize(WideTempBufferPointer(w)));   // 130 bytes, in 16s
+        AnsiTempBufferRelease(a);
+        WideTempBufferRelease(w);
+        Assert.Equal(blocks, CRuntime.HeapBlockCount);
+        Assert.Throws<Mfc.CMemoryException>(() => AnsiTempBufferInit(a, 0x20000000u));
+        Assert.Equal(0, *(int*)a);
+        Assert.Equal(Overflow, Assert.Throws<Mfc.COleException>(() => WideTempBufferInit(w, 0x80000000u)).Cause);
+    }
+
+    [Fact]
+    public void CheckedArithmeticLeavesTheResultOnOverflow()
+    {
+        Assert.Equal(0, HRESULT_FROM_WIN32(0));
+        Assert.Equal(unchecked((int)0x80004005), HRESULT_FROM_WIN32(0x80004005));
+        Assert.Equal(unchecked((int)0x80072345), HRESULT_FROM_WIN32(0x12345));
+        uint r = 7;
+        Assert.Equal(Overflow, Multiply(&r, 65536, 65536));
+        Assert.Equal(Overflow, ibu(&r, uint.MaxValue, 1));
+        Assert.Equal(Overflow, ics(&r, 1, uint.MaxValue));
+        Assert.Equal(7u, r);
+        Assert.Equal(0, Multiply(&r, 65535, 65537));
+        Assert.Equal(uint.MaxValue, r);
+        Assert.Equal(Overflow, hws(&r, 65536, 65536));
+        Assert.Equal(uint.MaxValue, r);
+        int s = 7;
+        Assert.Equal(Overflow, ict(&s, int.MaxValue, 1));
+        Assert.Equal(7, s);
+        Assert.Equal(0, ict(&s, 100, -30));
+        Assert.Equal(70, s);
+        Assert.Equal(16, icv(13, 8));
+        Assert.Equal(16, icv(16, 8));
+        Assert.Throws<Mfc.CMemoryException>(() => ThrowHResult(unchecked((int)0x8007000E)));
+        Assert.Equal(unchecked((int)0x80004005), Assert.Throws<Mfc.COleException>(() => ThrowHResult(unchecked((int)0x80004005))).Cause);
+        Assert.Equal(3000000u, Mfc.MultiplyThrow(1000, 3000));
+    }
+
+    [Fact]
+    public void StringsCompareAndTimeSpansCountSeconds()
+    {
+        ATL.cv* abc = Str("abc"), abd = Str("abd");
+        sbyte* d = Mfc.ilt((ATL.df*)abd);
+        Assert.False(StringEquals(abc, d));
+        Assert.True(StringNotEquals(abc, d));
+        Assert.False(StringNotEquals(abc, Mfc.ilt((ATL.df*)abc)));
+        Assert.True(hcs(abc, Str("abc")));
+        Assert.False(hcs(abc, abd));
+        // IsSameString is CString's operator!= (true when Compare is non-zero).
+        Assert.True(IsSameString(abc, abd));
+        Assert.False(IsSameString(abc, Str("abc")));
+        var span = (ATL.CTimeSpan*)N(8);
+        hva(span, 1, 2, 3, 4);
+        Assert.Equal(93784L, hvg(span));
+        Assert.Equal(1L, huz(span));
+        hva(span, 172799L);
+        Assert.Equal(1L, huz(span));
+        var copy = (ATL.CFileTimeSpan*)N(8);
+        hzv(copy, (ATL.CFileTimeSpan*)span);
+        Assert.Equal(172799L, *(long*)copy);
+        var time = (ATL.CTime*)N(8);
+        long now = CRuntime._time64(null), t = 0;
+        TimeInitNow(time);
+        long later = hod(&t);
+        Assert.InRange(*(long*)time, now, later);
+        Assert.Equal(later, t);
+    }
+
+    [Fact]
+    public void ComCopiesHandlesAndKeysMoveOrCopyAsAtlDoes()
+    {
+        var src = (ATL.CComBSTR*)N(4);
+        var dst = (ATL.CComBSTR*)N(4);
+        Assert.Equal(0, *(int*)hyg(dst, src));
+        *(int*)src = (int)Win32.SysAllocStringByteLen(null, 0);
+        Assert.NotEqual(0, *(int*)hyg(dst, src));
+        Assert.Equal(0u, Win32.SysStringByteLen((char*)*(int*)dst));
+        int* forged = N(8);
+        forged[0] = 0x20000000;            // a byte count the heap cannot give
+        *(int*)src = (int)(forged + 1);
+        Assert.Equal(unchecked((int)0x8007000E), Assert.Throws<Mfc.CAtlException>(() => hyg(dst, src)).Cause);
+
+        var v1 = (ATL.CComVariant*)N(16);
+        var v2 = (ATL.CComVariant*)N(16);
+        *(short*)v1 = 8;
+        ((int*)v1)[2] = (int)Win32.SysAllocStringByteLen((sbyte*)forged, 3);
+        hzp(v2, v1);
+        Assert.Equal(8, *(short*)v2);
+        Assert.NotEqual(((int*)v1)[2], ((int*)v2)[2]);
+        Assert.Equal(3u, Win32.SysStringByteLen((char*)((int*)v2)[2]));
+        *(short*)v1 = 99;
+        Assert.Equal(unchecked((int)0x80020008), Assert.Throws<Mfc.CAtlException>(() => hzp(v2, v1)).Cause);
+        Assert.Equal(10, *(short*)v2);
+        Assert.Equal(unchecked((int)0x80020008), ((int*)v2)[2]);
+
+        var h1 = (ATL.CHandle*)N(4);
+        var h2 = (ATL.CHandle*)N(4);
+        *(int*)h1 = 0x1234;
+        hzy(h2, h1);
+        Assert.Equal(0x1234, *(int*)h2);
+        Assert.Equal(0, *(int*)h1);
+
+        int* k1 = N(12), k2 = N(12);
+        k1[0] = 0x1001; k1[1] = 0x100; k1[2] = 0x4444; k2[1] = 5;
+        iao((ATL.CRegKey*)k2, (ATL.CRegKey*)k1);
+        Assert.Equal(new[] { 0x1001, 0x100, 0x4444, 0, 0, 0 }, new[] { k2[0], k2[1], k2[2], k1[0], k1[1], k1[2] });
+
+        int* u1 = N(8), u2 = N(8);
+        u1[1] = u2[1] = 1;
+        int* cp = N(4), lp = N(4), jt = N(4);
+        *lp = (int)u1;
+        hyd((ATL.js*)cp, (ATL.js*)lp);
+        hyd((ATL.js*)cp, (ATL.js*)lp);
+        Assert.Equal(2, u1[1]);
+        *lp = (int)u2;
+        hyd((ATL.js*)cp, (ATL.js*)lp);
+        Assert.Equal((1, 2), (u1[1], u2[1]));
+        hye((ATL.jt*)jt, (ATL.jt*)lp);
+        ibh((li*)jt, (li*)lp);
+        Assert.Equal(4, u2[1]);
+        icw((lu*)jt);
+        hyf((ATL.ju*)jt);
+        hyf((ATL.ju*)cp);
+        Assert.Equal(1, u2[1]);
+        icw((lu*)lp);
+        Assert.Equal(0u, CRuntime.BlockSize(u2));
+    }
+
+    [Fact]
+    public void ModuleAtomsSectionsAndHeapFollowTheirRules()
+    {
+        int* m = N(44);
+        Assert.Equal(InvalidArg, ias(null));
+        Assert.Equal(InvalidArg, ias((ATL._ATL_WIN_MODULE70*)m));
+        m[0] = 44; m[7] = 0x999;
+        Assert.Equal(0, ias((ATL._ATL_WIN_MODULE70*)m));
+        Assert.Equal((1, -1, 0), (m[1], m[2], m[7]));
+        var atoms = (ATL.mv*)(m + 8);
+        ushort* arr = (ushort*)N(8);
+        arr[0] = 0xC001; arr[1] = 0xC002;
+        m[8] = (int)arr; m[9] = 2; m[10] = 4;
+        Assert.Equal(0xC002, *ibj(atoms, 1));
+        Assert.Equal(0xC000008Cu, Assert.Throws<Win32.StructuredException>(() => ibj(atoms, 2)).Code);
+        Assert.Equal(1u, Assert.Throws<Win32.StructuredException>(() => ibj(atoms, -1)).Flags);
+        Assert.Equal(InvalidArg, iar(null, null));
+        m[0] = 48;
+        Assert.Equal(InvalidArg, iar((ATL._ATL_WIN_MODULE70*)m, null));
+        m[0] = 44;
+        int un = Win32.UnregisteredClasses.Count;
+        Assert.Equal(0, iar((ATL._ATL_WIN_MODULE70*)m, null));
+        Assert.Equal(new[] { 0xC001, 0xC002 }, Win32.UnregisteredClasses.GetRange(un, 2));
+        Assert.Equal(0u, CRuntime.BlockSize(arr));
+        Assert.Equal(new[] { 0, 0, 0, 0, 0, 0 }, new[] { m[0], m[1], m[2], m[8], m[9], m[10] });
+        Assert.Equal(0, iar((ATL._ATL_WIN_MODULE70*)m, null));
+        Assert.Equal(un + 2, Win32.UnregisteredClasses.Count);
+
+        int* heap = N(8);
+        Assert.True(hxy((ATL.CWin32Heap*)heap, 10) == null);
+        heap[1] = 0x1000;
+        void* p = hxy((ATL.CWin32Heap*)heap, 10);
+        Assert.Equal(10u, hyb((ATL.CWin32Heap*)heap, p));
+        hxz((ATL.CWin32Heap*)heap, p);
+        hxz((ATL.CWin32Heap*)heap, null);
+        Assert.Equal(0u, CRuntime.BlockSize(p));
+
+        int* mgr = N(28);
+        Assert.Equal((int)mgr + 8, (int)iaz((ATL.CAtlStringMgr*)mgr));
+        Assert.Equal(1, mgr[5]);
+    }
+}
