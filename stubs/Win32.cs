@@ -299,15 +299,15 @@ public static unsafe class Win32
     }
 
     /// <summary>The index of an item, by position (MF_BYPOSITION) or by command id, made on first
-    /// use by id since the menu resources are not part of the program's source.</summary>
-    static int ItemIndex(Menu m, uint item, uint flags)
+    /// use by id (but not to be deleted) since the menu resources are not part of the source.</summary>
+    static int ItemIndex(Menu m, uint item, uint flags, bool make = true)
     {
         if ((flags & 0x400) != 0)
         {
             return item < m.Items.Count ? (int)item : -1;
         }
         int index = m.Items.FindIndex(i => i.Id == item);
-        if (index < 0)
+        if (index < 0 && make)
         {
             m.Items.Add((item, "", 0u));
             index = m.Items.Count - 1;
@@ -375,7 +375,7 @@ public static unsafe class Win32
     public static int DeleteMenu(HMENU__* hmenu, uint position, uint flags)
     {
         Menu m = MenuOf((int)hmenu);
-        int index = m == null ? -1 : ItemIndex(m, position, flags);
+        int index = m == null ? -1 : ItemIndex(m, position, flags, false);
         if (index < 0)
         {
             return 0;
