@@ -483,106 +483,76 @@ internal static unsafe partial class Module1
 	}
 
 	/// <summary>
-	/// The deleting destructors of the drawing records: bit 1 of flags frees the record.
+	/// The deleting destructors of the drawing records run the record's destructor, then free the
+	/// record when bit 1 of flags is set.
 	/// </summary>
+	static void* DeleteRecord(void* record, uint flags)
+	{
+		if ((flags & 1u) != 0)
+		{
+			ild(record);
+		}
+		return record;
+	}
+
 	internal static void* hpu(CLtype* a, uint flags)
 	{
 		htq(a);
-		if ((flags & 1u) != 0)
-		{
-			ild(a);
-		}
-		return a;
+		return DeleteRecord(a, flags);
 	}
 
 	internal static void* hpv(CLayer* a, uint flags)
 	{
 		hts(a);
-		if ((flags & 1u) != 0)
-		{
-			ild(a);
-		}
-		return a;
+		return DeleteRecord(a, flags);
 	}
 
 	internal static void* hpw(CDline* a, uint flags)
 	{
 		htu(a);
-		if ((flags & 1u) != 0)
-		{
-			ild(a);
-		}
-		return a;
+		return DeleteRecord(a, flags);
 	}
 
 	internal static void* hpx(CPlline* a, uint flags)
 	{
 		htw(a);
-		if ((flags & 1u) != 0)
-		{
-			ild(a);
-		}
-		return a;
+		return DeleteRecord(a, flags);
 	}
 
 	internal static void* hpy(CAploff* a, uint flags)
 	{
 		hty(a);
-		if ((flags & 1u) != 0)
-		{
-			ild(a);
-		}
-		return a;
+		return DeleteRecord(a, flags);
 	}
 
 	internal static void* hpz(CDelips* a, uint flags)
 	{
 		hua(a);
-		if ((flags & 1u) != 0)
-		{
-			ild(a);
-		}
-		return a;
+		return DeleteRecord(a, flags);
 	}
 
 	internal static void* hqa(CGcir* a, uint flags)
 	{
 		huc(a);
-		if ((flags & 1u) != 0)
-		{
-			ild(a);
-		}
-		return a;
+		return DeleteRecord(a, flags);
 	}
 
 	internal static void* hqb(CArohd* a, uint flags)
 	{
 		hue(a);
-		if ((flags & 1u) != 0)
-		{
-			ild(a);
-		}
-		return a;
+		return DeleteRecord(a, flags);
 	}
 
 	internal static void* hqc(CVkanji* a, uint flags)
 	{
 		hug(a);
-		if ((flags & 1u) != 0)
-		{
-			ild(a);
-		}
-		return a;
+		return DeleteRecord(a, flags);
 	}
 
 	internal static void* hqd(CJun* a, uint flags)
 	{
 		hui(a);
-		if ((flags & 1u) != 0)
-		{
-			ild(a);
-		}
-		return a;
+		return DeleteRecord(a, flags);
 	}
 
 	/// <summary>
