@@ -342,7 +342,7 @@ public static unsafe class Mfc
         if (moduleState == 0)
         {
             int* state = (int*)OperatorNew(32);
-            state[1] = (int)LoadMenuW(null, 0);
+            state[1] = 0x400000; // the instance handle: a 32-bit program's image base
             state[4] = (int)NewAnsi(Path.GetFileNameWithoutExtension(Environment.ProcessPath ?? "Module1"));
             moduleState = (int)state;
         }
@@ -370,8 +370,9 @@ public static unsafe class Mfc
         return (ATL.IAtlStringMgr*)stringManager;
     }
 
-    /// <summary>CWinApp::ExitInstance: the quit code, 0 as no WM_QUIT carried another.</summary>
-    public static int WinAppExitInstance(CWinApp* app) => *(int*)AfxGetModuleState() == (int)app ? 0 : -1;
+    /// <summary>CWinApp::ExitInstance: the quit code, 0 as the stand-in's loop ends on an empty
+    /// queue and no WM_QUIT carries another.</summary>
+    public static int WinAppExitInstance(CWinApp* app) => 0;
 
     // ---- CWnd on the Win32 stand-in: the window handle at +32. ----
 

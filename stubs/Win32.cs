@@ -97,8 +97,8 @@ public static unsafe class Win32
     public static int SendMessage(HWND__* hwnd, uint message, uint wParam, int lParam) => SendMessage((int)hwnd, message, wParam, lParam);
 
     /// <summary>Answers the messages the program sends: progress bar (PBM_*), edit (EM_SETSEL,
-    /// EM_SCROLLCARET, EM_SETREADONLY), button (BM_GETCHECK, BM_SETCHECK), combo box
-    /// (CB_GETCURSEL, CB_SETCURSEL, CBEM_SETIMAGELIST) and MDI (WM_MDIRESTORE, WM_MDIMAXIMIZE).</summary>
+    /// EM_SCROLLCARET, EM_SETREADONLY), button (BM_GETCHECK), combo box (CB_SETCURSEL,
+    /// CBEM_SETIMAGELIST) and MDI (WM_MDIRESTORE, WM_MDIMAXIMIZE).</summary>
     public static int SendMessage(int hwnd, uint message, uint wParam, int lParam)
     {
         Window w = Wnd(hwnd);
@@ -126,11 +126,6 @@ public static unsafe class Win32
                 return 1;
             case 240: // BM_GETCHECK
                 return w.Check;
-            case 241: // BM_SETCHECK
-                w.Check = (int)wParam;
-                return 0;
-            case 327: // CB_GETCURSEL
-                return w.Selection;
             case 334: // CB_SETCURSEL
                 w.Selection = (int)wParam;
                 return w.Selection;
@@ -637,14 +632,6 @@ public static unsafe class Win32
     }
 
     public static uint SysStringByteLen(char* bstr) => bstr == null ? 0u : *(uint*)((byte*)bstr - 4);
-
-    public static void SysFreeString(char* bstr)
-    {
-        if (bstr != null)
-        {
-            free((byte*)bstr - 4);
-        }
-    }
 
     /// <summary>Copies a VARIANT, giving a BSTR its own copy; an unknown type gives
     /// DISP_E_BADVARTYPE and leaves the target alone.</summary>

@@ -179,16 +179,16 @@ public unsafe class CloseJobTests : Start
     public void ControlsAnswerThroughTheirHandles()
     {
         CButton* button = Control<CButton>(0, 5);
-        Assert.Equal(1, CWnd_PostMessage((CWnd*)button, 241u, 1u, 0)); // BM_SETCHECK, posted
-        Assert.Equal(0, CButton_GetCheck(button));
+        Assert.Equal(1, CWnd_PostMessage((CWnd*)button, 207u, 1u, 0)); // EM_SETREADONLY, posted
+        Assert.False(Win32.Wnd(*(int*)At(button, 32)).ReadOnly);
         tagMSG* msg = (tagMSG*)New(28);
         while (Win32.GetMessageA(msg, null, 0u, 0u) != 0)
         {
             DispatchMessage(msg);
         }
-        Assert.Equal(1, CButton_GetCheck(button));
+        Assert.True(Win32.Wnd(*(int*)At(button, 32)).ReadOnly);
         Win32.DestroyWindow(*(int*)At(button, 32));
-        Assert.Equal(0, CWnd_PostMessage((CWnd*)button, 241u, 0u, 0));
+        Assert.Equal(0, CWnd_PostMessage((CWnd*)button, 207u, 0u, 0));
         Assert.True(CWnd_GetSafeHwnd(null) == null);
 
         CMDIChildWnd* child = Control<CMDIChildWnd>(*(int*)At(Frame, 32), 7);
