@@ -177,12 +177,12 @@ internal static unsafe partial class Module1
 	}
 
 	/// <summary>
-	/// Accepts the pending cell states of the kind being edited (the edit target).
+	/// Accepts (hdu) or rejects (hdv) the pending cell states of the kind being edited, the edit
+	/// target.
 	/// </summary>
 	internal static void hdu(CMild_WinDoc* doc)
 	{
 		CDigitalMap_AcceptPending((CDigitalMap*)At(doc, DocMapOffset), *(int*)At(doc, DocEditTargetOffset));
-		DocumentSetModifiedFlag((CDocument*)doc, 1);
 	}
 
 	internal static void hdv(CMild_WinDoc* doc)

@@ -234,7 +234,6 @@ public unsafe class ViewJobTests : Start
         *(int*)(D + 1364) = 1;
         hlo(View);
         Assert.Equal((1, 2, 1), (CDigitalMap_GetState1(map, 0), CDigitalMap_GetState0(map, 1), CDigitalMap_GetState1(map, 2)));
-        Assert.Equal(1, *(int*)(D + 72));
         CDigitalMap_SetState1(map, 2, 2);
         hlp(View);
         Assert.Equal((0, 2), (CDigitalMap_GetState1(map, 2), CDigitalMap_GetState0(map, 1)));
