@@ -119,8 +119,8 @@ public static unsafe class CRuntime
 
     public static FILE* fopen(sbyte* path, sbyte* mode)
     {
-        string m = new string(mode);
-        FileStream stream = new FileStream(new string(path), m.StartsWith("r") ? FileMode.Open : m.StartsWith("a") ? FileMode.Append : FileMode.Create);
+        string m = FromAnsi(mode);
+        FileStream stream = new FileStream(FromAnsi(path), m.StartsWith("r") ? FileMode.Open : m.StartsWith("a") ? FileMode.Append : FileMode.Create);
         FILE* file = (FILE*)malloc((uint)sizeof(FILE));
         files[(int)file] = stream;
         return file;

@@ -252,7 +252,7 @@ public static unsafe class Mfc
     {
         foreach (int c in classes)
         {
-            if (new string((sbyte*)*(int*)c) == name)
+            if (FromAnsi((sbyte*)*(int*)c) == name)
             {
                 return c;
             }
@@ -493,7 +493,7 @@ public static unsafe class Mfc
         return wasVisible;
     }
 
-    public static void ilm(CWnd* wnd, int id, sbyte* text) => Wnd(GetDlgItem(Hwnd(wnd), id)).Text = new string(text);
+    public static void ilm(CWnd* wnd, int id, sbyte* text) => Wnd(GetDlgItem(Hwnd(wnd), id)).Text = FromAnsi(text);
 
     public static void WndInvalidateRect(CWnd* wnd, tagRECT* rect, int erase)
     {
@@ -600,7 +600,7 @@ public static unsafe class Mfc
     public static void DocumentSetPathName(CDocument* doc, sbyte* path, int addToMru)
     {
         StringAssign((ATL.cv*)((byte*)doc + 36), path);
-        string name = Path.GetFileName(new string(path).Replace('\\', '/'));
+        string name = Path.GetFileName(FromAnsi(path).Replace('\\', '/'));
         sbyte* title = NewAnsi(name);
         StringAssign((ATL.cv*)((byte*)doc + 32), title);
         free(title);
@@ -631,7 +631,11 @@ public static unsafe class Mfc
         {
             c.Text = (*value).ToString(CultureInfo.InvariantCulture);
         }
-        else if (!int.TryParse(c.Text.Trim(), NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out *value))
+        else if (int.TryParse(c.Text.Trim(), NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out int parsed))
+        {
+            *value = parsed;
+        }
+        else
         {
             Fail("Please enter an integer.");
         }
@@ -644,7 +648,11 @@ public static unsafe class Mfc
         {
             c.Text = (*value).ToString("G15", CultureInfo.InvariantCulture);
         }
-        else if (!double.TryParse(c.Text.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out *value))
+        else if (double.TryParse(c.Text.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out double parsed))
+        {
+            *value = parsed;
+        }
+        else
         {
             Fail("Please enter a number.");
         }
@@ -655,7 +663,7 @@ public static unsafe class Mfc
         Win32.Window c = Control(dx, id);
         if (!Saving(dx))
         {
-            c.Text = new string(ilt((ATL.df*)value));
+            c.Text = FromAnsi(ilt((ATL.df*)value));
             return;
         }
         sbyte* text = NewAnsi(c.Text);
@@ -784,6 +792,9 @@ public static unsafe class Mfc
         }
         return p;
     }
+
+    /// <summary>The program's ANSI text, read with the encoding NewAnsi writes, byte for byte.</summary>
+    public static string FromAnsi(sbyte* text) => new string(text, 0, (int)strlen(text), Encoding.Latin1);
 
     static readonly sbyte* empty = (sbyte*)malloc(1);
 

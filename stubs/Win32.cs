@@ -275,7 +275,7 @@ public static unsafe class Win32
     /// <summary>Shows the message on standard error, as the desktop box cannot be; answers IDOK.</summary>
     public static int MessageBoxA(HWND__* hwnd, sbyte* text, sbyte* caption, uint type)
     {
-        Console.Error.WriteLine((caption == null ? "" : new string(caption) + ": ") + new string(text));
+        Console.Error.WriteLine((caption == null ? "" : FromAnsi(caption) + ": ") + FromAnsi(text));
         return 1;
     }
 
@@ -363,7 +363,7 @@ public static unsafe class Win32
         {
             return 0;
         }
-        m.Items[index] = (newId, text == null ? "" : new string(text), flags & 3u);
+        m.Items[index] = (newId, text == null ? "" : FromAnsi(text), flags & 3u);
         return 1;
     }
 
@@ -605,12 +605,12 @@ public static unsafe class Win32
     {
         try
         {
-            File.Copy(new string(existing), new string(newName), failIfExists == 0);
+            File.Copy(FromAnsi(existing), FromAnsi(newName), failIfExists == 0);
             return 1;
         }
         catch (IOException)
         {
-            lastError = File.Exists(new string(existing)) ? 80 : 2; // ERROR_FILE_EXISTS, ERROR_FILE_NOT_FOUND
+            lastError = File.Exists(FromAnsi(existing)) ? 80 : 2; // ERROR_FILE_EXISTS, ERROR_FILE_NOT_FOUND
             return 0;
         }
     }

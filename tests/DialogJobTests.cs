@@ -81,6 +81,30 @@ public unsafe class DialogJobTests : Start
     }
 
     [Fact]
+    public void AFailedParseKeepsTheFieldsAndTextKeepsItsBytes()
+    {
+        var k = New<CSys_Keisan>(&CSys_Keisan_DoDataExchange);
+        *(int*)F(k, 2040) = 17;
+        *(double*)F(k, 1992) = 33.5;
+        Mfc.ilo((CDialog*)k);
+        C(k, 1016).Text = "abc";
+        Assert.Equal(0, Save(k));
+        C(k, 1016).Text = "17";
+        C(k, 1032).Text = "deg";
+        Assert.Equal(0, Save(k));
+        Assert.Equal((17, 33.5), (*(int*)F(k, 2040), *(double*)F(k, 1992)));
+
+        var u = New<CUserSetDlg>(&CUserSetDlg_DoDataExchange);
+        byte[] name = { 0x91, 0xAA, 0x97, 0xCA, 0x94, 0xC7, 0 };
+        fixed (byte* n = name) Mfc.StringAssign((ATL.cv*)F(u, 1068), (sbyte*)n);
+        Mfc.ilo((CDialog*)u);
+        Mfc.StringAssign((ATL.cv*)F(u, 1068), null);
+        Assert.Equal(1, Save(u));
+        sbyte* back = Mfc.ilt((ATL.df*)F(u, 1068));
+        Assert.Equal(name[..6], new System.Span<byte>(back, (int)CRuntime.strlen(back)).ToArray());
+    }
+
+    [Fact]
     public void KeisanGroupsSwitchTheirControls()
     {
         var k = New<CSys_Keisan>(&CSys_Keisan_DoDataExchange);
