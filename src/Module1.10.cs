@@ -410,14 +410,14 @@ internal static unsafe partial class Module1
 			PenCreate(pen, 0, 1, color);
 			*(uint*)At(view, ViewPenColorOffset) = color;
 		}
-		void* old = ird(*(int*)At(pDC, 4), hmu((CGdiObject*)pen));
+		CGdiObject* old = ird(*(int*)At(pDC, 4), hmu((CGdiObject*)pen));
 		tagPOINT* points = stackalloc tagPOINT[2];
 		points[0].x = (int)hov(view, xa);
 		points[0].y = (int)hox(view, ya);
 		points[1].x = (int)hov(view, xb);
 		points[1].y = (int)hox(view, yb);
 		hrb(pDC, points, 2);
-		ird(*(int*)At(pDC, 4), old);
+		ird(*(int*)At(pDC, 4), hmu(old));
 	}
 
 	/// <summary>

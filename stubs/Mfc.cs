@@ -738,7 +738,25 @@ public static unsafe class Mfc
 
     public static int fov(CBitmap* bitmap, uint id) => iln((CGdiObject*)bitmap, (void*)LoadBitmapA(AfxFindResourceHandle((ushort)id, 2), (ushort)id));
 
-    public static void* ird(int hdc, void* handle) => SelectObject(hdc, handle);
+    static readonly Dictionary<int, int> gdiWrappers = new Dictionary<int, int>();
+
+    /// <summary>CDC::SelectGdiObject: the object that was selected before, as a CGdiObject made
+    /// from its handle (one kept per handle, CGdiObject::FromHandle); null when there was none.</summary>
+    public static CGdiObject* ird(int hdc, void* handle)
+    {
+        int previous = (int)SelectObject(hdc, handle);
+        if (previous == 0)
+        {
+            return null;
+        }
+        if (!gdiWrappers.TryGetValue(previous, out int obj))
+        {
+            obj = (int)OperatorNew((uint)sizeof(CGdiObject));
+            *(int*)(obj + 4) = previous;
+            gdiWrappers[previous] = obj;
+        }
+        return (CGdiObject*)obj;
+    }
 
     public static int ire(CDC* dc, HDC__* hdc)
     {

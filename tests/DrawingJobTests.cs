@@ -200,5 +200,12 @@ public unsafe class DrawingJobTests : Start
         CDC* memory = (CDC*)CRuntime.OperatorNew((uint)sizeof(CDC));
         Assert.Equal(1, hmy(memory, dc));
         Assert.Equal(1024, hmz(memory, 8));
+        CBitmap* b1 = (CBitmap*)CRuntime.OperatorNew(8), b2 = (CBitmap*)CRuntime.OperatorNew(8);
+        hmw(b1, memory, 4, 4);
+        hmw(b2, memory, 4, 4);
+        Assert.True(hmv(memory, b1) == null);
+        CBitmap* old = hmv(memory, b2);
+        Assert.True(hmu((CGdiObject*)old) == hmu((CGdiObject*)b1));
+        Assert.True(hmu((CGdiObject*)hmv(memory, old)) == hmu((CGdiObject*)b2));
     }
 }
