@@ -9,7 +9,7 @@ internal static unsafe partial class Module1
 	const int ViewDashOffset = 880;
 	const int ViewHitOffset = 888;
 	const int ViewPageOffset = 892;
-	const int DocEditTargetOffset = 1364;
+	const int DocEditTargetOffset = 2028;
 	const int DocMapOffset = 1288;
 	const int DocDrawCountOffset = 1944;
 	const int SokutenZokuseiSize = 88;
@@ -162,6 +162,9 @@ internal static unsafe partial class Module1
 	internal static CRuntimeClass* gca() => RecordClass(26, "CTriLineZokusei", sizeof(CTriLineZokusei), (delegate*<CTriLineZokusei*, CArchive*, uint, void>)&CTriLineZokusei_Serialize);
 	internal static CRuntimeClass* gcf() => RecordClass(27, "CTriLine", sizeof(CTriLine), (delegate*<CTriLine*, CArchive*, uint, void>)&CTriLine_Serialize);
 
+	/// <summary>
+	/// The kind being edited is kept in its own slot, doc+2028, after the document's last member.
+	/// </summary>
 	internal static void DocSetEditTarget(CMild_WinDoc* doc, int target)
 	{
 		*(int*)At(doc, DocEditTargetOffset) = target;

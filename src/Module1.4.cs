@@ -794,7 +794,7 @@ internal static unsafe partial class Module1
 
 	internal static void* DocumentAdapterGetHandle(CDocument.CDocumentAdapter* adapter)
 	{
-		return *(void**)At(adapter, 8);
+		return (void*)*(int*)At(adapter, 8);
 	}
 
 	internal static int DocumentIsModified(CDocument* doc)

@@ -436,7 +436,7 @@ internal unsafe partial class Module1
 
     internal static unsafe HINSTANCE__* hxv(ATL.CAtlBaseModule* module)
     {
-        return *(HINSTANCE__**)((byte*)module + 4);
+        return (HINSTANCE__*)*(int*)((byte*)module + 4);
     }
 
     internal static unsafe void* hxy(ATL.CWin32Heap* heap, uint nBytes)

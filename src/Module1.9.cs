@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 // created by OperatorNew((uint)sizeof(T)) and read at fixed byte offsets.
 [StructLayout(LayoutKind.Sequential, Size = 176)] public struct CMild_WinApp { }
 [StructLayout(LayoutKind.Sequential, Size = 216)] public struct CMainFrame { }
-[StructLayout(LayoutKind.Sequential, Size = 2028)] public struct CMild_WinDoc { }
+[StructLayout(LayoutKind.Sequential, Size = 2032)] public struct CMild_WinDoc { }
 [StructLayout(LayoutKind.Sequential, Size = 968)] public struct CMild_WinView { }
 [StructLayout(LayoutKind.Sequential, Size = 168)] public struct CGamen { }
 [StructLayout(LayoutKind.Sequential, Size = 168)] public struct CKaku_Idou { }

@@ -16,7 +16,7 @@ public static unsafe class Win32
         public int Parent, Id, Check, Selection = -1, SelStart, SelEnd, Width, Height, X, Y;
         public int RangeLow, RangeHigh = 100, Step = 10, Position, Invalidated, DefaultCalls, ImageList;
         public bool Enabled = true, Visible, ReadOnly, Zoomed, AcceptsFiles;
-        public string Text = "", Class = "";
+        public string Text = "";
     }
 
     public sealed class Menu
@@ -107,7 +107,9 @@ public static unsafe class Win32
             return 0;
         }
         int previous;
-        if (message == 0x402 && w.Class == "ComboBoxEx32") // CBEM_SETIMAGELIST, where PBM_SETPOS shares the number
+        // CBEM_SETIMAGELIST: PBM_SETPOS shares the number but carries no lParam, so an image list
+        // given or held marks a combo box
+        if (message == 0x402 && (imageLists.ContainsKey(lParam) || w.ImageList != 0))
         {
             previous = w.ImageList;
             w.ImageList = lParam;
@@ -153,12 +155,20 @@ public static unsafe class Win32
                 previous = w.Step;
                 w.Step = (int)wParam;
                 return previous;
-            case 1029: // PBM_STEPIT: past the upper end the bar starts over from the lower one
+            case 1029: // PBM_STEPIT: past either end the position wraps round the range
                 previous = w.Position;
                 w.Position += w.Step;
-                if (w.Position > w.RangeHigh)
+                if (w.RangeLow == w.RangeHigh)
                 {
-                    w.Position = w.RangeLow + (w.Position - w.RangeHigh);
+                    w.Position = w.RangeLow;
+                }
+                else if (w.Position > w.RangeHigh)
+                {
+                    w.Position = (w.Position - w.RangeLow) % (w.RangeHigh - w.RangeLow) + w.RangeLow;
+                }
+                else if (w.Position < w.RangeLow)
+                {
+                    w.Position = (w.Position - w.RangeLow) % (w.RangeHigh - w.RangeLow) + w.RangeHigh;
                 }
                 return previous;
             case 1030: // PBM_SETRANGE32
@@ -294,7 +304,7 @@ public static unsafe class Win32
     }
 
     /// <summary>The index of an item, by position (MF_BYPOSITION) or by command id, made on first
-    /// use by id (but not to be deleted) since the menu resources are not part of the source.</summary>
+    /// use by id when it is modified, since the menu resources are not part of the source.</summary>
     static int ItemIndex(Menu m, uint item, uint flags, bool make = true)
     {
         if ((flags & 0x400) != 0)
@@ -345,7 +355,7 @@ public static unsafe class Win32
     public static int EnableMenuItem(int hmenu, uint item, uint enable)
     {
         Menu m = MenuOf(hmenu);
-        int index = m == null ? -1 : ItemIndex(m, item, enable);
+        int index = m == null ? -1 : ItemIndex(m, item, enable, false);
         if (index < 0)
         {
             return -1;
@@ -638,7 +648,7 @@ public static unsafe class Win32
     public static int VariantCopy(tagVARIANT* dest, tagVARIANT* source)
     {
         short vt = *(short*)source;
-        if (vt > 20 && vt != 0x4000)
+        if (vt is < 0 or 15 or > 23 and not 36 and not 0x4000)
         {
             return unchecked((int)0x80020008);
         }

@@ -25,7 +25,8 @@ public unsafe class CloseJobTests : Start
         return c;
     }
 
-    // Ten tables of count slots; Ltype's and Vkanji's records hold a string.
+    // Ten tables of count slots, each record made by its constructor where it has one;
+    // Ltype's, Layer's and Vkanji's records hold a string.
     static void Tables(CMild_WinDoc* doc, int count)
     {
         *(int*)At(doc, 1944) = count;
@@ -36,8 +37,17 @@ public unsafe class CloseJobTests : Start
         {
             *(int*)(Ltype + i * 4) = New(28);
             Text(*(int*)(Ltype + i * 4) + 24, "dash");
+            *(int*)(Layer + i * 4) = New(20);
+            Text(*(int*)(Layer + i * 4) + 16, "sea");
+            *(int*)(Dline + i * 4) = (int)htt((CDline*)New(40));
+            *(int*)(Plline + i * 4) = (int)htv((CPlline*)New(32));
+            *(int*)(Aploff + i * 4) = (int)htx((CAploff*)New(32));
+            *(int*)(Delips + i * 4) = (int)htz((CDelips*)New(64));
+            *(int*)(Gcir + i * 4) = (int)hub((CGcir*)New(56));
+            *(int*)(Arohd + i * 4) = (int)hud((CArohd*)New(56));
             *(int*)(Vkanji + i * 4) = New(56);
             Text(*(int*)(Vkanji + i * 4) + 32, "note");
+            *(int*)(Jun + i * 4) = (int)huh((CJun*)New(8));
         }
         *(int*)At(doc, 1948) = New(40);
         *(int*)At(doc, 2024) = New(40);
@@ -74,10 +84,10 @@ public unsafe class CloseJobTests : Start
         *(int*)At(doc, 1820) = 4;
         CTriLine_Alloc((CTriLine*)At(doc, 1816));
         *(float*)At(doc, 1892) = 1.5f;
-        // members 11, tables 24 (10 arrays, 6 records, 6 strings, 2 buffers), hnm's 7 + 1
-        Assert.Equal(held + 43, CRuntime.HeapBlockCount);
+        // members 11, tables 51 (10 arrays, 30 records, 9 strings, 2 buffers), hnm's 7 + 1
+        Assert.Equal(held + 70, CRuntime.HeapBlockCount);
         DocDestroyMembers(doc);
-        Assert.Equal(held + 32, CRuntime.HeapBlockCount);
+        Assert.Equal(held + 59, CRuntime.HeapBlockCount);
         hqe(doc);
         hnm(doc);
         hnm(doc);
@@ -97,6 +107,12 @@ public unsafe class CloseJobTests : Start
         Assert.Equal(20, hlr(bar));
         Assert.Equal(30, hoc(bar, 5));
         Assert.Equal(35, hls(bar));
+        hlt(bar, 390);                          // past the high end and below the low end: wraps
+        hlr(bar);
+        Assert.Equal(25, hls(bar));
+        hlt(bar, -40);
+        hlr(bar);
+        Assert.Equal(185, hls(bar));
 
         CRect* rect = (CRect*)New(16);
         int* e = (int*)rect;
@@ -113,10 +129,10 @@ public unsafe class CloseJobTests : Start
     public void TheDrawingTablesAreFreedOnlyWhileCounted()
     {
         int held = CRuntime.HeapBlockCount;
-        Tables(Doc, 1); // 10 arrays, 2 records, 2 strings, 2 buffers
+        Tables(Doc, 1); // 10 arrays, 10 records, 3 strings, 2 buffers
         *(int*)At(Doc, 1944) = 0;
         hqe(Doc);
-        Assert.Equal(held + 16, CRuntime.HeapBlockCount);
+        Assert.Equal(held + 25, CRuntime.HeapBlockCount);
         *(int*)At(Doc, 1944) = 1;
         hqe(Doc);
         Assert.Equal(held, CRuntime.HeapBlockCount);
@@ -206,7 +222,8 @@ public unsafe class CloseJobTests : Start
         CMenu* sub = hmc(menu, 0);
         Assert.Equal(1, hmb(sub, 200, 0, 201, Ansi("Item")));
         Assert.Equal((201u, "Item", 0u), Win32.MenuItems((int)hmm(sub)).Items[0]);
-        Assert.Equal((0u, 1u), (hmn(sub, 201, 1), hmn(sub, 201, 0)));
+        Assert.Equal((0u, 1u, uint.MaxValue), (hmn(sub, 201, 1), hmn(sub, 201, 0), hmn(sub, 202, 0)));
+        Assert.Single(Win32.MenuItems((int)hmm(sub)).Items);
         Assert.Equal((1, 0), (MenuDeleteItem(sub, 0, 0x400), MenuDeleteItem(sub, 0, 0x400)));
 
         CImageList* list = (CImageList*)New(8);
@@ -215,7 +232,6 @@ public unsafe class CloseJobTests : Start
         Mfc.fov(bitmap, 173);
         Assert.Equal((0, 1, -1), (hwk(list, bitmap, 0xFF00FF), hwk(list, bitmap, 0), hwk(list, (CBitmap*)New(8), 0)));
         CComboBoxEx* combo = Control<CComboBoxEx>(0, 8);
-        W(combo).Class = "ComboBoxEx32";
         Assert.True(hwj(combo, list) == null && hwi(hwj(combo, null)) == hwi(list) && hwi(null) == null);
     }
 

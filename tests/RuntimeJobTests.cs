@@ -133,7 +133,11 @@ public unsafe class RuntimeJobTests : Start
         Assert.Equal(8, *(short*)v2);
         Assert.NotEqual(((int*)v1)[2], ((int*)v2)[2]);
         Assert.Equal(3u, Win32.SysStringByteLen((char*)((int*)v2)[2]));
-        *(short*)v1 = 99;
+        *(short*)v1 = 22;                  // VT_INT
+        ((int*)v1)[2] = -17;
+        hzp(v2, v1);
+        Assert.Equal(-17, ((int*)v2)[2]);
+        *(short*)v1 = 15;
         Assert.Equal(unchecked((int)0x80020008), Assert.Throws<Mfc.CAtlException>(() => hzp(v2, v1)).Cause);
         Assert.Equal(10, *(short*)v2);
         Assert.Equal(unchecked((int)0x80020008), ((int*)v2)[2]);
@@ -207,6 +211,11 @@ public unsafe class RuntimeJobTests : Start
         hxz((ATL.CWin32Heap*)heap, p);
         hxz((ATL.CWin32Heap*)heap, null);
         Assert.Equal(0u, CRuntime.BlockSize(p));
+
+        int* module = N(28);               // instance and resource handles; an adapter's handle, a neighbour
+        module[1] = module[2] = 0x400000;
+        (module[5], module[6]) = (0x5A5A, 0x401234);
+        Assert.Equal((0x400000L, 0x5A5AL), ((long)hxv((ATL.CAtlBaseModule*)module), (long)DocumentAdapterGetHandle((CDocument.CDocumentAdapter*)(module + 3))));
 
         int* mgr = N(28);
         Assert.Equal((int)mgr + 8, (int)iaz((ATL.CAtlStringMgr*)mgr));

@@ -51,11 +51,11 @@ public unsafe class ViewJobTests : Start
         Assert.Equal(-1, *(int*)(V + 360));
         Assert.Equal(2, W.Invalidated);
 
-        *(int*)(D + 1364) = 5;
+        *(int*)(D + 2028) = 5;
         ViewEnterMode50(View);
         Assert.Equal(-1, *(int*)(V + 440));
         Assert.Equal(-1, *(int*)(V + 444));
-        Assert.Equal(0, *(int*)(D + 1364));
+        Assert.Equal(0, *(int*)(D + 2028));
         ViewEnterMode10(View);
         ViewEnterMode20(View);
         Assert.Equal(20, *(int*)(V + 352));
@@ -128,9 +128,9 @@ public unsafe class ViewJobTests : Start
         Assert.Equal(107, *(int*)(V + 352));
 
         ViewEnterMode70(View);
-        Assert.Equal(7, *(int*)(D + 1364));
+        Assert.Equal(7, *(int*)(D + 2028));
         ViewEnterMode71(View);
-        Assert.Equal(6, *(int*)(D + 1364));
+        Assert.Equal(6, *(int*)(D + 2028));
 
         *(int*)(V + 440) = 4;
         *(int*)(V + 460) = 4;
@@ -231,7 +231,7 @@ public unsafe class ViewJobTests : Start
         CDigitalMap_SetState1(map, 0, 2);
         CDigitalMap_SetState0(map, 1, 2);
         CDigitalMap_SetState1(map, 2, 2);
-        *(int*)(D + 1364) = 1;
+        *(int*)(D + 2028) = 1;
         hlo(View);
         Assert.Equal((1, 2, 1), (CDigitalMap_GetState1(map, 0), CDigitalMap_GetState0(map, 1), CDigitalMap_GetState1(map, 2)));
         CDigitalMap_SetState1(map, 2, 2);
