@@ -344,7 +344,7 @@ internal partial class Module1
         CObject_Serialize((CObject*)a, archive);
         if (ArchiveIsStoring(archive) == 0)
         {
-            a->wNum = a->cntNow / a->cnt * a->cnt + a->cnt;
+            a->wNum = a->cnt == 0 ? 0 : a->cntNow / a->cnt * a->cnt + a->cnt;
             CAveArea_FreeLine(a);
             CAveArea_AllocBuffer(a);
             CAveArea_RemoveAll(a);

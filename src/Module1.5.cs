@@ -531,8 +531,8 @@ internal partial class Module1
         int cellTotal = CDigitalMap_GetGtNum(map);
         int startRow, startCol, rowStep, colStep;
         // A sw of 0, 1 or 2 picks its own flag setter and offset fields. Any other value falls
-        // through to the last branch. Every flag in the map is cleared to 0 before the chosen grid
-        // points are set to 1.
+        // through to the last branch. The chosen kind's flag is cleared to 0 in every cell before
+        // the chosen grid points are set to 1.
         if (sw == 0)
         {
             for (var i = 0; i < cellTotal; ++i)
@@ -545,8 +545,7 @@ internal partial class Module1
             // example, 25.0 / 10.0 + 0.501 = 3.001, which floors to 3.
             startRow = (int)Math.Floor(*(float*)((byte*)doc + 848) / cellSize + 0.501);
             startCol = (int)Math.Floor(*(float*)((byte*)doc + 844) / cellSize + 0.501);
-            // A step that rounds to 0 or below stops the loops below from advancing. Callers must
-            // keep each spacing at least about half a cell.
+            // A spacing under about half a cell rounds to a step of 0, and then nothing is marked.
             rowStep = (int)Math.Floor(*(double*)((byte*)doc + 856) / cellSize + 0.501);
             colStep = (int)Math.Floor(*(double*)((byte*)doc + 864) / cellSize + 0.501);
         }
@@ -585,6 +584,11 @@ internal partial class Module1
             startCol = (int)Math.Floor(*(float*)((byte*)doc + 876) / cellSize + 0.501);
             rowStep = (int)Math.Floor(*(double*)((byte*)doc + 888) / cellSize + 0.501);
             colStep = (int)Math.Floor(*(double*)((byte*)doc + 896) / cellSize + 0.501);
+        }
+
+        if (rowStep <= 0 || colStep <= 0)
+        {
+            return;
         }
 
         // The grid is marked outward from (startRow, startCol) in four quadrants: rows going up

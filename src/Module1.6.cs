@@ -529,7 +529,7 @@ internal unsafe partial class Module1
                 break;
             }
         }
-        b = 1;
+        b = *cntp > 0 ? 1 : 0;
         a = 1;
         while (a < *cntp)
         {

@@ -549,8 +549,7 @@ internal unsafe partial class Module1
 	internal static bool IsSameString(ATL.cv* str1, ATL.cv* str2)
 	{
 		int num;
-		// The result is true when iou returns nonzero. Its sense as equal or unequal depends on
-		// iou.
+		// The result is true when StringCompare returns nonzero, that is, when the strings differ.
 		if (StringCompare(str1, ilt((ATL.df*)str2)) != 0)
 		{
 			num = 1;

@@ -132,6 +132,15 @@ public unsafe class ArchiveJobTests
         Assert.Equal((9, 0, 0), (a->wNum, a->cntNow, CAveArea_GetCount(a)));
         Assert.Equal(0, (int)CAveArea_GetHeadPosition(a));
         Assert.NotEqual(0, a->pline);
+
+        var ms = new MemoryStream();
+        CArchive* w = Archive(ms, 0);
+        Mfc.ArchiveWriteUShort(w, 0xFFFF); Mfc.ArchiveWriteUShort(w, 4); Mfc.ArchiveWriteUShort(w, 8);
+        fixed (byte* n = Encoding.ASCII.GetBytes("CAveArea")) Mfc.ArchiveWrite(w, n, 8);
+        ms.Position = 0;
+        int slot = 0;
+        fxc(Archive(ms, 1), (CAveArea**)&slot);  // made afresh, with no window size yet
+        Assert.Equal((0, 0), (((CAveArea*)slot)->wNum, CAveArea_GetCount((CAveArea*)slot)));
     }
 
     [Fact]

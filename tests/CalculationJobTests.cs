@@ -100,6 +100,9 @@ public unsafe class CalculationJobTests : Start
         Assert.Equal(3, search_point2(3, 0, xs, ys, cnt));
         Assert.Equal(5, search_point2(5, 2, xs, ys, cnt));
         Assert.Equal(4, search_point2(4, 4, xs, ys, cnt)); // absent: the last index tried
+        cnt = 0;
+        sort_xy(xs, ys, &cnt);
+        Assert.Equal(0, cnt);
 
         // samples out of order: sorted 0:-1, 10:-2, 20:-3, 30:-4
         double* px = (double*)CRuntime.OperatorNew(4 * 8), ph = (double*)CRuntime.OperatorNew(4 * 8);

@@ -78,6 +78,9 @@ public unsafe class EditJobTests : Start
         Spacing(844, 10, 10, 20, 20); // start cell 1, step 2: rows 1 3, columns 1 3 5
         hob(Doc, 0);
         Assert.Equal("7 9 11 19 21 23 ", Marked(map, 1));
+        Spacing(844, 10, 10, 4, 20);            // under half a cell: no step, nothing marked
+        hob(Doc, 0);
+        Assert.Equal("", Marked(map, 1));
     }
 
     [Fact]
