@@ -441,20 +441,17 @@ internal static unsafe partial class Module1
 		}
 		double length = sqrt((xb - xa) * (xb - xa) + (yb - ya) * (yb - ya));
 		double phase = *(double*)At(view, ViewDashOffset);
-		double at = 0d;
-		while (at < length)
+		// Dash k starts k whole dashes and gaps after the pattern's start before this segment.
+		double first = -(phase % (dash + gap));
+		for (int k = 0; first + k * (dash + gap) < length; k++)
 		{
-			double inPattern = (phase + at) % (dash + gap);
-			double end = inPattern < dash ? at + dash - inPattern : at + dash + gap - inPattern;
-			if (end > length)
+			double at = first + k * (dash + gap);
+			double start = at < 0d ? 0d : at;
+			double end = at + dash > length ? length : at + dash;
+			if (start < end)
 			{
-				end = length;
+				hpg(view, xa + (xb - xa) * start / length, ya + (yb - ya) * start / length, xa + (xb - xa) * end / length, ya + (yb - ya) * end / length, page, lyno, ltno, pDC);
 			}
-			if (inPattern < dash)
-			{
-				hpg(view, xa + (xb - xa) * at / length, ya + (yb - ya) * at / length, xa + (xb - xa) * end / length, ya + (yb - ya) * end / length, page, lyno, ltno, pDC);
-			}
-			at = end;
 		}
 		*(double*)At(view, ViewDashOffset) = phase + length;
 	}

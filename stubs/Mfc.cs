@@ -741,7 +741,9 @@ public static unsafe class Mfc
     static readonly Dictionary<int, int> gdiWrappers = new Dictionary<int, int>();
 
     /// <summary>CDC::SelectGdiObject: the object that was selected before, as a CGdiObject made
-    /// from its handle (one kept per handle, CGdiObject::FromHandle); null when there was none.</summary>
+    /// from its handle (one kept per handle, CGdiObject::FromHandle); null when there was none.
+    /// The objects made for handles that have since been deleted are freed, as MFC frees its
+    /// temporary objects.</summary>
     public static CGdiObject* ird(int hdc, void* handle)
     {
         int previous = (int)SelectObject(hdc, handle);
@@ -751,6 +753,14 @@ public static unsafe class Mfc
         }
         if (!gdiWrappers.TryGetValue(previous, out int obj))
         {
+            foreach (int deleted in new List<int>(gdiWrappers.Keys))
+            {
+                if (!IsGdiObject(deleted))
+                {
+                    ild((void*)gdiWrappers[deleted]);
+                    gdiWrappers.Remove(deleted);
+                }
+            }
             obj = (int)OperatorNew((uint)sizeof(CGdiObject));
             *(int*)(obj + 4) = previous;
             gdiWrappers[previous] = obj;

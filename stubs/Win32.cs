@@ -465,8 +465,16 @@ public static unsafe class Win32
     /// <summary>A bitmap resource; its size is not known without the resource file.</summary>
     public static int LoadBitmapA(HINSTANCE__* instance, ushort id) => NewGdi(new Gdi { Kind = "bitmap", Style = id });
 
+    /// <summary>The default objects a new device context holds: a black pen, a white brush and a
+    /// one-pixel bitmap.</summary>
+    static readonly int defaultPen = NewGdi(new Gdi { Kind = "pen", Width = 1 }), defaultBrush = NewGdi(new Gdi { Kind = "brush", Color = 0xFFFFFFu }),
+        defaultBitmap = NewGdi(new Gdi { Kind = "bitmap", Width = 1, Height = 1 });
+
     /// <summary>A memory device context; a null source makes one like the screen.</summary>
-    public static HDC__* CreateCompatibleDC(HDC__* source) => (HDC__*)NewGdi(new Gdi { Kind = "dc", Width = 1024, Height = 768 });
+    public static HDC__* CreateCompatibleDC(HDC__* source) =>
+        (HDC__*)NewGdi(new Gdi { Kind = "dc", Width = 1024, Height = 768, Pen = defaultPen, Brush = defaultBrush, Bitmap = defaultBitmap });
+
+    public static bool IsGdiObject(int handle) => gdi.ContainsKey(handle);
 
     public static int DeleteObject(void* handle) => gdi.Remove((int)handle) ? 1 : 0;
 
@@ -618,9 +626,10 @@ public static unsafe class Win32
             File.Copy(FromAnsi(existing), FromAnsi(newName), failIfExists == 0);
             return 1;
         }
-        catch (IOException)
+        catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
         {
-            lastError = File.Exists(FromAnsi(existing)) ? 80 : 2; // ERROR_FILE_EXISTS, ERROR_FILE_NOT_FOUND
+            // ERROR_ACCESS_DENIED, ERROR_PATH_NOT_FOUND, ERROR_FILE_EXISTS, ERROR_FILE_NOT_FOUND
+            lastError = e is UnauthorizedAccessException ? 5 : e is DirectoryNotFoundException ? 3 : File.Exists(FromAnsi(existing)) ? 80 : 2;
             return 0;
         }
     }

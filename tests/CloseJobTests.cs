@@ -152,6 +152,8 @@ public unsafe class CloseJobTests : Start
         Assert.Equal(1, CopyFile(from, to, 1));
         Assert.Equal((0, 80u), (CopyFile(from, to, 1), Win32.GetLastError()));
         Assert.Equal((0, 2u), (CopyFile(Ansi(name + "x"), to, 0), Win32.GetLastError()));
+        Assert.Equal((0, 3u), (CopyFile(from, Ansi(Path.Combine(dir, "none", "b.mld")), 0), Win32.GetLastError()));
+        Assert.Equal((0, 5u), (CopyFile(from, Ansi(dir), 0), Win32.GetLastError()));
 
         p_df = CRuntime.fopen(to, Ansi("w"));
         Assert.Equal(0, p_close());

@@ -52,6 +52,11 @@ public unsafe class DrawingJobTests : Start
         Segment(Drawn(dc)[0], 255, 0, 500, 100, 500);
         Segment(Drawn(dc)[1], 255, 100, 500, 100, 400);
         Segment(Drawn(dc)[2], 255, 100, 400, 0, 500);
+        int hdc = *(int*)((byte*)dc + 4), blocks = CRuntime.HeapBlockCount;
+        Win32.Rectangle(hdc, 0, 0, 5, 5);
+        Assert.Equal(0u, Drawn(dc)[3].Pen);     // the DC's own black pen is back
+        for (int i = 0; i < 4; i++) hpg(View, 0, 0, 1, 1, 0, 1 + i % 2 * 2, 0, dc);
+        Assert.Equal(blocks, CRuntime.HeapBlockCount);
 
         dc = NewDc();
         hpl(View, 0, 2, 0, 0, 0, -2, 1, 0, 3, 0, dc);   // half circle of radius 2
@@ -106,6 +111,12 @@ public unsafe class DrawingJobTests : Start
             Assert.Equal(1, *(int*)((byte*)View + 856));
             hpi(View, 10, 0, 1, 1, 0, 1, 1, dc);
             hpi(View, 10, 3, 2, 0, 0, 3, 1, dc);    // csw 0: not closed
+            *(double*)type = 1; *(double*)((byte*)type + 8) = 0.1;
+            CDC* fine = NewDc();
+            hpi(View, 0, 0, 0, 0, 0, 1, 1, fine);
+            hpi(View, 10, 0, 2, 0, 0, 1, 1, fine);  // dash 1, gap 0.1: ten dashes
+            Assert.Equal(10, Drawn(fine).Count);
+            Segment(Drawn(fine)[9], 255, 99, 500, 100, 500);
         }
         finally
         {
@@ -203,9 +214,10 @@ public unsafe class DrawingJobTests : Start
         CBitmap* b1 = (CBitmap*)CRuntime.OperatorNew(8), b2 = (CBitmap*)CRuntime.OperatorNew(8);
         hmw(b1, memory, 4, 4);
         hmw(b2, memory, 4, 4);
-        Assert.True(hmv(memory, b1) == null);
+        CBitmap* initial = hmv(memory, b1);     // a new DC holds its own one-pixel bitmap
         CBitmap* old = hmv(memory, b2);
         Assert.True(hmu((CGdiObject*)old) == hmu((CGdiObject*)b1));
         Assert.True(hmu((CGdiObject*)hmv(memory, old)) == hmu((CGdiObject*)b2));
+        Assert.True(hmu((CGdiObject*)hmv(memory, initial)) == hmu((CGdiObject*)b1));
     }
 }
