@@ -58,18 +58,75 @@ public static unsafe class CRuntime
         {
             block = stack.Pop();
         }
-        else
+        else if (RegionSize - top >= rounded)
         {
-            if (RegionSize - top < rounded)
-            {
-                return null;
-            }
             block = (int)(region + top);
             top += rounded;
+        }
+        else if ((block = Reclaim(rounded)) == 0)
+        {
+            return null;
         }
         new Span<byte>((void*)block, (int)rounded).Clear();
         live[block] = rounded;
         return (void*)block;
+    }
+
+    /// <summary>When the region is used up: joins the free blocks that lie side by side, gives the
+    /// last back to the region when it ends at the top, and serves the request from the first free
+    /// block large enough, whose rest stays free, or else from the region (0 when neither has
+    /// room).</summary>
+    static int Reclaim(uint rounded)
+    {
+        var blocks = new List<(int At, uint Size)>();
+        foreach (KeyValuePair<uint, Stack<int>> pair in freed)
+        {
+            foreach (int at in pair.Value)
+            {
+                blocks.Add((at, pair.Key));
+            }
+        }
+        freed.Clear();
+        blocks.Sort();
+        var joined = new List<(int At, uint Size)>();
+        foreach ((int At, uint Size) b in blocks)
+        {
+            if (joined.Count > 0 && joined[^1].At + joined[^1].Size == b.At)
+            {
+                joined[^1] = (joined[^1].At, joined[^1].Size + b.Size);
+            }
+            else
+            {
+                joined.Add(b);
+            }
+        }
+        if (joined.Count > 0 && joined[^1].At + joined[^1].Size == (int)(region + top))
+        {
+            top -= joined[^1].Size;
+            joined.RemoveAt(joined.Count - 1);
+        }
+        int block = 0;
+        foreach ((int At, uint Size) b in joined)
+        {
+            if (block == 0 && b.Size >= rounded)
+            {
+                block = b.At;
+                if (b.Size > rounded)
+                {
+                    Release(b.At + (int)rounded, b.Size - rounded);
+                }
+            }
+            else
+            {
+                Release(b.At, b.Size);
+            }
+        }
+        if (block == 0 && RegionSize - top >= rounded)
+        {
+            block = (int)(region + top);
+            top += rounded;
+        }
+        return block;
     }
 
     /// <summary>Frees a block; freeing one that is not held is the heap corruption C would not report.</summary>
@@ -83,11 +140,16 @@ public static unsafe class CRuntime
         {
             throw new InvalidOperationException("free of a block that is not allocated: 0x" + ((int)p).ToString("X"));
         }
+        Release((int)p, size);
+    }
+
+    static void Release(int block, uint size)
+    {
         if (!freed.TryGetValue(size, out Stack<int> stack))
         {
             freed[size] = stack = new Stack<int>();
         }
-        stack.Push((int)p);
+        stack.Push(block);
     }
 
     /// <summary>The number of blocks held, so that a leak or a double free can be seen.</summary>

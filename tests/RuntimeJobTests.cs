@@ -49,6 +49,11 @@ public unsafe class RuntimeJobTests : Start
         AnsiTempBufferRelease(a);
         WideTempBufferRelease(w);
         Assert.Equal(blocks, CRuntime.HeapBlockCount);
+        for (uint i = 0; i < 300; i++)         // 300 MiB in all, a block of a new size each time
+        {
+            AnsiTempBufferInit(a, (1u << 20) + i * 16);
+            AnsiTempBufferRelease(a);
+        }
         Assert.Throws<Mfc.CMemoryException>(() => AnsiTempBufferInit(a, 0x20000000u));
         Assert.Equal(0, *(int*)a);
         Assert.Equal(Overflow, Assert.Throws<Mfc.COleException>(() => WideTempBufferInit(w, 0x80000000u)).Cause);
