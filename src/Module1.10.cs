@@ -373,7 +373,7 @@ internal static unsafe partial class Module1
 	}
 
 	/// <summary>
-	/// Deletes the pen that the line drawers keep selected between segments.
+	/// Deletes the pen that the line drawers keep, made in the colour of the last segment.
 	/// </summary>
 	internal static void ViewReleaseResources(CMild_WinView* view)
 	{
@@ -484,7 +484,7 @@ internal static unsafe partial class Module1
 
 	/// <summary>
 	/// The deleting destructors of the drawing records run the record's destructor, then free the
-	/// record when bit 1 of flags is set.
+	/// record when bit 0 (the value 1) of flags is set.
 	/// </summary>
 	static void* DeleteRecord(void* record, uint flags)
 	{
