@@ -2,7 +2,6 @@ using Xunit;
 using static Module1;
 using static CRuntime;
 
-// Issue 4, job 2.
 public unsafe class EditJobTests : Start
 {
     static byte* New(int n) => (byte*)OperatorNew((uint)n);

@@ -2,7 +2,7 @@ using System.IO;
 using Xunit;
 using static Module1;
 
-/// <summary>Job 8: the runtime helpers of Module1.4 and Module1.7, on low-heap objects.</summary>
+/// <summary>The runtime helpers (temp buffers, lists, ATL helpers), on low-heap objects.</summary>
 public unsafe class RuntimeJobTests : Start
 {
     const int Overflow = unchecked((int)0x80070216), InvalidArg = unchecked((int)0x80070057);
