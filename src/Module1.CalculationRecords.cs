@@ -215,7 +215,7 @@ internal partial class Module1
         }
         for (int i = 0; i < a->cnt; i++)
         {
-            gcl((CPointD*)(a->pcont + i * 24), archive, ver);
+            CPointD_Serialize((CPointD*)(a->pcont + i * 24), archive, ver);
         }
     }
 
@@ -291,7 +291,7 @@ internal partial class Module1
     internal static unsafe void CCalArea_Serialize(CCalArea* a, CArchive* archive, uint ver)
     {
         CObject_Serialize((CObject*)a, archive);
-        gcl((CPointD*)((byte*)a + 8), archive, ver);
+        CPointD_Serialize((CPointD*)((byte*)a + 8), archive, ver);
         if (ArchiveIsStoring(archive) != 0)
         {
             CArchive_Write(archive, a->pit);
@@ -458,7 +458,7 @@ internal partial class Module1
 
     internal static unsafe CCalValue* CCalValue_Assign(CCalValue* a, CCalValue* second)
     {
-        gco((CPointF*)((byte*)a + 4), (CPointF*)((byte*)second + 4));
+        CPointF_Assign((CPointF*)((byte*)a + 4), (CPointF*)((byte*)second + 4));
         a->pn = second->pn;
         a->h = second->h;
         a->kd = second->kd;
@@ -534,7 +534,7 @@ internal partial class Module1
 
     internal static unsafe CBndValue* CBndValue_Assign(CBndValue* a, CBndValue* second)
     {
-        gco((CPointF*)((byte*)a + 4), (CPointF*)((byte*)second + 4));
+        CPointF_Assign((CPointF*)((byte*)a + 4), (CPointF*)((byte*)second + 4));
         a->pn = second->pn;
         a->htbl = second->htbl;
         a->kt = second->kt;
@@ -988,7 +988,7 @@ internal partial class Module1
 
     internal static unsafe CContPoint* CContPoint_Assign(CContPoint* a, CContPoint* second)
     {
-        gco((CPointF*)((byte*)a + 4), (CPointF*)((byte*)second + 4));
+        CPointF_Assign((CPointF*)((byte*)a + 4), (CPointF*)((byte*)second + 4));
         a->atr1 = second->atr1;
         a->atr2 = second->atr2;
         a->atr3 = second->atr3;
@@ -998,7 +998,7 @@ internal partial class Module1
     internal static unsafe void CContPoint_Serialize(CContPoint* a, CArchive* archive, uint ver)
     {
         CObject_Serialize((CObject*)a, archive);
-        gcp((CPointF*)((byte*)a + 4), archive, ver);
+        CPointF_Serialize((CPointF*)((byte*)a + 4), archive, ver);
     }
 
     internal static unsafe int CContPolyLine_GetCount(CContPolyLine* a)
@@ -1397,7 +1397,7 @@ internal partial class Module1
     /// The cell of grid point (row, col). The map keeps its column count in the int at offset 44,
     /// between strbuf and minkoudo.
     /// </summary>
-    internal static unsafe int gnx(CDigitalMap* a, int row, int col)
+    internal static unsafe int CDigitalMap_GetCellIndex(CDigitalMap* a, int row, int col)
     {
         return row * *(int*)((byte*)a + 44) + col;
     }
@@ -1444,7 +1444,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void guo(CTriLine* a)
+    internal static unsafe void CTriLine_Free(CTriLine* a)
     {
         if (a->pzokusei != 0)
         {

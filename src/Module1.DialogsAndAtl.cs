@@ -5,7 +5,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Layout: six doubles in bytes 0-47, then IC and PNO as ints at 48 and 52.
     /// </summary>
-    internal static unsafe CGcir* hub(CGcir* circle, double XS, double YS, double XC, double YC, double XE, double YE, int IC, int PNO)
+    internal static unsafe CGcir* CGcir_Construct(CGcir* circle, double XS, double YS, double XC, double YC, double XE, double YE, int IC, int PNO)
     {
         double* coords = (double*)circle;
         coords[0] = XS;
@@ -20,14 +20,14 @@ internal unsafe partial class Module1
         return circle;
     }
 
-    internal static unsafe void huc(CGcir* circle)
+    internal static unsafe void CGcir_Destruct(CGcir* circle)
     {
     }
 
     /// <summary>
     /// Zeroes the same layout: six doubles, then two ints from offset 48.
     /// </summary>
-    internal static unsafe CArohd* hud(CArohd* arrow)
+    internal static unsafe CArohd* CArohd_Construct(CArohd* arrow)
     {
         double* coords = (double*)arrow;
         coords[0] = 0d;
@@ -43,7 +43,7 @@ internal unsafe partial class Module1
         return arrow;
     }
 
-    internal static unsafe CArohd* hud(CArohd* arrow, double XA, double YA, double XB, double YB, double AL, double AW, int IC, int PNO)
+    internal static unsafe CArohd* CArohd_Construct(CArohd* arrow, double XA, double YA, double XB, double YB, double AL, double AW, int IC, int PNO)
     {
         double* coords = (double*)arrow;
         coords[0] = XA;
@@ -58,16 +58,16 @@ internal unsafe partial class Module1
         return arrow;
     }
 
-    internal static unsafe void hue(CArohd* arrow)
+    internal static unsafe void CArohd_Destruct(CArohd* arrow)
     {
     }
 
-    internal static unsafe void hug(CVkanji* text)
+    internal static unsafe void CVkanji_Destruct(CVkanji* text)
     {
-        ilr((ATL.cv*)((byte*)text + 32));
+        StringDestruct((ATL.CString*)((byte*)text + 32));
     }
 
-    internal static unsafe CJun* huh(CJun* order)
+    internal static unsafe CJun* CJun_Construct(CJun* order)
     {
         int* fields = (int*)order;
         fields[0] = 0;
@@ -75,7 +75,7 @@ internal unsafe partial class Module1
         return order;
     }
 
-    internal static unsafe CJun* huh(CJun* order, int CMDKIND, int CMDNUM)
+    internal static unsafe CJun* CJun_Construct(CJun* order, int CMDKIND, int CMDNUM)
     {
         int* fields = (int*)order;
         fields[0] = CMDKIND;
@@ -83,7 +83,7 @@ internal unsafe partial class Module1
         return order;
     }
 
-    internal static unsafe void hui(CJun* order)
+    internal static unsafe void CJun_Destruct(CJun* order)
     {
     }
 
@@ -213,15 +213,15 @@ internal unsafe partial class Module1
         return 0;
     }
 
-    internal static unsafe void hul(CPrgrsDlg* dialog, CDataExchange* pDX)
+    internal static unsafe void CPrgrsDlg_DoDataExchange(CPrgrsDlg* dialog, CDataExchange* pDX)
     {
-        fnc((CWnd*)dialog, pDX);
+        WndDoDataExchange((CWnd*)dialog, pDX);
         DDX_Control(pDX, 1079, (CWnd*)((byte*)dialog + 176));
     }
 
-    internal static unsafe AFX_MSGMAP* hum(CPrgrsDlg* dialog)
+    internal static unsafe AFX_MSGMAP* CPrgrsDlg_GetMessageMap(CPrgrsDlg* dialog)
     {
-        return hun();
+        return CPrgrsDlg_GetThisMessageMap();
     }
 
     internal static unsafe ATL.IAtlStringMgr* hus()
@@ -252,13 +252,13 @@ internal unsafe partial class Module1
         return (sbyte*)*(int*)((byte*)AfxGetModuleState() + 16);
     }
 
-    internal static unsafe long huz(ATL.CTimeSpan* span)
+    internal static unsafe long TimeSpanGetDays(ATL.CTimeSpan* span)
     {
         // seconds per day
         return *(long*)span / 86400L;
     }
 
-    internal static unsafe ATL.CTimeSpan* hva(ATL.CTimeSpan* span, long time)
+    internal static unsafe ATL.CTimeSpan* TimeSpanInit(ATL.CTimeSpan* span, long time)
     {
         *(long*)span = time;
         return span;
@@ -270,47 +270,47 @@ internal unsafe partial class Module1
         return time;
     }
 
-    internal static unsafe bool hcs(ATL.cv* str1, ATL.cv* str2)
+    internal static unsafe bool StringEqualsString(ATL.CString* str1, ATL.CString* str2)
     {
-        return StringCompare(str1, ilt((ATL.df*)str2)) == 0;
+        return StringCompare(str1, StringGetString((ATL.CSimpleString*)str2)) == 0;
     }
 
-    internal static unsafe ATL.CTimeSpan* hva(ATL.CTimeSpan* span, int lDays, int nHours, int nMins, int nSecs)
+    internal static unsafe ATL.CTimeSpan* TimeSpanInit(ATL.CTimeSpan* span, int lDays, int nHours, int nMins, int nSecs)
     {
         *(long*)span = nSecs + (nMins + (nHours + lDays * 24L) * 60L) * 60L;
         return span;
     }
 
-    internal static unsafe long hvg(ATL.CTimeSpan* span)
+    internal static unsafe long TimeSpanGetTotalSeconds(ATL.CTimeSpan* span)
     {
         return *(long*)span;
     }
 
-    internal static unsafe void hvk(CSen_Edit* dialog, CDataExchange* pDX)
+    internal static unsafe void CSen_Edit_DoDataExchange(CSen_Edit* dialog, CDataExchange* pDX)
     {
-        fnc((CWnd*)dialog, pDX);
+        WndDoDataExchange((CWnd*)dialog, pDX);
         double* senDouble = (double*)((byte*)dialog + 176);
         DDX_Text(pDX, 1005, senDouble);
         // The value must lie in 0 to 1, or the exchange fails when saving.
         DDV_MinMaxDouble(pDX, senDouble, 0d, 1d);
     }
 
-    internal static unsafe AFX_MSGMAP* hvl(CSen_Edit* dialog)
+    internal static unsafe AFX_MSGMAP* CSen_Edit_GetMessageMap(CSen_Edit* dialog)
     {
-        return hvm();
+        return CSen_Edit_GetThisMessageMap();
     }
 
-    internal static unsafe int hvn(CSen_Edit* dialog)
+    internal static unsafe int CSen_Edit_OnInitDialog(CSen_Edit* dialog)
     {
-        ilo((CDialog*)dialog);
-        hvo(dialog);
+        DialogOnInitDialog((CDialog*)dialog);
+        CSen_Edit_SelectAllEdit1005(dialog);
         return 1;
     }
 
-    internal static unsafe void hvr(CSen_settei* dialog, CDataExchange* pDX)
+    internal static unsafe void CSen_settei_DoDataExchange(CSen_settei* dialog, CDataExchange* pDX)
     {
         byte* fields = (byte*)dialog;
-        fnc((CWnd*)dialog, pDX);
+        WndDoDataExchange((CWnd*)dialog, pDX);
 
         // Each combo control is 128 bytes apart starting at offset 192; the order of IDs fixes
         // which field each control binds to.
@@ -340,18 +340,18 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe AFX_MSGMAP* hvs(CSen_settei* dialog)
+    internal static unsafe AFX_MSGMAP* CSen_settei_GetMessageMap(CSen_settei* dialog)
     {
-        return hvt();
+        return CSen_settei_GetThisMessageMap();
     }
 
-    internal static unsafe void hvv(CSen_settei* dialog)
+    internal static unsafe void CSen_settei_Destruct(CSen_settei* dialog)
     {
-        isa((CWnd*)dialog);
-        irz((CImageList*)((byte*)dialog + 172));
+        WndOnDestroy((CWnd*)dialog);
+        ImageListDeleteImageList((CImageList*)((byte*)dialog + 172));
     }
 
-    internal static unsafe _IMAGELIST* hwi(CImageList* imageList)
+    internal static unsafe _IMAGELIST* ImageListGetSafeHandle(CImageList* imageList)
     {
         if (imageList == null)
         {
@@ -360,29 +360,29 @@ internal unsafe partial class Module1
         return (_IMAGELIST*)*(int*)((byte*)imageList + 4);
     }
 
-    internal static unsafe CImageList* hwj(CComboBoxEx* comboBox, CImageList* pImageList)
+    internal static unsafe CImageList* ComboBoxExSetImageList(CComboBoxEx* comboBox, CImageList* pImageList)
     {
         const uint CBEM_SETIMAGELIST = 0x0402;
         HWND__* hWnd = (HWND__*)*(int*)((byte*)comboBox + 32);
         // A null image list is sent as 0, which removes the list from the combo box.
         // CBEM_SETIMAGELIST returns the previous list.
-        return isc((_IMAGELIST*)SendMessage(hWnd, CBEM_SETIMAGELIST, 0u, (int)hwi(pImageList)));
+        return ImageListFromHandle((_IMAGELIST*)SendMessage(hWnd, CBEM_SETIMAGELIST, 0u, (int)ImageListGetSafeHandle(pImageList)));
     }
 
-    internal static unsafe int hwk(CImageList* imageList, CBitmap* pbmImage, uint crMask)
+    internal static unsafe int ImageListAdd(CImageList* imageList, CBitmap* pbmImage, uint crMask)
     {
         // Pixels matching crMask become transparent in the added image.
-        return ImageList_AddMasked((_IMAGELIST*)*(int*)((byte*)imageList + 4), (HBITMAP__*)hmu((CGdiObject*)pbmImage), crMask);
+        return ImageList_AddMasked((_IMAGELIST*)*(int*)((byte*)imageList + 4), (HBITMAP__*)GdiObjectGetSafeHandle((CGdiObject*)pbmImage), crMask);
     }
 
-    internal static unsafe void hwp(CSplshDlg* dialog, CDataExchange* pDX)
+    internal static unsafe void CSplshDlg_DoDataExchange(CSplshDlg* dialog, CDataExchange* pDX)
     {
-        fnc((CWnd*)dialog, pDX);
+        WndDoDataExchange((CWnd*)dialog, pDX);
     }
 
-    internal static unsafe AFX_MSGMAP* hwq(CSplshDlg* dialog)
+    internal static unsafe AFX_MSGMAP* CSplshDlg_GetMessageMap(CSplshDlg* dialog)
     {
-        return hwr();
+        return CSplshDlg_GetThisMessageMap();
     }
 
     internal static unsafe int hws(uint* piResult, uint iLeft, uint iRight)
@@ -401,7 +401,7 @@ internal unsafe partial class Module1
         return 0;
     }
 
-    internal static unsafe void hxq(uint dwExceptionCode, uint dwExceptionFlags)
+    internal static unsafe void AtlRaiseException(uint dwExceptionCode, uint dwExceptionFlags)
     {
         RaiseException(dwExceptionCode, dwExceptionFlags, 0u, null);
     }
@@ -417,34 +417,34 @@ internal unsafe partial class Module1
     {
     }
 
-    internal static unsafe int hxt(ATL.CComCriticalSection* section)
+    internal static unsafe int ComCriticalSectionInit(ATL.CComCriticalSection* section)
     {
         int hr = 0;
         // Returns S_OK on success, otherwise the last Win32 error as an HRESULT.
-        if (isf((_RTL_CRITICAL_SECTION*)section, 0u, 0u) == 0)
+        if (_AtlInitializeCriticalSectionEx((_RTL_CRITICAL_SECTION*)section, 0u, 0u) == 0)
         {
             hr = HRESULT_FROM_WIN32(GetLastError());
         }
         return hr;
     }
 
-    internal static unsafe int hxu(ATL.CComCriticalSection* section)
+    internal static unsafe int ComCriticalSectionTerm(ATL.CComCriticalSection* section)
     {
         DeleteCriticalSection((_RTL_CRITICAL_SECTION*)section);
         return 0;
     }
 
-    internal static unsafe HINSTANCE__* hxv(ATL.CAtlBaseModule* module)
+    internal static unsafe HINSTANCE__* BaseModuleGetModuleInstance(ATL.CAtlBaseModule* module)
     {
         return (HINSTANCE__*)*(int*)((byte*)module + 4);
     }
 
-    internal static unsafe void* hxy(ATL.CWin32Heap* heap, uint nBytes)
+    internal static unsafe void* Win32HeapAllocate(ATL.CWin32Heap* heap, uint nBytes)
     {
         return HeapAlloc((void*)*(int*)((byte*)heap + 4), 0u, nBytes);
     }
 
-    internal static unsafe void hxz(ATL.CWin32Heap* heap, void* p)
+    internal static unsafe void Win32HeapFree(ATL.CWin32Heap* heap, void* p)
     {
         // A null pointer is ignored.
         if (p != null)
@@ -453,44 +453,44 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe uint hyb(ATL.CWin32Heap* heap, void* p)
+    internal static unsafe uint Win32HeapGetSize(ATL.CWin32Heap* heap, void* p)
     {
         return HeapSize((void*)*(int*)((byte*)heap + 4), 0u, p);
     }
 
-    internal static unsafe ATL.js* hyd(ATL.js* target, ATL.js* lp)
+    internal static unsafe ATL.js* ComPtrAssign(ATL.js* target, ATL.js* lp)
     {
-        ibq((ATL.ne*)target, (IUnknown*)*(int*)lp);
+        AtlComPtrAssign((ATL.ne*)target, (IUnknown*)*(int*)lp);
         return target;
     }
 
-    internal static unsafe ATL.jt* hye(ATL.jt* target, ATL.jt* lp)
+    internal static unsafe ATL.jt* ComPtrCopyConstruct(ATL.jt* target, ATL.jt* lp)
     {
-        ibo((ATL.ju*)target, (IUnknown*)*(int*)lp);
+        ComPtrConstruct((ATL.CComPtr*)target, (IUnknown*)*(int*)lp);
         return target;
     }
 
-    internal static unsafe void hyf(ATL.ju* target)
+    internal static unsafe void ComPtrDestruct(ATL.CComPtr* target)
     {
-        ibn((ATL.nc*)target);
+        ComPtrBaseDestruct((ATL.CComPtrBase*)target);
     }
 
-    internal static unsafe ATL.CComBSTR* hyg(ATL.CComBSTR* target, ATL.CComBSTR* src)
+    internal static unsafe ATL.CComBSTR* ComBSTRCopyConstruct(ATL.CComBSTR* target, ATL.CComBSTR* src)
     {
-        *(int*)target = (int)hyh(src);
+        *(int*)target = (int)ComBSTRCopy(src);
         // A null source gives a null copy with no error. Only a non-null source that yields null
         // counts as out of memory.
-        if (!hyi(src) && hyi(target))
+        if (!ComBSTRIsNull(src) && ComBSTRIsNull(target))
         {
             // E_OUTOFMEMORY
-            gwv(unchecked((int)0x8007000E));
+            AtlThrowImpl(unchecked((int)0x8007000E));
         }
         return target;
     }
 
-    internal static unsafe char* hyh(ATL.CComBSTR* bstr)
+    internal static unsafe char* ComBSTRCopy(ATL.CComBSTR* bstr)
     {
-        if (hyi(bstr))
+        if (ComBSTRIsNull(bstr))
         {
             return null;
         }
@@ -506,27 +506,27 @@ internal unsafe partial class Module1
         return SysAllocStringByteLen(null, 0u);
     }
 
-    internal static unsafe bool hyi(ATL.CComBSTR* bstr)
+    internal static unsafe bool ComBSTRIsNull(ATL.CComBSTR* bstr)
     {
         return (char*)*(int*)bstr == null;
     }
 
-    internal static unsafe ATL.CComVariant* hzp(ATL.CComVariant* target, ATL.CComVariant* varSrc)
+    internal static unsafe ATL.CComVariant* ComVariantCopyConstruct(ATL.CComVariant* target, ATL.CComVariant* varSrc)
     {
         // VT_EMPTY
         *(short*)target = 0;
-        hzr(target, (tagVARIANT*)varSrc);
+        ComVariantInternalCopy(target, (tagVARIANT*)varSrc);
         return target;
     }
 
-    internal static unsafe int hzq(ATL.CComVariant* target, tagVARIANT* pSrc)
+    internal static unsafe int ComVariantCopy(ATL.CComVariant* target, tagVARIANT* pSrc)
     {
         return VariantCopy((tagVARIANT*)target, pSrc);
     }
 
-    internal static unsafe void hzr(ATL.CComVariant* target, tagVARIANT* pSrc)
+    internal static unsafe void ComVariantInternalCopy(ATL.CComVariant* target, tagVARIANT* pSrc)
     {
-        int hr = hzq(target, pSrc);
+        int hr = ComVariantCopy(target, pSrc);
 
         if (hr < 0)
         {
@@ -534,7 +534,7 @@ internal unsafe partial class Module1
             *(short*)target = 10;
             *(int*)((byte*)target + 8) = hr;
 
-            gwv(hr);
+            AtlThrowImpl(hr);
         }
     }
 
@@ -559,7 +559,7 @@ internal unsafe partial class Module1
         *(int*)data = (int)pMgr;
     }
 
-    internal static unsafe ATL.CFileTimeSpan* hzv(ATL.CFileTimeSpan* target, ATL.CFileTimeSpan* span)
+    internal static unsafe ATL.CFileTimeSpan* FileTimeSpanCopyConstruct(ATL.CFileTimeSpan* target, ATL.CFileTimeSpan* span)
     {
         *(long*)target = *(long*)span;
         return target;
@@ -572,7 +572,7 @@ internal unsafe partial class Module1
 
     internal static unsafe CArchive* hzw(CArchive* target, CArchive* arSrc)
     {
-        ilq((ATL.cv*)((byte*)target + 20));
+        StringConstruct((ATL.CString*)((byte*)target + 20));
         return target;
     }
 
@@ -581,20 +581,20 @@ internal unsafe partial class Module1
         return target;
     }
 
-    internal static unsafe ATL.CHandle* hzy(ATL.CHandle* target, ATL.CHandle* h)
+    internal static unsafe ATL.CHandle* HandleCopyConstruct(ATL.CHandle* target, ATL.CHandle* h)
     {
         *(int*)target = 0;
         // The source handle is moved, not duplicated; afterwards h holds null.
-        hzz(target, iaa(h));
+        HandleAttach(target, HandleDetach(h));
         return target;
     }
 
-    internal static unsafe void hzz(ATL.CHandle* handle, void* h)
+    internal static unsafe void HandleAttach(ATL.CHandle* handle, void* h)
     {
         *(int*)handle = (int)h;
     }
 
-    internal static unsafe void* iaa(ATL.CHandle* handle)
+    internal static unsafe void* HandleDetach(ATL.CHandle* handle)
     {
         // Moves the handle out and leaves the source null, so only one holder keeps it.
         void* h = (void*)*(int*)handle;
@@ -607,23 +607,23 @@ internal unsafe partial class Module1
         return factories;
     }
 
-    internal static unsafe ATL.CRegKey* iao(ATL.CRegKey* target, ATL.CRegKey* key)
+    internal static unsafe ATL.CRegKey* RegKeyConstruct(ATL.CRegKey* target, ATL.CRegKey* key)
     {
         *(int*)target = 0;
 
         uint samWOW64 = *(uint*)((byte*)key + 4);
         ATL.CAtlTransactionManager* transactionManager = (ATL.CAtlTransactionManager*)*(int*)((byte*)key + 8);
 
-        // samWOW64 and the transaction manager are read before iap clears them on the source and
-        // iaq zeroes them on the target, then written back, so the move keeps both.
-        iaq(target, iap(key));
+        // samWOW64 and the transaction manager are read before RegKeyDetach clears them on the source and
+        // RegKeyAttach zeroes them on the target, then written back, so the move keeps both.
+        RegKeyAttach(target, RegKeyDetach(key));
 
         *(uint*)((byte*)target + 4) = samWOW64;
         *(int*)((byte*)target + 8) = (int)transactionManager;
         return target;
     }
 
-    internal static unsafe HKEY__* iap(ATL.CRegKey* key)
+    internal static unsafe HKEY__* RegKeyDetach(ATL.CRegKey* key)
     {
         // Hands over ownership of the key. The source is left with no key and zeroed flags, so it
         // no longer refers to the key.
@@ -635,14 +635,14 @@ internal unsafe partial class Module1
         return hKey;
     }
 
-    internal static unsafe void iaq(ATL.CRegKey* key, HKEY__* hKey)
+    internal static unsafe void RegKeyAttach(ATL.CRegKey* key, HKEY__* hKey)
     {
         *(int*)key = (int)hKey;
         *(int*)((byte*)key + 4) = 0;
         *(int*)((byte*)key + 8) = 0;
     }
 
-    internal static unsafe int iar(ATL._ATL_WIN_MODULE70* pWinModule, HINSTANCE__* hInst)
+    internal static unsafe int AtlWinModuleTerm(ATL._ATL_WIN_MODULE70* pWinModule, HINSTANCE__* hInst)
     {
         // E_INVALIDARG
         const int InvalidArg = unchecked((int)0x80070057);
@@ -665,23 +665,23 @@ internal unsafe partial class Module1
             return InvalidArg;
         }
 
-        ATL.mv* atoms = (ATL.mv*)((byte*)pWinModule + 32);
-        for (int iAtom = 0; iAtom < ibl(atoms); iAtom++)
+        ATL.CSimpleArray* atoms = (ATL.CSimpleArray*)((byte*)pWinModule + 32);
+        for (int iAtom = 0; iAtom < SimpleArrayGetSize(atoms); iAtom++)
         {
             // Each stored atom is unregistered against hInst before the atom array is freed.
-            UnregisterClassA((sbyte*)*ibj(atoms, iAtom), hInst);
+            UnregisterClassA((sbyte*)*SimpleArrayGetAt(atoms, iAtom), hInst);
         }
 
-        ibk(atoms);
+        SimpleArrayRemoveAll(atoms);
 
-        hxu((ATL.CComCriticalSection*)((byte*)pWinModule + 4));
+        ComCriticalSectionTerm((ATL.CComCriticalSection*)((byte*)pWinModule + 4));
 
         *(int*)pWinModule = 0;
 
         return 0;
     }
 
-    internal static unsafe int ias(ATL._ATL_WIN_MODULE70* pWinModule)
+    internal static unsafe int AtlWinModuleInit(ATL._ATL_WIN_MODULE70* pWinModule)
     {
         // E_INVALIDARG
         const int InvalidArg = unchecked((int)0x80070057);
@@ -697,13 +697,13 @@ internal unsafe partial class Module1
 
         *(int*)((byte*)pWinModule + 28) = 0;
 
-        return hxt((ATL.CComCriticalSection*)((byte*)pWinModule + 4));
+        return ComCriticalSectionInit((ATL.CComCriticalSection*)((byte*)pWinModule + 4));
     }
 
-    internal static unsafe ATL.CStringData* iaz(ATL.CAtlStringMgr* manager)
+    internal static unsafe ATL.CStringData* AtlStringMgrGetNilString(ATL.CAtlStringMgr* manager)
     {
         ATL.CStringData* nil = (ATL.CStringData*)((byte*)manager + 8);
-        hzs(nil);
+        StringDataAddRef(nil);
         return nil;
     }
 
@@ -723,30 +723,30 @@ internal unsafe partial class Module1
         ejj = ibb();
     }
 
-    internal static unsafe li* ibh(li* target, li* cp)
+    internal static unsafe li* ComPtrCopyConstruct(li* target, li* cp)
     {
-        ibi((lu*)target, (lu*)cp);
+        ComPtrBaseCopyConstruct((lu*)target, (lu*)cp);
         return target;
     }
 
-    internal static unsafe lu* ibi(lu* target, lu* cp)
+    internal static unsafe lu* ComPtrBaseCopyConstruct(lu* target, lu* cp)
     {
         *(int*)target = *(int*)cp;
-        ibr(target);
+        ComPtrAddRef(target);
         return target;
     }
 
-    internal static unsafe ushort* ibj(ATL.mv* array, int nIndex)
+    internal static unsafe ushort* SimpleArrayGetAt(ATL.CSimpleArray* array, int nIndex)
     {
         // EXCEPTION_ARRAY_BOUNDS_EXCEEDED, EXCEPTION_NONCONTINUABLE
         if (nIndex < 0 || nIndex >= *(int*)((byte*)array + 4))
         {
-            hxq(0xC000008Cu, 1u);
+            AtlRaiseException(0xC000008Cu, 1u);
         }
         return (ushort*)*(int*)array + nIndex;
     }
 
-    internal static unsafe void ibk(ATL.mv* array)
+    internal static unsafe void SimpleArrayRemoveAll(ATL.CSimpleArray* array)
     {
         // After the free the pointer is set to null, so a second call only rezeroes size and
         // capacity.
@@ -759,12 +759,12 @@ internal unsafe partial class Module1
         *(int*)((byte*)array + 8) = 0;
     }
 
-    internal static unsafe int ibl(ATL.mv* array)
+    internal static unsafe int SimpleArrayGetSize(ATL.CSimpleArray* array)
     {
         return *(int*)((byte*)array + 4);
     }
 
-    internal static unsafe ATL.mv* ibm(ATL.mv* array)
+    internal static unsafe ATL.CSimpleArray* ibm(ATL.CSimpleArray* array)
     {
         int* fields = (int*)array;
         fields[0] = 0;
@@ -773,9 +773,9 @@ internal unsafe partial class Module1
         return array;
     }
 
-    internal static unsafe ATL.ju* ibo(ATL.ju* target, IUnknown* lp)
+    internal static unsafe ATL.CComPtr* ComPtrConstruct(ATL.CComPtr* target, IUnknown* lp)
     {
-        ibs((ATL.nc*)target, lp);
+        ComPtrBaseConstruct((ATL.CComPtrBase*)target, lp);
         return target;
     }
 
@@ -920,7 +920,7 @@ internal unsafe partial class Module1
         return 0;
     }
 
-    internal static unsafe int ict(int* ptResult, int tLeft, int tRight)
+    internal static unsafe int AtlAddInt(int* ptResult, int tLeft, int tRight)
     {
         // Same headroom test as the unsigned version, using int.MaxValue.
         if (int.MaxValue - tLeft < tRight)
@@ -933,12 +933,12 @@ internal unsafe partial class Module1
         return 0;
     }
 
-    internal static unsafe void icu(ATL.mv* array)
+    internal static unsafe void icu(ATL.CSimpleArray* array)
     {
-        ibk(array);
+        SimpleArrayRemoveAll(array);
     }
 
-    internal static int icv(int n, uint nAlign)
+    internal static int AtlAlignUp(int n, uint nAlign)
     {
         // nAlign must be a power of two for the mask to round up correctly. Examples: (13, 8)
         // gives 16 and (16, 8) stays 16.
@@ -948,69 +948,69 @@ internal unsafe partial class Module1
 
     internal static unsafe void icw(lu* target)
     {
-        ibt(target);
+        ComPtrRelease(target);
     }
 
-    internal static unsafe void icz(CSuishin* dialog, CDataExchange* pDX)
+    internal static unsafe void CSuishin_DoDataExchange(CSuishin* dialog, CDataExchange* pDX)
     {
-        fnc((CWnd*)dialog, pDX);
+        WndDoDataExchange((CWnd*)dialog, pDX);
         DDX_Text(pDX, 1032, (double*)((byte*)dialog + 176));
     }
 
-    internal static unsafe AFX_MSGMAP* ida(CSuishin* dialog)
+    internal static unsafe AFX_MSGMAP* CSuishin_GetMessageMap(CSuishin* dialog)
     {
-        return idb();
+        return CSuishin_GetThisMessageMap();
     }
 
-    internal static unsafe int idc(CSuishin* dialog)
+    internal static unsafe int CSuishin_OnInitDialog(CSuishin* dialog)
     {
-        ilo((CDialog*)dialog);
-        idd(dialog);
+        DialogOnInitDialog((CDialog*)dialog);
+        CSuishin_SelectAllEdit1032(dialog);
         return 1;
     }
 
     internal static unsafe CRuntimeClass* ide()
     {
-        return imn();
+        return DialogGetThisClass();
     }
 
-    internal static unsafe void idk(CSuishin2* dialog, CDataExchange* pDX)
+    internal static unsafe void CSuishin2_DoDataExchange(CSuishin2* dialog, CDataExchange* pDX)
     {
-        fnc((CWnd*)dialog, pDX);
+        WndDoDataExchange((CWnd*)dialog, pDX);
         DDX_Text(pDX, 1032, (double*)((byte*)dialog + 176));
     }
 
-    internal static unsafe AFX_MSGMAP* idl(CSuishin2* dialog)
+    internal static unsafe AFX_MSGMAP* CSuishin2_GetMessageMap(CSuishin2* dialog)
     {
-        return idm();
+        return CSuishin2_GetThisMessageMap();
     }
 
-    internal static unsafe int idn(CSuishin2* dialog)
+    internal static unsafe int CSuishin2_OnInitDialog(CSuishin2* dialog)
     {
-        ilo((CDialog*)dialog);
-        ido(dialog);
+        DialogOnInitDialog((CDialog*)dialog);
+        CSuishin2_SelectAllEdit1032(dialog);
         return 1;
     }
 
-    internal static unsafe void idr(CSys_Color* dialog, CDataExchange* pDX)
+    internal static unsafe void CSys_Color_DoDataExchange(CSys_Color* dialog, CDataExchange* pDX)
     {
         byte* fields = (byte*)dialog;
-        fnc((CWnd*)dialog, pDX);
+        WndDoDataExchange((CWnd*)dialog, pDX);
         DDX_Control(pDX, 1093, (CWnd*)(fields + 184));
         DDX_Control(pDX, 1092, (CWnd*)(fields + 312));
         DDX_Control(pDX, 1089, (CWnd*)(fields + 440));
         DDX_Control(pDX, 1095, (CWnd*)(fields + 568));
     }
 
-    internal static unsafe AFX_MSGMAP* ids(CSys_Color* dialog)
+    internal static unsafe AFX_MSGMAP* CSys_Color_GetMessageMap(CSys_Color* dialog)
     {
-        return idu();
+        return CSys_Color_GetThisMessageMap();
     }
 
-    internal static unsafe int idv(CSys_Color* dialog)
+    internal static unsafe int CSys_Color_OnInitDialog(CSys_Color* dialog)
     {
         byte* fields = (byte*)dialog;
-        ilo((CDialog*)dialog);
+        DialogOnInitDialog((CDialog*)dialog);
 
         // Loads the bitmap resources into the bitmap objects.
         uint[] bitmapIds = { 173u, 174u, 178u, 179u, 180u, 181u, 182u, 183u, 184u, 185u, 186u, 187u, 188u, 189u, 190u };
@@ -1018,29 +1018,29 @@ internal unsafe partial class Module1
         {
             // Each bitmap object is 8 bytes apart from offset 696, and the bitmaps are loaded in
             // the order of the ID table.
-            fov((CBitmap*)(fields + 696 + 8 * i), bitmapIds[i]);
+            BitmapLoadBitmap((CBitmap*)(fields + 696 + 8 * i), bitmapIds[i]);
         }
 
         // Four shorts stored from offset 172 are handed to the four setters in order.
         short* limits = (short*)(fields + 172);
-        iee(dialog, limits[0]);
-        ief(dialog, limits[1]);
-        ieg(dialog, limits[2]);
-        ieh(dialog, limits[3]);
+        CSys_Color_SelectCombo1093(dialog, limits[0]);
+        CSys_Color_SelectCombo1092(dialog, limits[1]);
+        CSys_Color_SelectCombo1089(dialog, limits[2]);
+        CSys_Color_SelectCombo1095(dialog, limits[3]);
 
         return 1;
     }
 
-    internal static unsafe void iek(CSys_Jikan* dialog, CDataExchange* pDX)
+    internal static unsafe void CSys_Jikan_DoDataExchange(CSys_Jikan* dialog, CDataExchange* pDX)
     {
-        fnc((CWnd*)dialog, pDX);
+        WndDoDataExchange((CWnd*)dialog, pDX);
         // Integer text at offset 176 and the combo selection index at 180.
         DDX_Text(pDX, 1028, (int*)((byte*)dialog + 176));
         DDX_CBIndex(pDX, 1107, (int*)((byte*)dialog + 180));
     }
 
-    internal static unsafe AFX_MSGMAP* iel(CSys_Jikan* dialog)
+    internal static unsafe AFX_MSGMAP* CSys_Jikan_GetMessageMap(CSys_Jikan* dialog)
     {
-        return iem();
+        return CSys_Jikan_GetThisMessageMap();
     }
 }

@@ -63,8 +63,8 @@ internal static unsafe partial class Module1
 	/// </summary>
 	internal static bool GetTabletSettings(CTablet* tablet, CPointD* pointA, CPointD* pointB, double* scale, int* setting)
 	{
-		gck(pointA, (CPointD*)tablet);
-		gck(pointB, (CPointD*)At(tablet, 24));
+		CPointD_Assign(pointA, (CPointD*)tablet);
+		CPointD_Assign(pointB, (CPointD*)At(tablet, 24));
 		*scale = *(double*)At(tablet, 48);
 		*setting = *(int*)At(tablet, 56);
 		return true;
@@ -121,7 +121,7 @@ internal static unsafe partial class Module1
 	{
 		PointList.CNode* node = (PointList.CNode*)OperatorNew((uint)sizeof(PointList.CNode));
 		*(int*)At(node, 4) = *(int*)At(list, 8);
-		gck((CPointD*)At(node, 8), newElement);
+		CPointD_Assign((CPointD*)At(node, 8), newElement);
 		if (*(int*)At(list, 8) != 0)
 		{
 			*(int*)*(int*)At(list, 8) = (int)node;
@@ -191,10 +191,10 @@ internal static unsafe partial class Module1
 	/// The length prefix is written before the characters, and the characters go out without a
 	/// terminator. A reader must take the prefix first to know how many bytes follow.
 	/// </summary>
-	internal static CArchive* ArchiveWriteString(CArchive* ar, ATL.cv* str)
+	internal static CArchive* ArchiveWriteString(CArchive* ar, ATL.CString* str)
 	{
-		AfxWriteStringLength(ar, (uint)StringGetLength((ATL.df*)str), 0);
-		ArchiveWrite(ar, (void*)ilt((ATL.df*)str), (uint)StringGetLength((ATL.df*)str));
+		AfxWriteStringLength(ar, (uint)StringGetLength((ATL.CSimpleString*)str), 0);
+		ArchiveWrite(ar, (void*)StringGetString((ATL.CSimpleString*)str), (uint)StringGetLength((ATL.CSimpleString*)str));
 		return ar;
 	}
 
@@ -593,7 +593,7 @@ internal static unsafe partial class Module1
 
 	internal static int PenCreate(CPen* pen, int nPenStyle, int nWidth, uint crColor)
 	{
-		return iln((CGdiObject*)pen, (void*)CreatePen(nPenStyle, nWidth, crColor));
+		return GdiObjectAttach((CGdiObject*)pen, (void*)CreatePen(nPenStyle, nWidth, crColor));
 	}
 
 	internal static AFX_MSGMAP* AppGetMessageMap(CMild_WinApp* app)
@@ -613,7 +613,7 @@ internal static unsafe partial class Module1
 
 	internal static void AboutDoDataExchange(CAboutDlg* dialog, CDataExchange* pDX)
 	{
-		fnc((CWnd*)dialog, pDX);
+		WndDoDataExchange((CWnd*)dialog, pDX);
 	}
 
 	internal static AFX_MSGMAP* AboutGetMessageMap(CAboutDlg* dialog)
@@ -631,7 +631,7 @@ internal static unsafe partial class Module1
 		return WinAppExitInstance((CWinApp*)app);
 	}
 
-	internal static bool StringNotEquals(ATL.cv* str1, sbyte* psz2)
+	internal static bool StringNotEquals(ATL.CString* str1, sbyte* psz2)
 	{
 		return StringCompare(str1, psz2) != 0;
 	}
@@ -685,7 +685,7 @@ internal static unsafe partial class Module1
 		return *(int*)At(app, AppRestartFlagsOffset) & 1;
 	}
 
-	internal static bool StringEquals(ATL.cv* str1, sbyte* psz2)
+	internal static bool StringEquals(ATL.CString* str1, sbyte* psz2)
 	{
 		return StringCompare(str1, psz2) == 0;
 	}
@@ -759,7 +759,7 @@ internal static unsafe partial class Module1
 	/// </summary>
 	internal static void DocSetPathName(CMild_WinDoc* doc, sbyte* lpszPathName, int bAddToMRU)
 	{
-		StringAssign((ATL.cv*)At(doc, DocPathOffset), lpszPathName);
+		StringAssign((ATL.CString*)At(doc, DocPathOffset), lpszPathName);
 		DocumentSetPathName((CDocument*)doc, lpszPathName, bAddToMRU);
 	}
 
@@ -802,14 +802,14 @@ internal static unsafe partial class Module1
 		return *(int*)At(doc, 72);
 	}
 
-	internal static ATL.cv* DocumentGetTitle(CDocument* doc)
+	internal static ATL.CString* DocumentGetTitle(CDocument* doc)
 	{
-		return (ATL.cv*)At(doc, 32);
+		return (ATL.CString*)At(doc, 32);
 	}
 
-	internal static ATL.cv* DocumentGetPathName(CDocument* doc)
+	internal static ATL.CString* DocumentGetPathName(CDocument* doc)
 	{
-		return (ATL.cv*)At(doc, 36);
+		return (ATL.CString*)At(doc, 36);
 	}
 
 	internal static int CopyFile(sbyte* lpExistingFileName, sbyte* lpNewFileName, int bFailIfExists)
@@ -868,9 +868,9 @@ internal static unsafe partial class Module1
 		if (*ViewMode(view) == 16)
 		{
 			*ViewMode(view) = 15;
-			SetCursor(hmf(AfxGetApp(), 223u));
+			SetCursor(WinAppLoadCursor(AfxGetApp(), 223u));
 		}
-		hme((CWnd*)view, nHitTest, point);
+		WndOnNcMouseMove((CWnd*)view, nHitTest, point);
 	}
 
 	/// <summary>
@@ -881,19 +881,19 @@ internal static unsafe partial class Module1
 	{
 		if (*ViewMode(view) == 10 || *ViewMode(view) == 20)
 		{
-			SetCursor(hmf(AfxGetApp(), 135u));
+			SetCursor(WinAppLoadCursor(AfxGetApp(), 135u));
 		}
 		else if (*ViewMode(view) == 15)
 		{
-			SetCursor(hmf(AfxGetApp(), 223u));
+			SetCursor(WinAppLoadCursor(AfxGetApp(), 223u));
 		}
 		else if (*ViewMode(view) == 16)
 		{
-			SetCursor(hmf(AfxGetApp(), 224u));
+			SetCursor(WinAppLoadCursor(AfxGetApp(), 224u));
 		}
 		else
 		{
-			SetCursor(hmf(AfxGetApp(), 134u));
+			SetCursor(WinAppLoadCursor(AfxGetApp(), 134u));
 		}
 		return 1;
 	}
@@ -1004,7 +1004,7 @@ internal static unsafe partial class Module1
 		if (*(int*)At(doc, DocRotatedOffset) == 0)
 		{
 			*(double*)At(doc, DocSavedAngleOffset) = *(double*)At(doc, DocViewAngleOffset);
-			gcz((CGamen*)At(view, ViewGamenOffset), -*(double*)At(doc, DocAngleOffset));
+			CGamen_SetAngle((CGamen*)At(view, ViewGamenOffset), -*(double*)At(doc, DocAngleOffset));
 			*(double*)At(doc, DocViewAngleOffset) = -*(double*)At(doc, DocAngleOffset);
 		}
 		else

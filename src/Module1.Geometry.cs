@@ -2,23 +2,23 @@ using System;
 
 internal unsafe partial class Module1
 {
-    internal static CLayer* hqi(CLayer* a, CLayer* A_0)
+    internal static CLayer* CLayer_Assign(CLayer* a, CLayer* A_0)
     {
         *(int*)a = *(int*)A_0;
         *(int*)((nint)a + 4) = *(int*)((nint)A_0 + 4);
         *(int*)((nint)a + 8) = *(int*)((nint)A_0 + 8);
         *(int*)((nint)a + 12) = *(int*)((nint)A_0 + 12);
-        imd((ATL.cv*)((nint)a + 16), (ATL.cv*)((nint)A_0 + 16));
+        StringAssignString((ATL.CString*)((nint)a + 16), (ATL.CString*)((nint)A_0 + 16));
         CLayer* b = a;
         return b;
     }
-    internal static CVkanji* hqq(CVkanji* a, CVkanji* A_0)
+    internal static CVkanji* CVkanji_Assign(CVkanji* a, CVkanji* A_0)
     {
         *(double*)a = *(double*)A_0;
         *(double*)((nint)a + 8) = *(double*)((nint)A_0 + 8);
         *(double*)((nint)a + 16) = *(double*)((nint)A_0 + 16);
         *(double*)((nint)a + 24) = *(double*)((nint)A_0 + 24);
-        imd((ATL.cv*)((nint)a + 32), (ATL.cv*)((nint)A_0 + 32));
+        StringAssignString((ATL.CString*)((nint)a + 32), (ATL.CString*)((nint)A_0 + 32));
         *(double*)((nint)a + 40) = *(double*)((nint)A_0 + 40);
         *(int*)((nint)a + 48) = *(int*)((nint)A_0 + 48);
         CVkanji* b = a;
@@ -26,7 +26,7 @@ internal unsafe partial class Module1
     }
     internal static int hqw(CFont* a, int nHeight, int nWidth, int nEscapement, int nOrientation, int nWeight, byte bItalic, byte bUnderline, byte cStrikeOut, byte nCharSet, byte nOutPrecision, byte nClipPrecision, byte nQuality, byte nPitchAndFamily, sbyte* lpszFacename)
     {
-        int b = iln((CGdiObject*)a, (void*)CreateFontA(nHeight, nWidth, nEscapement, nOrientation, nWeight, bItalic, bUnderline, cStrikeOut, nCharSet, nOutPrecision, nClipPrecision, nQuality, nPitchAndFamily, lpszFacename));
+        int b = GdiObjectAttach((CGdiObject*)a, (void*)CreateFontA(nHeight, nWidth, nEscapement, nOrientation, nWeight, bItalic, bUnderline, cStrikeOut, nCharSet, nOutPrecision, nClipPrecision, nQuality, nPitchAndFamily, lpszFacename));
         return b;
     }
     internal static uint hqy(CDC* a, int x, int y, uint crColor)
@@ -34,14 +34,14 @@ internal unsafe partial class Module1
         uint b = SetPixel(*(int*)((nint)a + 4), x, y, crColor);
         return b;
     }
-    internal static int hrb(CDC* a, tagPOINT* lpPoints, int nCount)
+    internal static int DCPolygon(CDC* a, tagPOINT* lpPoints, int nCount)
     {
         int b = Polygon(*(int*)((nint)a + 4), lpPoints, nCount);
         return b;
     }
     internal static int hrc(CBrush* a, uint crColor)
     {
-        int b = iln((CGdiObject*)a, (void*)CreateSolidBrush(crColor));
+        int b = GdiObjectAttach((CGdiObject*)a, (void*)CreateSolidBrush(crColor));
         return b;
     }
     /// <summary>
@@ -830,7 +830,7 @@ internal unsafe partial class Module1
     /// Fixed palette as GDI COLORREF (0x00BBGGRR). Index 13 follows sw, white for 0 and black
     /// otherwise; unknown indices give grey.
     /// </summary>
-    internal static uint hrg(CMild_WinView* a, int no, int sw)
+    internal static uint ViewGetPaletteColor(CMild_WinView* a, int no, int sw)
     {
         uint b;
         if (no == 1)
@@ -908,7 +908,7 @@ internal unsafe partial class Module1
     /// palette index of the band holding h, with a 0.0001 tolerance. Heights outside every band get
     /// black or white, depending on sw.
     /// </summary>
-    internal static uint hrh(CMild_WinView* a, double h, g.iz* hgrd, int sw)
+    internal static uint ViewGetHeightColor(CMild_WinView* a, double h, g.HeightBand* hgrd, int sw)
     {
         int b;
         uint c;
@@ -981,19 +981,19 @@ internal unsafe partial class Module1
         }
         else if (h > *(double*)((nint)hgrd + 16 * 0 + 8 * 0) - 0.0001 && h < *(double*)((nint)hgrd + 16 * 0 + 8) + 0.0001)
         {
-            c = hrg(a, *(short*)((nint)d + 800 + 2 * 0), sw);
+            c = ViewGetPaletteColor(a, *(short*)((nint)d + 800 + 2 * 0), sw);
         }
         else if (h > *(double*)((nint)hgrd + 16 + 8 * 0) - 0.0001 && h < *(double*)((nint)hgrd + 24) + 0.0001)
         {
-            c = hrg(a, *(short*)((nint)d + 802), sw);
+            c = ViewGetPaletteColor(a, *(short*)((nint)d + 802), sw);
         }
         else if (h > *(double*)((nint)hgrd + 16 * 2 + 8 * 0) - 0.0001 && h < *(double*)((nint)hgrd + 16 * 2 + 8) + 0.0001)
         {
-            c = hrg(a, *(short*)((nint)d + 800 + 2 * 2), sw);
+            c = ViewGetPaletteColor(a, *(short*)((nint)d + 800 + 2 * 2), sw);
         }
         else if (h > *(double*)((nint)hgrd + 16 * 3 + 8 * 0) - 0.0001 && h < *(double*)((nint)hgrd + 16 * 3 + 8) + 0.0001)
         {
-            c = hrg(a, *(short*)((nint)d + 800 + 2 * 3), sw);
+            c = ViewGetPaletteColor(a, *(short*)((nint)d + 800 + 2 * 3), sw);
         }
         else if (sw == 0)
         {
@@ -1005,7 +1005,7 @@ internal unsafe partial class Module1
         }
         return c;
     }
-    internal static void hsq(CMild_WinView* a, CDC* pDC, int cntx, int cnty, int sw)
+    internal static void ViewDrawAveAreaLines(CMild_WinView* a, CDC* pDC, int cntx, int cnty, int sw)
     {
         int b, c;
         CMild_WinDoc* d = ViewGetDocument(a);
@@ -1013,11 +1013,11 @@ internal unsafe partial class Module1
         b = 0;
         while (b < c)
         {
-            hsp(a, pDC, cntx, cnty, b, sw, 4);
+            ViewDrawAveAreaLine(a, pDC, cntx, cnty, b, sw, 4);
             b = b + 1;
         }
     }
-    internal static int hss(CDC* a, tagRECT* lpRect)
+    internal static int DCRectangle(CDC* a, tagRECT* lpRect)
     {
         int b = Rectangle(*(int*)((nint)a + 4), *(int*)lpRect, *(int*)((nint)lpRect + 4), *(int*)((nint)lpRect + 8), *(int*)((nint)lpRect + 12));
         return b;
@@ -1027,7 +1027,7 @@ internal unsafe partial class Module1
         int b = Arc(*(int*)((nint)a + 4), x1, y1, x2, y2, x3, y3, x4, y4);
         return b;
     }
-    internal static int hss(CDC* a, int x1, int y1, int x2, int y2)
+    internal static int DCRectangle(CDC* a, int x1, int y1, int x2, int y2)
     {
         int b = Rectangle(*(int*)((nint)a + 4), x1, y1, x2, y2);
         return b;
@@ -1044,33 +1044,33 @@ internal unsafe partial class Module1
     }
     internal static CRuntimeClass* hsw()
     {
-        CRuntimeClass* a = imn();
+        CRuntimeClass* a = DialogGetThisClass();
         return a;
     }
-    internal static void htc(CMojiDlg* a, CDataExchange* pDX)
+    internal static void CMojiDlg_DoDataExchange(CMojiDlg* a, CDataExchange* pDX)
     {
-        fnc((CWnd*)a, pDX);
-        DDX_Text(pDX, 1119, (ATL.cv*)((nint)a + 180));
+        WndDoDataExchange((CWnd*)a, pDX);
+        DDX_Text(pDX, 1119, (ATL.CString*)((nint)a + 180));
         DDX_Text(pDX, 1040, (double*)((nint)a + 184));
         DDX_Control(pDX, 3, (CWnd*)((nint)a + 192));
     }
-    internal static AFX_MSGMAP* htd(CMojiDlg* a)
+    internal static AFX_MSGMAP* CMojiDlg_GetMessageMap(CMojiDlg* a)
     {
-        AFX_MSGMAP* b = hte();
+        AFX_MSGMAP* b = CMojiDlg_GetThisMessageMap();
         return b;
     }
     internal static void htg(CMojiDlg* a)
     {
         CMild_WinDoc* b = ViewGetDocument((CMild_WinView*)*(int*)((nint)a + 168));
-        ilm((CWnd*)a, 1119, ilt((ATL.df*)((nint)b + 372)));
+        WndSetDlgItemText((CWnd*)a, 1119, StringGetString((ATL.CSimpleString*)((nint)b + 372)));
     }
-    internal static CPointPF* hti(CPointPF* a)
+    internal static CPointPF* CPointPF_Construct(CPointPF* a)
     {
         *(double*)a = 0;
         *(double*)((nint)a + 8) = 0;
         return a;
     }
-    internal static CPointPF* hti(CPointPF* a, double DatX, double DatY)
+    internal static CPointPF* CPointPF_Construct(CPointPF* a, double DatX, double DatY)
     {
         *(double*)a = DatX;
         *(double*)((nint)a + 8) = DatY;
@@ -1079,15 +1079,15 @@ internal unsafe partial class Module1
     internal static void htj(CPointPF* a)
     {
     }
-    internal static void htq(CLtype* a)
+    internal static void CLtype_Destruct(CLtype* a)
     {
-        ilr((ATL.cv*)((nint)a + 24));
+        StringDestruct((ATL.CString*)((nint)a + 24));
     }
-    internal static void hts(CLayer* a)
+    internal static void CLayer_Destruct(CLayer* a)
     {
-        ilr((ATL.cv*)((nint)a + 16));
+        StringDestruct((ATL.CString*)((nint)a + 16));
     }
-    internal static CDline* htt(CDline* a)
+    internal static CDline* CDline_Construct(CDline* a)
     {
         *(double*)a = 0;
         *(double*)((nint)a + 8) = 0;
@@ -1096,7 +1096,7 @@ internal unsafe partial class Module1
         *(int*)((nint)a + 32) = 0;
         return a;
     }
-    internal static CDline* htt(CDline* a, double XA, double YA, double XB, double YB, int PNO)
+    internal static CDline* CDline_Construct(CDline* a, double XA, double YA, double XB, double YB, int PNO)
     {
         *(double*)a = XA;
         *(double*)((nint)a + 8) = YA;
@@ -1105,10 +1105,10 @@ internal unsafe partial class Module1
         *(int*)((nint)a + 32) = PNO;
         return a;
     }
-    internal static void htu(CDline* a)
+    internal static void CDline_Destruct(CDline* a)
     {
     }
-    internal static CPlline* htv(CPlline* a)
+    internal static CPlline* CPlline_Construct(CPlline* a)
     {
         *(double*)a = 0;
         *(double*)((nint)a + 8) = 0;
@@ -1117,7 +1117,7 @@ internal unsafe partial class Module1
         *(int*)((nint)a + 24) = 0;
         return a;
     }
-    internal static CPlline* htv(CPlline* a, double XA, double YA, int PSW, int CSW, int PNO)
+    internal static CPlline* CPlline_Construct(CPlline* a, double XA, double YA, int PSW, int CSW, int PNO)
     {
         *(double*)a = XA;
         *(double*)((nint)a + 8) = YA;
@@ -1126,10 +1126,10 @@ internal unsafe partial class Module1
         *(int*)((nint)a + 24) = PNO;
         return a;
     }
-    internal static void htw(CPlline* a)
+    internal static void CPlline_Destruct(CPlline* a)
     {
     }
-    internal static CAploff* htx(CAploff* a)
+    internal static CAploff* CAploff_Construct(CAploff* a)
     {
         *(double*)a = 0;
         *(double*)((nint)a + 8) = 0;
@@ -1138,7 +1138,7 @@ internal unsafe partial class Module1
         *(int*)((nint)a + 28) = 0;
         return a;
     }
-    internal static CAploff* htx(CAploff* a, double XA, double YA, double R, int PK, int PNO)
+    internal static CAploff* CAploff_Construct(CAploff* a, double XA, double YA, double R, int PK, int PNO)
     {
         *(double*)a = XA;
         *(double*)((nint)a + 8) = YA;
@@ -1147,10 +1147,10 @@ internal unsafe partial class Module1
         *(int*)((nint)a + 28) = PNO;
         return a;
     }
-    internal static void hty(CAploff* a)
+    internal static void CAploff_Destruct(CAploff* a)
     {
     }
-    internal static CDelips* htz(CDelips* a)
+    internal static CDelips* CDelips_Construct(CDelips* a)
     {
         *(double*)a = 0;
         *(double*)((nint)a + 8) = 0;
@@ -1162,7 +1162,7 @@ internal unsafe partial class Module1
         *(int*)((nint)a + 56) = 0;
         return a;
     }
-    internal static CDelips* htz(CDelips* a, double XA, double YA, double A, double B, double C, double D, double E, int PNO)
+    internal static CDelips* CDelips_Construct(CDelips* a, double XA, double YA, double A, double B, double C, double D, double E, int PNO)
     {
         *(double*)a = XA;
         *(double*)((nint)a + 8) = YA;
@@ -1174,13 +1174,13 @@ internal unsafe partial class Module1
         *(int*)((nint)a + 56) = PNO;
         return a;
     }
-    internal static void hua(CDelips* a)
+    internal static void CDelips_Destruct(CDelips* a)
     {
     }
     /// <summary>
     /// Unlike the other default constructors this one sets the int at offset 48 to 1.
     /// </summary>
-    internal static CGcir* hub(CGcir* a)
+    internal static CGcir* CGcir_Construct(CGcir* a)
     {
         *(double*)a = 0;
         *(double*)((nint)a + 8) = 0;

@@ -6,7 +6,7 @@ internal unsafe partial class Module1
 	{
 		// Base exchange first, then the controls. Every offset below is a fixed field in the
 		// dialog object, and the control wrappers sit 128 bytes apart (200, 328, 456, ...).
-		fnc((CWnd*)dialog, pDX);
+		WndDoDataExchange((CWnd*)dialog, pDX);
 		DDX_Control(pDX, 1118, (CWnd*)((byte*)dialog + 200));
 		DDX_Control(pDX, 1117, (CWnd*)((byte*)dialog + 328));
 		DDX_Control(pDX, 1116, (CWnd*)((byte*)dialog + 456));
@@ -27,7 +27,7 @@ internal unsafe partial class Module1
 		DDX_Text(pDX, 1033, (double*)((byte*)dialog + 2000));
 		DDX_Radio(pDX, 1012, (int*)((byte*)dialog + 2008));
 		DDX_Text(pDX, 1015, (double*)((byte*)dialog + 2016));
-		DDX_Text(pDX, 1011, (ATL.cv*)((byte*)dialog + 2024));
+		DDX_Text(pDX, 1011, (ATL.CString*)((byte*)dialog + 2024));
 		DDX_Text(pDX, 1027, (double*)((byte*)dialog + 2032));
 		DDX_Text(pDX, 1016, (int*)((byte*)dialog + 2040));
 		// The int bound to 1016 must be in 0..30. DDV runs right after its DDX so that a failure
@@ -67,13 +67,13 @@ internal unsafe partial class Module1
 
 	internal static AFX_MSGMAP* CSys_Keisan_GetMessageMap(CSys_Keisan* dialog)
 	{
-		AFX_MSGMAP* result = ieu();
+		AFX_MSGMAP* result = CSys_Keisan_GetThisMessageMap();
 		return result;
 	}
 
 	internal static void CSys_Keisan_DisableAll(CSys_Keisan* dialog)
 	{
-		ify(dialog);
+		CSys_Keisan_ReadControls(dialog);
 		iml((CWnd*)((byte*)dialog + 1736), 0);
 		iml((CWnd*)((byte*)dialog + 1608), 0);
 		iml((CWnd*)((byte*)dialog + 1480), 0);
@@ -90,7 +90,7 @@ internal unsafe partial class Module1
 
 	internal static void CSys_Keisan_EnableBasic(CSys_Keisan* dialog)
 	{
-		ify(dialog);
+		CSys_Keisan_ReadControls(dialog);
 		iml((CWnd*)((byte*)dialog + 1736), 1);
 		iml((CWnd*)((byte*)dialog + 1608), 1);
 		iml((CWnd*)((byte*)dialog + 1480), 1);
@@ -109,7 +109,7 @@ internal unsafe partial class Module1
 
 	internal static void CSys_Keisan_EnableExtended(CSys_Keisan* dialog)
 	{
-		ify(dialog);
+		CSys_Keisan_ReadControls(dialog);
 		iml((CWnd*)((byte*)dialog + 1736), 1);
 		iml((CWnd*)((byte*)dialog + 1608), 1);
 		iml((CWnd*)((byte*)dialog + 1480), 1);
@@ -146,25 +146,25 @@ internal unsafe partial class Module1
 
 	internal static void CSys_Keisan_HideAngle(CSys_Keisan* dialog)
 	{
-		iow((CWnd*)((byte*)dialog + 1864), 0);
+		WndShowWindow((CWnd*)((byte*)dialog + 1864), 0);
 	}
 
 	internal static void CSys_Keisan_ShowAngle(CSys_Keisan* dialog)
 	{
 		// SW_SHOW is 5 and SW_HIDE is 0. Only visibility changes here; the enabled state is left
 		// alone.
-		iow((CWnd*)((byte*)dialog + 1864), 5);
+		WndShowWindow((CWnd*)((byte*)dialog + 1864), 5);
 	}
 
 	internal static void CSys_Keisan_Refresh(CSys_Keisan* dialog)
 	{
-		ify(dialog);
+		CSys_Keisan_ReadControls(dialog);
 	}
 
 	internal static void CSys_Keisan_OnChangeEdit1022(CSys_Keisan* dialog)
 	{
-		// Bails out when ilz returns zero, leaving the cached double at offset 192 unchanged.
-		if (ilz((CWnd*)dialog, 1) == 0)
+		// Bails out when WndUpdateData returns zero, leaving the cached double at offset 192 unchanged.
+		if (WndUpdateData((CWnd*)dialog, 1) == 0)
 		{
 			return;
 		}
@@ -173,7 +173,7 @@ internal unsafe partial class Module1
 
 	internal static void CSys_Keisan_OnChangeEdit1023(CSys_Keisan* dialog)
 	{
-		if (ilz((CWnd*)dialog, 1) == 0)
+		if (WndUpdateData((CWnd*)dialog, 1) == 0)
 		{
 			return;
 		}
@@ -200,7 +200,7 @@ internal unsafe partial class Module1
 
 	internal static void CSys_Zumen_DoDataExchange(CSys_Zumen* dialog, CDataExchange* pDX)
 	{
-		fnc((CWnd*)dialog, pDX);
+		WndDoDataExchange((CWnd*)dialog, pDX);
 		// Control wrappers start at 176 and are 128 bytes apart. Value fields start at 2224.
 		DDX_Control(pDX, 1022, (CWnd*)((byte*)dialog + 176));
 		DDX_Control(pDX, 1021, (CWnd*)((byte*)dialog + 304));
@@ -222,7 +222,7 @@ internal unsafe partial class Module1
 		// The double bound to 1020 is limited to 0..359.9, as in the calculation dialog.
 		DDV_MinMaxDouble(pDX, (double*)((byte*)dialog + 2224), 0d, 359.9);
 		DDX_Text(pDX, 1014, (int*)((byte*)dialog + 2232));
-		DDX_Text(pDX, 1038, (ATL.cv*)((byte*)dialog + 2236));
+		DDX_Text(pDX, 1038, (ATL.CString*)((byte*)dialog + 2236));
 		DDX_CBIndex(pDX, 1040, (int*)((byte*)dialog + 2240));
 		DDX_CBIndex(pDX, 1039, (int*)((byte*)dialog + 2244));
 		DDX_Text(pDX, 1008, (int*)((byte*)dialog + 2248));
@@ -265,15 +265,15 @@ internal unsafe partial class Module1
 
 	internal static AFX_MSGMAP* CSys_Zumen_GetMessageMap(CSys_Zumen* dialog)
 	{
-		AFX_MSGMAP* result = ige();
+		AFX_MSGMAP* result = CSys_Zumen_GetThisMessageMap();
 		return result;
 	}
 
 	internal static int CSys_Zumen_OnInitDialog(CSys_Zumen* dialog)
 	{
-		ilo((CDialog*)dialog);
+		DialogOnInitDialog((CDialog*)dialog);
 		// The enabled states come from values loaded by the base init, so this update must follow
-		// ilo.
+		// DialogOnInitDialog.
 		CSys_Zumen_UpdateControls(dialog);
 		// Returning 1 tells the framework to set the default focus.
 		int result = 1;
@@ -282,9 +282,9 @@ internal unsafe partial class Module1
 
 	internal static void CSys_Zumen_UpdateControls(CSys_Zumen* dialog)
 	{
-		igh(dialog);
-		igi(dialog);
-		igj(dialog);
+		CSys_Zumen_UpdateEdit1058(dialog);
+		CSys_Zumen_UpdateEdit1059(dialog);
+		CSys_Zumen_UpdateEdit1060(dialog);
 		// A radio index of 0 at 2288 (bound to 1042) disables the three controls from 1840 to
 		// 2096. Any other index enables them.
 		if (*(int*)((byte*)dialog + 2288) == 0)
@@ -306,13 +306,13 @@ internal unsafe partial class Module1
 		}
 		CSys_Zumen_UpdateGroup1048(dialog);
 		CSys_Zumen_UpdateGroup1068(dialog);
-		igq(dialog);
-		igr(dialog);
-		igs(dialog);
-		igt(dialog);
-		igu(dialog);
-		igv(dialog);
-		igw(dialog);
+		CSys_Zumen_UpdateEdit1066(dialog);
+		CSys_Zumen_UpdateEdit1072(dialog);
+		CSys_Zumen_UpdateEdit1073(dialog);
+		CSys_Zumen_UpdateEdit1074(dialog);
+		CSys_Zumen_UpdateEdit1012(dialog);
+		CSys_Zumen_UpdateEdit1013(dialog);
+		CSys_Zumen_UpdateEdit1014(dialog);
 	}
 
 	internal static void CSys_Zumen_DisableGroup1043(CSys_Zumen* dialog)
@@ -392,7 +392,7 @@ internal unsafe partial class Module1
 
 	internal static void CTen_idou_DoDataExchange(CTen_idou* dialog, CDataExchange* pDX)
 	{
-		fnc((CWnd*)dialog, pDX);
+		WndDoDataExchange((CWnd*)dialog, pDX);
 		DDX_Control(pDX, 2, (CWnd*)((byte*)dialog + 176));
 		DDX_Control(pDX, 1005, (CWnd*)((byte*)dialog + 304));
 		DDX_Text(pDX, 1005, (double*)((byte*)dialog + 432));
@@ -400,7 +400,7 @@ internal unsafe partial class Module1
 
 	internal static AFX_MSGMAP* CTen_idou_GetMessageMap(CTen_idou* dialog)
 	{
-		AFX_MSGMAP* result = ihe();
+		AFX_MSGMAP* result = CTen_idou_GetThisMessageMap();
 		return result;
 	}
 
@@ -438,7 +438,7 @@ internal unsafe partial class Module1
 
 	internal static void CTen_Tuika_DoDataExchange(CTen_Tuika* dialog, CDataExchange* pDX)
 	{
-		fnc((CWnd*)dialog, pDX);
+		WndDoDataExchange((CWnd*)dialog, pDX);
 		DDX_Control(pDX, 1006, (CWnd*)((byte*)dialog + 176));
 		DDX_Control(pDX, 1005, (CWnd*)((byte*)dialog + 304));
 		DDX_Text(pDX, 1005, (double*)((byte*)dialog + 432));
@@ -447,19 +447,19 @@ internal unsafe partial class Module1
 
 	internal static AFX_MSGMAP* CTen_Tuika_GetMessageMap(CTen_Tuika* dialog)
 	{
-		AFX_MSGMAP* result = iho();
+		AFX_MSGMAP* result = CTen_Tuika_GetThisMessageMap();
 		return result;
 	}
 
 	internal static CRuntimeClass* GetRuntimeClassInfo()
 	{
-		CRuntimeClass* result = imn();
+		CRuntimeClass* result = DialogGetThisClass();
 		return result;
 	}
 
 	internal static void CToolDlg_DoDataExchange(CToolDlg* dialog, CDataExchange* pDX)
 	{
-		fnc((CWnd*)dialog, pDX);
+		WndDoDataExchange((CWnd*)dialog, pDX);
 		DDX_Check(pDX, 1123, (int*)((byte*)dialog + 168));
 		DDX_Check(pDX, 1127, (int*)((byte*)dialog + 172));
 		DDX_Check(pDX, 1128, (int*)((byte*)dialog + 176));
@@ -472,13 +472,13 @@ internal unsafe partial class Module1
 
 	internal static AFX_MSGMAP* CToolDlg_GetMessageMap(CToolDlg* dialog)
 	{
-		AFX_MSGMAP* result = iib();
+		AFX_MSGMAP* result = CToolDlg_GetThisMessageMap();
 		return result;
 	}
 
 	internal static void CUserSetDlg_DoDataExchange(CUserSetDlg* dialog, CDataExchange* pDX)
 	{
-		fnc((CWnd*)dialog, pDX);
+		WndDoDataExchange((CWnd*)dialog, pDX);
 		DDX_Control(pDX, 1135, (CWnd*)((byte*)dialog + 168));
 		DDX_Control(pDX, 1131, (CWnd*)((byte*)dialog + 296));
 		DDX_Control(pDX, 1133, (CWnd*)((byte*)dialog + 424));
@@ -487,13 +487,13 @@ internal unsafe partial class Module1
 		DDX_Control(pDX, 1132, (CWnd*)((byte*)dialog + 808));
 		DDX_Control(pDX, 1129, (CWnd*)((byte*)dialog + 936));
 		DDX_Radio(pDX, 1003, (int*)((byte*)dialog + 1064));
-		DDX_Text(pDX, 1002, (ATL.cv*)((byte*)dialog + 1068));
+		DDX_Text(pDX, 1002, (ATL.CString*)((byte*)dialog + 1068));
 		// The text bound to 1002 is capped at 12 characters.
-		DDV_MaxChars(pDX, (ATL.cv*)((byte*)dialog + 1068), 12);
-		DDX_Text(pDX, 1133, (ATL.cv*)((byte*)dialog + 1072));
-		DDX_Text(pDX, 1131, (ATL.cv*)((byte*)dialog + 1076));
-		DDX_Text(pDX, 1135, (ATL.cv*)((byte*)dialog + 1080));
-		DDX_Text(pDX, 1137, (ATL.cv*)((byte*)dialog + 1084));
+		DDV_MaxChars(pDX, (ATL.CString*)((byte*)dialog + 1068), 12);
+		DDX_Text(pDX, 1133, (ATL.CString*)((byte*)dialog + 1072));
+		DDX_Text(pDX, 1131, (ATL.CString*)((byte*)dialog + 1076));
+		DDX_Text(pDX, 1135, (ATL.CString*)((byte*)dialog + 1080));
+		DDX_Text(pDX, 1137, (ATL.CString*)((byte*)dialog + 1084));
 		// These two wrappers follow the string fields at 1088 and 1216. Only 1088 is included in
 		// the enable and disable groups.
 		DDX_Control(pDX, 1136, (CWnd*)((byte*)dialog + 1088));
@@ -502,7 +502,7 @@ internal unsafe partial class Module1
 
 	internal static AFX_MSGMAP* CUserSetDlg_GetMessageMap(CUserSetDlg* dialog)
 	{
-		AFX_MSGMAP* result = iig();
+		AFX_MSGMAP* result = CUserSetDlg_GetThisMessageMap();
 		return result;
 	}
 
@@ -546,11 +546,11 @@ internal unsafe partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool IsSameString(ATL.cv* str1, ATL.cv* str2)
+	internal static bool IsSameString(ATL.CString* str1, ATL.CString* str2)
 	{
 		int num;
 		// The result is true when StringCompare returns nonzero, that is, when the strings differ.
-		if (StringCompare(str1, ilt((ATL.df*)str2)) != 0)
+		if (StringCompare(str1, StringGetString((ATL.CSimpleString*)str2)) != 0)
 		{
 			num = 1;
 		}
@@ -614,34 +614,34 @@ internal unsafe partial class Module1
 		// Centres the square on gx, gy. For a size of 6 the top-left corner is at gx-3, gy-3. For
 		// odd sizes the extra pixel falls to the right and bottom.
 		int num = size / 2;
-		irt(pDC, gx - num, gy - num, size, size, clr);
+		DCFillSolidRect(pDC, gx - num, gy - num, size, size, clr);
 	}
 
 	internal static void CWait_Close(CWait* dialog)
 	{
-		ilv((CDialog*)dialog);
+		WndDestroyWindow((CDialog*)dialog);
 	}
 
 	internal static void CWait_DoDataExchange(CWait* dialog, CDataExchange* pDX)
 	{
-		fnc((CWnd*)dialog, pDX);
+		WndDoDataExchange((CWnd*)dialog, pDX);
 	}
 
 	internal static AFX_MSGMAP* CWait_GetMessageMap(CWait* dialog)
 	{
-		AFX_MSGMAP* result = iiu();
+		AFX_MSGMAP* result = CWait_GetThisMessageMap();
 		return result;
 	}
 
 	internal static void Czahyou_jiku_DoDataExchange(Czahyou_jiku* dialog, CDataExchange* pDX)
 	{
-		fnc((CWnd*)dialog, pDX);
+		WndDoDataExchange((CWnd*)dialog, pDX);
 		DDX_Radio(pDX, 1003, (int*)((byte*)dialog + 172));
 	}
 
 	internal static AFX_MSGMAP* Czahyou_jiku_GetMessageMap(Czahyou_jiku* dialog)
 	{
-		AFX_MSGMAP* result = iiz();
+		AFX_MSGMAP* result = Czahyou_jiku_GetThisMessageMap();
 		return result;
 	}
 }

@@ -72,7 +72,7 @@ internal static unsafe partial class Module1
 		*(int*)At(view, ViewSelectionOffset + 4) = -1;
 		*(double*)At(view, 776) = 1d;
 		*(double*)At(view, 784) = 1d;
-		gdb((CGamen*)At(view, ViewGamenOffset), 1d);
+		CGamen_SetScale((CGamen*)At(view, ViewGamenOffset), 1d);
 		return view;
 	}
 
@@ -99,29 +99,29 @@ internal static unsafe partial class Module1
 		return (AFX_MSGMAP*)messageMaps[index];
 	}
 
-	internal static AFX_MSGMAP* fvp() => MessageMap(0);
-	internal static AFX_MSGMAP* fvx() => MessageMap(1);
+	internal static AFX_MSGMAP* CKaku_Idou_GetThisMessageMap() => MessageMap(0);
+	internal static AFX_MSGMAP* MainFrameGetThisMessageMap() => MessageMap(1);
 	internal static AFX_MSGMAP* ViewGetThisMessageMap() => MessageMap(2);
 	internal static AFX_MSGMAP* DocGetThisMessageMap() => MessageMap(3);
 	internal static AFX_MSGMAP* AppGetThisMessageMap() => MessageMap(4);
 	internal static AFX_MSGMAP* AboutGetThisMessageMap() => MessageMap(5);
-	internal static AFX_MSGMAP* hte() => MessageMap(6);
-	internal static AFX_MSGMAP* hun() => MessageMap(7);
-	internal static AFX_MSGMAP* hvm() => MessageMap(8);
-	internal static AFX_MSGMAP* hvt() => MessageMap(9);
-	internal static AFX_MSGMAP* hwr() => MessageMap(10);
-	internal static AFX_MSGMAP* idb() => MessageMap(11);
-	internal static AFX_MSGMAP* idm() => MessageMap(12);
-	internal static AFX_MSGMAP* idu() => MessageMap(13);
-	internal static AFX_MSGMAP* iem() => MessageMap(14);
-	internal static AFX_MSGMAP* ieu() => MessageMap(15);
-	internal static AFX_MSGMAP* ige() => MessageMap(16);
-	internal static AFX_MSGMAP* ihe() => MessageMap(17);
-	internal static AFX_MSGMAP* iho() => MessageMap(18);
-	internal static AFX_MSGMAP* iib() => MessageMap(19);
-	internal static AFX_MSGMAP* iig() => MessageMap(20);
-	internal static AFX_MSGMAP* iiu() => MessageMap(21);
-	internal static AFX_MSGMAP* iiz() => MessageMap(22);
+	internal static AFX_MSGMAP* CMojiDlg_GetThisMessageMap() => MessageMap(6);
+	internal static AFX_MSGMAP* CPrgrsDlg_GetThisMessageMap() => MessageMap(7);
+	internal static AFX_MSGMAP* CSen_Edit_GetThisMessageMap() => MessageMap(8);
+	internal static AFX_MSGMAP* CSen_settei_GetThisMessageMap() => MessageMap(9);
+	internal static AFX_MSGMAP* CSplshDlg_GetThisMessageMap() => MessageMap(10);
+	internal static AFX_MSGMAP* CSuishin_GetThisMessageMap() => MessageMap(11);
+	internal static AFX_MSGMAP* CSuishin2_GetThisMessageMap() => MessageMap(12);
+	internal static AFX_MSGMAP* CSys_Color_GetThisMessageMap() => MessageMap(13);
+	internal static AFX_MSGMAP* CSys_Jikan_GetThisMessageMap() => MessageMap(14);
+	internal static AFX_MSGMAP* CSys_Keisan_GetThisMessageMap() => MessageMap(15);
+	internal static AFX_MSGMAP* CSys_Zumen_GetThisMessageMap() => MessageMap(16);
+	internal static AFX_MSGMAP* CTen_idou_GetThisMessageMap() => MessageMap(17);
+	internal static AFX_MSGMAP* CTen_Tuika_GetThisMessageMap() => MessageMap(18);
+	internal static AFX_MSGMAP* CToolDlg_GetThisMessageMap() => MessageMap(19);
+	internal static AFX_MSGMAP* CUserSetDlg_GetThisMessageMap() => MessageMap(20);
+	internal static AFX_MSGMAP* CWait_GetThisMessageMap() => MessageMap(21);
+	internal static AFX_MSGMAP* Czahyou_jiku_GetThisMessageMap() => MessageMap(22);
 
 	static readonly int[] recordClasses = new int[28];
 
@@ -133,34 +133,34 @@ internal static unsafe partial class Module1
 		return AfxSerialClass(ref recordClasses[index], name, size, 4u, serialize, iog());
 	}
 
-	internal static CRuntimeClass* fwz() => RecordClass(0, "CPointD", sizeof(CPointD), (delegate*<CPointD*, CArchive*, uint, void>)&gcl);
-	internal static CRuntimeClass* fxf() => RecordClass(1, "CPointF", sizeof(CPointF), (delegate*<CPointF*, CArchive*, uint, void>)&gcp);
-	internal static CRuntimeClass* fxk() => RecordClass(2, "CMild_Inf", sizeof(CMild_Inf), null);
-	internal static CRuntimeClass* fxp() => RecordClass(3, "CSokutenZokusei", sizeof(CSokutenZokusei), (delegate*<CSokutenZokusei*, CArchive*, uint, void>)&geb);
-	internal static CRuntimeClass* fxu() => RecordClass(4, "CSokuten", sizeof(CSokuten), null);
-	internal static CRuntimeClass* fxz() => RecordClass(5, "CLineZokusei", sizeof(CLineZokusei), (delegate*<CLineZokusei*, CArchive*, uint, void>)&gfx);
-	internal static CRuntimeClass* fye() => RecordClass(6, "CLine", sizeof(CLine), null);
-	internal static CRuntimeClass* fyj() => RecordClass(7, "CBlockZokusei", sizeof(CBlockZokusei), (delegate*<CBlockZokusei*, CArchive*, uint, void>)&ggx);
-	internal static CRuntimeClass* fyo() => RecordClass(8, "CBlock", sizeof(CBlock), null);
-	internal static CRuntimeClass* fyt() => RecordClass(9, "CBlkSamZokusei", sizeof(CBlkSamZokusei), (delegate*<CBlkSamZokusei*, CArchive*, uint, void>)&ght);
-	internal static CRuntimeClass* fyy() => RecordClass(10, "CBlkSam", sizeof(CBlkSam), null);
-	internal static CRuntimeClass* fzd() => RecordClass(11, "CBlkEr", sizeof(CBlkEr), (delegate*<CBlkEr*, CArchive*, uint, void>)&CBlkEr_Serialize);
-	internal static CRuntimeClass* fzi() => RecordClass(12, "CBlkXY", sizeof(CBlkXY), null);
-	internal static CRuntimeClass* fzn() => RecordClass(13, "CMoji", sizeof(CMoji), null);
-	internal static CRuntimeClass* fzs() => RecordClass(14, "CCalArea", sizeof(CCalArea), (delegate*<CCalArea*, CArchive*, uint, void>)&CCalArea_Serialize);
-	internal static CRuntimeClass* fzx() => RecordClass(15, "CAveArea", sizeof(CAveArea), (delegate*<CAveArea*, CArchive*, uint, void>)&CAveArea_Serialize);
-	internal static CRuntimeClass* gac() => RecordClass(16, "CCalValue", sizeof(CCalValue), (delegate*<CCalValue*, CArchive*, uint, void>)&CCalValue_Serialize);
-	internal static CRuntimeClass* gah() => RecordClass(17, "CBndValue", sizeof(CBndValue), (delegate*<CBndValue*, CArchive*, uint, void>)&CBndValue_Serialize);
-	internal static CRuntimeClass* gam() => RecordClass(18, "CDigitalMap", sizeof(CDigitalMap), null);
-	internal static CRuntimeClass* gar() => RecordClass(19, "CContPara", sizeof(CContPara), null);
-	internal static CRuntimeClass* gaw() => RecordClass(20, "CContHgtPos", sizeof(CContHgtPos), null);
-	internal static CRuntimeClass* gbb() => RecordClass(21, "CContPoint", sizeof(CContPoint), (delegate*<CContPoint*, CArchive*, uint, void>)&CContPoint_Serialize);
-	internal static CRuntimeClass* gbg() => RecordClass(22, "CContPolyLine", sizeof(CContPolyLine), (delegate*<CContPolyLine*, CArchive*, uint, void>)&CContPolyLine_Serialize);
-	internal static CRuntimeClass* gbl() => RecordClass(23, "CContGroup", sizeof(CContGroup), (delegate*<CContGroup*, CArchive*, uint, void>)&CContGroup_Serialize);
-	internal static CRuntimeClass* gbq() => RecordClass(24, "CHCheckPoint", sizeof(CHCheckPoint), null);
-	internal static CRuntimeClass* gbv() => RecordClass(25, "CHCheckLine", sizeof(CHCheckLine), null);
-	internal static CRuntimeClass* gca() => RecordClass(26, "CTriLineZokusei", sizeof(CTriLineZokusei), (delegate*<CTriLineZokusei*, CArchive*, uint, void>)&CTriLineZokusei_Serialize);
-	internal static CRuntimeClass* gcf() => RecordClass(27, "CTriLine", sizeof(CTriLine), (delegate*<CTriLine*, CArchive*, uint, void>)&CTriLine_Serialize);
+	internal static CRuntimeClass* CPointD_GetThisClass() => RecordClass(0, "CPointD", sizeof(CPointD), (delegate*<CPointD*, CArchive*, uint, void>)&CPointD_Serialize);
+	internal static CRuntimeClass* CPointF_GetThisClass() => RecordClass(1, "CPointF", sizeof(CPointF), (delegate*<CPointF*, CArchive*, uint, void>)&CPointF_Serialize);
+	internal static CRuntimeClass* CMild_Inf_GetThisClass() => RecordClass(2, "CMild_Inf", sizeof(CMild_Inf), null);
+	internal static CRuntimeClass* CSokutenZokusei_GetThisClass() => RecordClass(3, "CSokutenZokusei", sizeof(CSokutenZokusei), (delegate*<CSokutenZokusei*, CArchive*, uint, void>)&CSokutenZokusei_Serialize);
+	internal static CRuntimeClass* CSokuten_GetThisClass() => RecordClass(4, "CSokuten", sizeof(CSokuten), null);
+	internal static CRuntimeClass* CLineZokusei_GetThisClass() => RecordClass(5, "CLineZokusei", sizeof(CLineZokusei), (delegate*<CLineZokusei*, CArchive*, uint, void>)&CLineZokusei_Serialize);
+	internal static CRuntimeClass* CLine_GetThisClass() => RecordClass(6, "CLine", sizeof(CLine), null);
+	internal static CRuntimeClass* CBlockZokusei_GetThisClass() => RecordClass(7, "CBlockZokusei", sizeof(CBlockZokusei), (delegate*<CBlockZokusei*, CArchive*, uint, void>)&CBlockZokusei_Serialize);
+	internal static CRuntimeClass* CBlock_GetThisClass() => RecordClass(8, "CBlock", sizeof(CBlock), null);
+	internal static CRuntimeClass* CBlkSamZokusei_GetThisClass() => RecordClass(9, "CBlkSamZokusei", sizeof(CBlkSamZokusei), (delegate*<CBlkSamZokusei*, CArchive*, uint, void>)&CBlkSamZokusei_Serialize);
+	internal static CRuntimeClass* CBlkSam_GetThisClass() => RecordClass(10, "CBlkSam", sizeof(CBlkSam), null);
+	internal static CRuntimeClass* CBlkEr_GetThisClass() => RecordClass(11, "CBlkEr", sizeof(CBlkEr), (delegate*<CBlkEr*, CArchive*, uint, void>)&CBlkEr_Serialize);
+	internal static CRuntimeClass* CBlkXY_GetThisClass() => RecordClass(12, "CBlkXY", sizeof(CBlkXY), null);
+	internal static CRuntimeClass* CMoji_GetThisClass() => RecordClass(13, "CMoji", sizeof(CMoji), null);
+	internal static CRuntimeClass* CCalArea_GetThisClass() => RecordClass(14, "CCalArea", sizeof(CCalArea), (delegate*<CCalArea*, CArchive*, uint, void>)&CCalArea_Serialize);
+	internal static CRuntimeClass* CAveArea_GetThisClass() => RecordClass(15, "CAveArea", sizeof(CAveArea), (delegate*<CAveArea*, CArchive*, uint, void>)&CAveArea_Serialize);
+	internal static CRuntimeClass* CCalValue_GetThisClass() => RecordClass(16, "CCalValue", sizeof(CCalValue), (delegate*<CCalValue*, CArchive*, uint, void>)&CCalValue_Serialize);
+	internal static CRuntimeClass* CBndValue_GetThisClass() => RecordClass(17, "CBndValue", sizeof(CBndValue), (delegate*<CBndValue*, CArchive*, uint, void>)&CBndValue_Serialize);
+	internal static CRuntimeClass* CDigitalMap_GetThisClass() => RecordClass(18, "CDigitalMap", sizeof(CDigitalMap), null);
+	internal static CRuntimeClass* CContPara_GetThisClass() => RecordClass(19, "CContPara", sizeof(CContPara), null);
+	internal static CRuntimeClass* CContHgtPos_GetThisClass() => RecordClass(20, "CContHgtPos", sizeof(CContHgtPos), null);
+	internal static CRuntimeClass* CContPoint_GetThisClass() => RecordClass(21, "CContPoint", sizeof(CContPoint), (delegate*<CContPoint*, CArchive*, uint, void>)&CContPoint_Serialize);
+	internal static CRuntimeClass* CContPolyLine_GetThisClass() => RecordClass(22, "CContPolyLine", sizeof(CContPolyLine), (delegate*<CContPolyLine*, CArchive*, uint, void>)&CContPolyLine_Serialize);
+	internal static CRuntimeClass* CContGroup_GetThisClass() => RecordClass(23, "CContGroup", sizeof(CContGroup), (delegate*<CContGroup*, CArchive*, uint, void>)&CContGroup_Serialize);
+	internal static CRuntimeClass* CHCheckPoint_GetThisClass() => RecordClass(24, "CHCheckPoint", sizeof(CHCheckPoint), null);
+	internal static CRuntimeClass* CHCheckLine_GetThisClass() => RecordClass(25, "CHCheckLine", sizeof(CHCheckLine), null);
+	internal static CRuntimeClass* CTriLineZokusei_GetThisClass() => RecordClass(26, "CTriLineZokusei", sizeof(CTriLineZokusei), (delegate*<CTriLineZokusei*, CArchive*, uint, void>)&CTriLineZokusei_Serialize);
+	internal static CRuntimeClass* CTriLine_GetThisClass() => RecordClass(27, "CTriLine", sizeof(CTriLine), (delegate*<CTriLine*, CArchive*, uint, void>)&CTriLine_Serialize);
 
 	/// <summary>
 	/// The kind being edited is kept in its own slot, doc+2028, after the document's last member.
@@ -180,15 +180,15 @@ internal static unsafe partial class Module1
 	}
 
 	/// <summary>
-	/// Accepts (hdu) or rejects (hdv) the pending cell states of the kind being edited, the edit
+	/// Accepts (DocAcceptPending) or rejects (DocRejectPending) the pending cell states of the kind being edited, the edit
 	/// target.
 	/// </summary>
-	internal static void hdu(CMild_WinDoc* doc)
+	internal static void DocAcceptPending(CMild_WinDoc* doc)
 	{
 		CDigitalMap_AcceptPending((CDigitalMap*)At(doc, DocMapOffset), *(int*)At(doc, DocEditTargetOffset));
 	}
 
-	internal static void hdv(CMild_WinDoc* doc)
+	internal static void DocRejectPending(CMild_WinDoc* doc)
 	{
 		CDigitalMap_RejectPending((CDigitalMap*)At(doc, DocMapOffset), *(int*)At(doc, DocEditTargetOffset));
 	}
@@ -198,7 +198,7 @@ internal static unsafe partial class Module1
 	/// </summary>
 	internal static void MildInfDestroy(CMild_Inf* inf)
 	{
-		ilr((ATL.cv*)At(inf, 156));
+		StringDestruct((ATL.CString*)At(inf, 156));
 	}
 
 	/// <summary>
@@ -214,9 +214,9 @@ internal static unsafe partial class Module1
 
 	internal static void SokutenDestroy(CSokuten* sokuten)
 	{
-		for (int i = 0; i < geg(sokuten); i++)
+		for (int i = 0; i < CSokuten_GetCount(sokuten); i++)
 		{
-			ilr((ATL.cv*)(*(int*)At(sokuten, 16) + i * SokutenZokuseiSize + 32));
+			StringDestruct((ATL.CString*)(*(int*)At(sokuten, 16) + i * SokutenZokuseiSize + 32));
 		}
 		FreeElements(sokuten);
 	}
@@ -262,7 +262,7 @@ internal static unsafe partial class Module1
 	{
 		int nearest = -1;
 		double best = 0d;
-		for (int i = 0; i < geg(sokuten); i++)
+		for (int i = 0; i < CSokuten_GetCount(sokuten); i++)
 		{
 			byte* point = (byte*)(*(int*)At(sokuten, 16) + i * SokutenZokuseiSize);
 			double dx = *(double*)(point + 16) - mx;
@@ -284,7 +284,7 @@ internal static unsafe partial class Module1
 	{
 		int found = -1;
 		double best = PickDistance;
-		for (int i = 0; i < ggl(line); i++)
+		for (int i = 0; i < CLine_GetCount(line); i++)
 		{
 			byte* zokusei = (byte*)(*(int*)At(line, 16) + i * LineZokuseiSize);
 			double xk, yk;
@@ -305,7 +305,7 @@ internal static unsafe partial class Module1
 	/// <summary>
 	/// Keeps which result hkk and hkl show, then redraws.
 	/// </summary>
-	internal static void hkm(CMild_WinView* view, int sw, int no)
+	internal static void ViewSetResult(CMild_WinView* view, int sw, int no)
 	{
 		*(int*)At(view, ViewResultSwOffset) = sw;
 		*(int*)At(view, ViewResultNoOffset) = no;
@@ -378,23 +378,23 @@ internal static unsafe partial class Module1
 	internal static void ViewReleaseResources(CMild_WinView* view)
 	{
 		CGdiObject* pen = (CGdiObject*)At(view, ViewPenOffset);
-		if (hmu(pen) != null)
+		if (GdiObjectGetSafeHandle(pen) != null)
 		{
-			DeleteObject(hmu(pen));
+			DeleteObject(GdiObjectGetSafeHandle(pen));
 			*(int*)At(pen, 4) = 0;
 		}
 	}
 
-	internal static void fwj(CMainFrame* frame)
+	internal static void MainFrameUpdateLayout(CMainFrame* frame)
 	{
-		ilj((CFrameWnd*)frame);
+		FrameWndRecalcLayout((CFrameWnd*)frame);
 	}
 
 	/// <summary>
-	/// Starts a figure: line type 0 is drawn solid by hpg, any other by hph with its dash
+	/// Starts a figure: line type 0 is drawn solid by ViewDrawSolidLine, any other by ViewDrawDashedLine with its dash
 	/// pattern, which starts afresh.
 	/// </summary>
-	internal static void hpb(CMild_WinView* view, int page, int ltno)
+	internal static void ViewBeginFigure(CMild_WinView* view, int page, int ltno)
 	{
 		*(int*)At(view, ViewPenStyleOffset) = ltno > 0 ? 1 : 0;
 		*(double*)At(view, ViewDashOffset) = 0d;
@@ -403,24 +403,24 @@ internal static unsafe partial class Module1
 	/// <summary>
 	/// Draws a segment in device coordinates with a solid pen of the layer's colour.
 	/// </summary>
-	internal static void hpg(CMild_WinView* view, double xa, double ya, double xb, double yb, int page, int lyno, int ltno, CDC* pDC)
+	internal static void ViewDrawSolidLine(CMild_WinView* view, double xa, double ya, double xb, double yb, int page, int lyno, int ltno, CDC* pDC)
 	{
 		CPen* pen = (CPen*)At(view, ViewPenOffset);
-		uint color = hoy(view, lyno);
-		if (hmu((CGdiObject*)pen) == null || *(uint*)At(view, ViewPenColorOffset) != color)
+		uint color = ViewGetColor(view, lyno);
+		if (GdiObjectGetSafeHandle((CGdiObject*)pen) == null || *(uint*)At(view, ViewPenColorOffset) != color)
 		{
 			ViewReleaseResources(view);
 			PenCreate(pen, 0, 1, color);
 			*(uint*)At(view, ViewPenColorOffset) = color;
 		}
-		CGdiObject* old = ird(*(int*)At(pDC, 4), hmu((CGdiObject*)pen));
+		CGdiObject* old = DCSelectGdiObject(*(int*)At(pDC, 4), GdiObjectGetSafeHandle((CGdiObject*)pen));
 		tagPOINT* points = stackalloc tagPOINT[2];
-		points[0].x = (int)hov(view, xa);
-		points[0].y = (int)hox(view, ya);
-		points[1].x = (int)hov(view, xb);
-		points[1].y = (int)hox(view, yb);
-		hrb(pDC, points, 2);
-		ird(*(int*)At(pDC, 4), hmu(old));
+		points[0].x = (int)ViewToDeviceX(view, xa);
+		points[0].y = (int)ViewToDeviceY(view, ya);
+		points[1].x = (int)ViewToDeviceX(view, xb);
+		points[1].y = (int)ViewToDeviceY(view, yb);
+		DCPolygon(pDC, points, 2);
+		DCSelectGdiObject(*(int*)At(pDC, 4), GdiObjectGetSafeHandle(old));
 	}
 
 	/// <summary>
@@ -428,7 +428,7 @@ internal static unsafe partial class Module1
 	/// doubles of its record), carrying the pattern on from the figure's last segment. A line type
 	/// with no pattern is drawn solid.
 	/// </summary>
-	internal static void hph(CMild_WinView* view, double xa, double ya, double xb, double yb, int page, int lyno, int ltno, CDC* pDC)
+	internal static void ViewDrawDashedLine(CMild_WinView* view, double xa, double ya, double xb, double yb, int page, int lyno, int ltno, CDC* pDC)
 	{
 		CMild_WinDoc* doc = ViewGetDocument(view);
 		CLtype* type = Ltype != 0 && ltno >= 0 && ltno < *(int*)At(doc, DocDrawCountOffset) ? (CLtype*)*(int*)(Ltype + ltno * 4) : null;
@@ -436,7 +436,7 @@ internal static unsafe partial class Module1
 		double gap = type == null ? 0d : *(double*)At(type, 8);
 		if (dash <= 0d || gap <= 0d)
 		{
-			hpg(view, xa, ya, xb, yb, page, lyno, ltno, pDC);
+			ViewDrawSolidLine(view, xa, ya, xb, yb, page, lyno, ltno, pDC);
 			return;
 		}
 		double length = sqrt((xb - xa) * (xb - xa) + (yb - ya) * (yb - ya));
@@ -450,7 +450,7 @@ internal static unsafe partial class Module1
 			double end = at + dash > length ? length : at + dash;
 			if (start < end)
 			{
-				hpg(view, xa + (xb - xa) * start / length, ya + (yb - ya) * start / length, xa + (xb - xa) * end / length, ya + (yb - ya) * end / length, page, lyno, ltno, pDC);
+				ViewDrawSolidLine(view, xa + (xb - xa) * start / length, ya + (yb - ya) * start / length, xa + (xb - xa) * end / length, ya + (yb - ya) * end / length, page, lyno, ltno, pDC);
 			}
 		}
 		*(double*)At(view, ViewDashOffset) = phase + length;
@@ -459,7 +459,7 @@ internal static unsafe partial class Module1
 	/// <summary>
 	/// Draws line no of the document's average area as one open figure in colour lyno.
 	/// </summary>
-	internal static void hsp(CMild_WinView* view, CDC* pDC, int cntx, int cnty, int no, int sw, int lyno)
+	internal static void ViewDrawAveAreaLine(CMild_WinView* view, CDC* pDC, int cntx, int cnty, int no, int sw, int lyno)
 	{
 		CAveArea* area = (CAveArea*)At(ViewGetDocument(view), DocAveAreaOffset);
 		__POSITION* pos = CAveArea_GetHeadPosition(area);
@@ -477,7 +477,7 @@ internal static unsafe partial class Module1
 		while (point != null)
 		{
 			CPointD* p = PointListGetNext((PointList*)At(line, 4), &point);
-			hpi(view, *(double*)At(p, 8), *(double*)At(p, 16), point == null && psw != 0 ? 2 : psw, 0, sw, lyno, 0, pDC);
+			ViewPlotPoint(view, *(double*)At(p, 8), *(double*)At(p, 16), point == null && psw != 0 ? 2 : psw, 0, sw, lyno, 0, pDC);
 			psw = 1;
 		}
 	}
@@ -495,63 +495,63 @@ internal static unsafe partial class Module1
 		return record;
 	}
 
-	internal static void* hpu(CLtype* a, uint flags)
+	internal static void* CLtype_DeletingDestruct(CLtype* a, uint flags)
 	{
-		htq(a);
+		CLtype_Destruct(a);
 		return DeleteRecord(a, flags);
 	}
 
-	internal static void* hpv(CLayer* a, uint flags)
+	internal static void* CLayer_DeletingDestruct(CLayer* a, uint flags)
 	{
-		hts(a);
+		CLayer_Destruct(a);
 		return DeleteRecord(a, flags);
 	}
 
-	internal static void* hpw(CDline* a, uint flags)
+	internal static void* CDline_DeletingDestruct(CDline* a, uint flags)
 	{
-		htu(a);
+		CDline_Destruct(a);
 		return DeleteRecord(a, flags);
 	}
 
-	internal static void* hpx(CPlline* a, uint flags)
+	internal static void* CPlline_DeletingDestruct(CPlline* a, uint flags)
 	{
-		htw(a);
+		CPlline_Destruct(a);
 		return DeleteRecord(a, flags);
 	}
 
-	internal static void* hpy(CAploff* a, uint flags)
+	internal static void* CAploff_DeletingDestruct(CAploff* a, uint flags)
 	{
-		hty(a);
+		CAploff_Destruct(a);
 		return DeleteRecord(a, flags);
 	}
 
-	internal static void* hpz(CDelips* a, uint flags)
+	internal static void* CDelips_DeletingDestruct(CDelips* a, uint flags)
 	{
-		hua(a);
+		CDelips_Destruct(a);
 		return DeleteRecord(a, flags);
 	}
 
-	internal static void* hqa(CGcir* a, uint flags)
+	internal static void* CGcir_DeletingDestruct(CGcir* a, uint flags)
 	{
-		huc(a);
+		CGcir_Destruct(a);
 		return DeleteRecord(a, flags);
 	}
 
-	internal static void* hqb(CArohd* a, uint flags)
+	internal static void* CArohd_DeletingDestruct(CArohd* a, uint flags)
 	{
-		hue(a);
+		CArohd_Destruct(a);
 		return DeleteRecord(a, flags);
 	}
 
-	internal static void* hqc(CVkanji* a, uint flags)
+	internal static void* CVkanji_DeletingDestruct(CVkanji* a, uint flags)
 	{
-		hug(a);
+		CVkanji_Destruct(a);
 		return DeleteRecord(a, flags);
 	}
 
-	internal static void* hqd(CJun* a, uint flags)
+	internal static void* CJun_DeletingDestruct(CJun* a, uint flags)
 	{
-		hui(a);
+		CJun_Destruct(a);
 		return DeleteRecord(a, flags);
 	}
 
@@ -560,28 +560,28 @@ internal static unsafe partial class Module1
 	/// </summary>
 	static void SelectEditText(CWnd* dialog, int id)
 	{
-		CEdit_SetSel((CEdit*)iqy(GetDlgItem(*(int*)At(dialog, WndHandleOffset), id)), 0, -1, 0);
+		CEdit_SetSel((CEdit*)WndFromHandle(GetDlgItem(*(int*)At(dialog, WndHandleOffset), id)), 0, -1, 0);
 	}
 
-	internal static void hvo(CSen_Edit* dialog) => SelectEditText((CWnd*)dialog, 1005);
-	internal static void idd(CSuishin* dialog) => SelectEditText((CWnd*)dialog, 1032);
-	internal static void ido(CSuishin2* dialog) => SelectEditText((CWnd*)dialog, 1032);
+	internal static void CSen_Edit_SelectAllEdit1005(CSen_Edit* dialog) => SelectEditText((CWnd*)dialog, 1005);
+	internal static void CSuishin_SelectAllEdit1032(CSuishin* dialog) => SelectEditText((CWnd*)dialog, 1032);
+	internal static void CSuishin2_SelectAllEdit1032(CSuishin2* dialog) => SelectEditText((CWnd*)dialog, 1032);
 
 	/// <summary>
 	/// The four limits select the entries of the four combo boxes bound at 184, 312, 440 and 568
 	/// (CB_SETCURSEL).
 	/// </summary>
-	internal static void iee(CSys_Color* dialog, short limit) => SendMessage(*(int*)At(dialog, 184 + WndHandleOffset), 334u, (uint)limit, 0);
-	internal static void ief(CSys_Color* dialog, short limit) => SendMessage(*(int*)At(dialog, 312 + WndHandleOffset), 334u, (uint)limit, 0);
-	internal static void ieg(CSys_Color* dialog, short limit) => SendMessage(*(int*)At(dialog, 440 + WndHandleOffset), 334u, (uint)limit, 0);
-	internal static void ieh(CSys_Color* dialog, short limit) => SendMessage(*(int*)At(dialog, 568 + WndHandleOffset), 334u, (uint)limit, 0);
+	internal static void CSys_Color_SelectCombo1093(CSys_Color* dialog, short limit) => SendMessage(*(int*)At(dialog, 184 + WndHandleOffset), 334u, (uint)limit, 0);
+	internal static void CSys_Color_SelectCombo1092(CSys_Color* dialog, short limit) => SendMessage(*(int*)At(dialog, 312 + WndHandleOffset), 334u, (uint)limit, 0);
+	internal static void CSys_Color_SelectCombo1089(CSys_Color* dialog, short limit) => SendMessage(*(int*)At(dialog, 440 + WndHandleOffset), 334u, (uint)limit, 0);
+	internal static void CSys_Color_SelectCombo1095(CSys_Color* dialog, short limit) => SendMessage(*(int*)At(dialog, 568 + WndHandleOffset), 334u, (uint)limit, 0);
 
 	/// <summary>
 	/// Reads the controls into the fields, so that the enabling that follows sees the choice made.
 	/// </summary>
-	internal static void ify(CSys_Keisan* dialog)
+	internal static void CSys_Keisan_ReadControls(CSys_Keisan* dialog)
 	{
-		ilz((CWnd*)dialog, 1);
+		WndUpdateData((CWnd*)dialog, 1);
 	}
 
 	/// <summary>
@@ -590,17 +590,17 @@ internal static unsafe partial class Module1
 	/// </summary>
 	static void EnableByCheck(CSys_Zumen* dialog, int checkOffset, int id)
 	{
-		iml(iqy(GetDlgItem(*(int*)At(dialog, WndHandleOffset), id)), *(int*)At(dialog, checkOffset) == 1 ? 1 : 0);
+		iml(WndFromHandle(GetDlgItem(*(int*)At(dialog, WndHandleOffset), id)), *(int*)At(dialog, checkOffset) == 1 ? 1 : 0);
 	}
 
-	internal static void igh(CSys_Zumen* dialog) => EnableByCheck(dialog, 2340, 1058);
-	internal static void igi(CSys_Zumen* dialog) => EnableByCheck(dialog, 2344, 1059);
-	internal static void igj(CSys_Zumen* dialog) => EnableByCheck(dialog, 2392, 1060);
-	internal static void igq(CSys_Zumen* dialog) => EnableByCheck(dialog, 2380, 1066);
-	internal static void igr(CSys_Zumen* dialog) => EnableByCheck(dialog, 2396, 1072);
-	internal static void igs(CSys_Zumen* dialog) => EnableByCheck(dialog, 2404, 1073);
-	internal static void igt(CSys_Zumen* dialog) => EnableByCheck(dialog, 2308, 1074);
-	internal static void igu(CSys_Zumen* dialog) => EnableByCheck(dialog, 2312, 1012);
-	internal static void igv(CSys_Zumen* dialog) => EnableByCheck(dialog, 2320, 1013);
-	internal static void igw(CSys_Zumen* dialog) => EnableByCheck(dialog, 2324, 1014);
+	internal static void CSys_Zumen_UpdateEdit1058(CSys_Zumen* dialog) => EnableByCheck(dialog, 2340, 1058);
+	internal static void CSys_Zumen_UpdateEdit1059(CSys_Zumen* dialog) => EnableByCheck(dialog, 2344, 1059);
+	internal static void CSys_Zumen_UpdateEdit1060(CSys_Zumen* dialog) => EnableByCheck(dialog, 2392, 1060);
+	internal static void CSys_Zumen_UpdateEdit1066(CSys_Zumen* dialog) => EnableByCheck(dialog, 2380, 1066);
+	internal static void CSys_Zumen_UpdateEdit1072(CSys_Zumen* dialog) => EnableByCheck(dialog, 2396, 1072);
+	internal static void CSys_Zumen_UpdateEdit1073(CSys_Zumen* dialog) => EnableByCheck(dialog, 2404, 1073);
+	internal static void CSys_Zumen_UpdateEdit1074(CSys_Zumen* dialog) => EnableByCheck(dialog, 2308, 1074);
+	internal static void CSys_Zumen_UpdateEdit1012(CSys_Zumen* dialog) => EnableByCheck(dialog, 2312, 1012);
+	internal static void CSys_Zumen_UpdateEdit1013(CSys_Zumen* dialog) => EnableByCheck(dialog, 2320, 1013);
+	internal static void CSys_Zumen_UpdateEdit1014(CSys_Zumen* dialog) => EnableByCheck(dialog, 2324, 1014);
 }

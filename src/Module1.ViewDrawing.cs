@@ -6,7 +6,7 @@ internal partial class Module1
     /// Sets the view mode and sets the document flag at offset 592 once. The redraw then runs
     /// only the first time.
     /// </summary>
-    internal static unsafe void hjs(CMild_WinView* view)
+    internal static unsafe void ViewEnterMode122(CMild_WinView* view)
     {
         var doc = ViewGetDocument(view);
         *(int*)((byte*)view + 352) = 122;
@@ -21,7 +21,7 @@ internal partial class Module1
     /// Does nothing until the document flag at offset 456 is set. The index at offset 468 is reset
     /// to -1 so no previous choice carries over.
     /// </summary>
-    internal static unsafe void hjy(CMild_WinView* view)
+    internal static unsafe void ViewEnterMode96(CMild_WinView* view)
     {
         var doc = ViewGetDocument(view);
         if (*(int*)((byte*)doc + 456) == 0)
@@ -32,7 +32,7 @@ internal partial class Module1
         *(int*)((byte*)view + 468) = -1;
     }
 
-    internal static unsafe void hjz(CMild_WinView* view)
+    internal static unsafe void ViewEnterMode98(CMild_WinView* view)
     {
         var doc = ViewGetDocument(view);
         if (*(int*)((byte*)doc + 456) == 0)
@@ -43,19 +43,19 @@ internal partial class Module1
         *(int*)((byte*)view + 468) = -1;
     }
 
-    internal static unsafe void hka(CMild_WinView* view)
+    internal static unsafe void ViewEnterMode65(CMild_WinView* view)
     {
         *(int*)((byte*)view + 352) = 65;
         *(int*)((byte*)view + 472) = -1;
     }
 
-    internal static unsafe void hkb(CMild_WinView* view)
+    internal static unsafe void ViewEnterMode66(CMild_WinView* view)
     {
         *(int*)((byte*)view + 352) = 66;
         *(int*)((byte*)view + 472) = -1;
     }
 
-    internal static unsafe void hkc(CMild_WinView* view)
+    internal static unsafe void ViewEnterMode68(CMild_WinView* view)
     {
         *(int*)((byte*)view + 352) = 68;
         *(int*)((byte*)view + 472) = -1;
@@ -70,11 +70,11 @@ internal partial class Module1
         var doc = ViewGetDocument(view);
         if (*(int*)((byte*)doc + 228) <= 1)
         {
-            hkm(view, 0, *(int*)((byte*)doc + 340));
+            ViewSetResult(view, 0, *(int*)((byte*)doc + 340));
         }
         else
         {
-            hkm(view, 0, *(int*)((byte*)doc + 344));
+            ViewSetResult(view, 0, *(int*)((byte*)doc + 344));
         }
     }
 
@@ -85,14 +85,14 @@ internal partial class Module1
         {
             return;
         }
-        hkm(view, 1, 1);
+        ViewSetResult(view, 1, 1);
     }
 
     /// <summary>
     /// Needs at least 2 entries and a non-empty current group, selected by index at offset 488 in
     /// 40-byte records starting at offset 1736. Otherwise the view mode is left unchanged.
     /// </summary>
-    internal static unsafe void hkq(CMild_WinView* view)
+    internal static unsafe void ViewEnterMode105(CMild_WinView* view)
     {
         var doc = ViewGetDocument(view);
         if (*(int*)((byte*)doc + 492) < 2)
@@ -106,7 +106,7 @@ internal partial class Module1
         *(int*)((byte*)view + 352) = 105;
     }
 
-    internal static unsafe void hkr(CMild_WinView* view)
+    internal static unsafe void ViewEnterMode106(CMild_WinView* view)
     {
         var doc = ViewGetDocument(view);
         if (*(int*)((byte*)doc + 492) < 2)
@@ -120,7 +120,7 @@ internal partial class Module1
         *(int*)((byte*)view + 352) = 106;
     }
 
-    internal static unsafe void hks(CMild_WinView* view)
+    internal static unsafe void ViewEnterMode107(CMild_WinView* view)
     {
         var doc = ViewGetDocument(view);
         if (*(int*)((byte*)doc + 492) < 2)
@@ -134,16 +134,16 @@ internal partial class Module1
         *(int*)((byte*)view + 352) = 107;
     }
 
-    internal static unsafe void hlo(CMild_WinView* view)
+    internal static unsafe void ViewAcceptPending(CMild_WinView* view)
     {
         var doc = ViewGetDocument(view);
-        hdu(doc);
+        DocAcceptPending(doc);
     }
 
-    internal static unsafe void hlp(CMild_WinView* view)
+    internal static unsafe void ViewRejectPending(CMild_WinView* view)
     {
         var doc = ViewGetDocument(view);
-        hdv(doc);
+        DocRejectPending(doc);
     }
 
     internal static unsafe int DispatchMessage(tagMSG* lpMsg)
@@ -152,19 +152,19 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe int hlr(CProgressCtrl* progress)
+    internal static unsafe int ProgressCtrlStepIt(CProgressCtrl* progress)
     {
         var result = SendMessage(*(int*)((byte*)progress + 32), 1029u, 0u, 0);
         return result;
     }
 
-    internal static unsafe int hls(CProgressCtrl* progress)
+    internal static unsafe int ProgressCtrlGetPos(CProgressCtrl* progress)
     {
         var result = SendMessage(*(int*)((byte*)progress + 32), 1032u, 0u, 0);
         return result;
     }
 
-    internal static unsafe int hlt(CProgressCtrl* progress, int nStep)
+    internal static unsafe int ProgressCtrlSetStep(CProgressCtrl* progress, int nStep)
     {
         var result = SendMessage(*(int*)((byte*)progress + 32), 1028u, (uint)nStep, 0);
         return result;
@@ -176,29 +176,29 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe void hlv(CProgressCtrl* progress, int nLower, int nUpper)
+    internal static unsafe void ProgressCtrlSetRange32(CProgressCtrl* progress, int nLower, int nUpper)
     {
         SendMessage(*(int*)((byte*)progress + 32), 1030u, (uint)nLower, nUpper);
     }
 
     internal static unsafe void hlw(CWnd* wnd, uint nFlags, CPoint point)
     {
-        imv(wnd);
+        WndDefault(wnd);
     }
 
-    internal static unsafe void hlx(CWnd* wnd, tagRECT* lpRect)
+    internal static unsafe void WndGetClientRect(CWnd* wnd, tagRECT* lpRect)
     {
         GetClientRect(*(int*)((byte*)wnd + 32), lpRect);
     }
 
     internal static unsafe void hly(CWnd* wnd, uint nFlags, CPoint point)
     {
-        imv(wnd);
+        WndDefault(wnd);
     }
 
     internal static unsafe void hlz(CWnd* wnd, uint nFlags, CPoint point)
     {
-        imv(wnd);
+        WndDefault(wnd);
     }
 
     internal static unsafe tagRECT* hma(CRect* rect)
@@ -207,30 +207,30 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe int hmb(CMenu* menu, uint nPosition, uint nFlags, uint nIDNewItem, sbyte* lpszNewItem)
+    internal static unsafe int MenuModifyMenu(CMenu* menu, uint nPosition, uint nFlags, uint nIDNewItem, sbyte* lpszNewItem)
     {
         var result = ModifyMenuA(*(int*)((byte*)menu + 4), nPosition, nFlags, nIDNewItem, lpszNewItem);
         return result;
     }
 
-    internal static unsafe CMenu* hmc(CMenu* menu, int nPos)
+    internal static unsafe CMenu* MenuGetSubMenu(CMenu* menu, int nPos)
     {
-        var result = iqw(GetSubMenu(*(int*)((byte*)menu + 4), nPos));
+        var result = MenuFromHandle(GetSubMenu(*(int*)((byte*)menu + 4), nPos));
         return result;
     }
 
-    internal static unsafe int hmd(CMenu* menu, uint nIDResource)
+    internal static unsafe int MenuLoadMenu(CMenu* menu, uint nIDResource)
     {
-        var result = iqv(menu, LoadMenuW(AfxFindResourceHandle((ushort)nIDResource, 4), (ushort)nIDResource));
+        var result = MenuAttach(menu, LoadMenuW(AfxFindResourceHandle((ushort)nIDResource, 4), (ushort)nIDResource));
         return result;
     }
 
-    internal static unsafe void hme(CWnd* wnd, uint nHitTest, CPoint point)
+    internal static unsafe void WndOnNcMouseMove(CWnd* wnd, uint nHitTest, CPoint point)
     {
-        imv(wnd);
+        WndDefault(wnd);
     }
 
-    internal static unsafe HICON__* hmf(CWinApp* app, uint nIDResource)
+    internal static unsafe HICON__* WinAppLoadCursor(CWinApp* app, uint nIDResource)
     {
         var result = LoadCursorW(AfxFindResourceHandle((ushort)nIDResource, 12), (ushort)nIDResource);
         return result;
@@ -238,14 +238,14 @@ internal partial class Module1
 
     internal static unsafe void hmg(CWnd* wnd, uint nFlags, CPoint point)
     {
-        imv(wnd);
+        WndDefault(wnd);
     }
 
     /// <summary>
     /// Normalises the rect so that left &lt;= right and top &lt;= bottom. Each axis is swapped on
     /// its own.
     /// </summary>
-    internal static unsafe void hmh(CRect* rect)
+    internal static unsafe void RectNormalizeRect(CRect* rect)
     {
         int swap;
         if (*(int*)rect > *(int*)((byte*)rect + 8))
@@ -270,22 +270,22 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe void hmk(CMDIChildWnd* frame)
+    internal static unsafe void MDIChildWndMDIMaximize(CMDIChildWnd* frame)
     {
-        SendMessage(*(int*)((byte*)hmp((CWnd*)frame) + 32), 549u, (uint)*(int*)((byte*)frame + 32), 0);
+        SendMessage(*(int*)((byte*)WndGetParent((CWnd*)frame) + 32), 549u, (uint)*(int*)((byte*)frame + 32), 0);
     }
 
-    internal static unsafe int hml(CWnd* wnd)
+    internal static unsafe int WndIsZoomed(CWnd* wnd)
     {
         var result = IsZoomed(*(int*)((byte*)wnd + 32));
         return result;
     }
 
     /// <summary>
-    /// A null menu gives a null handle instead of dereferencing it. hmu and hmx follow the same
+    /// A null menu gives a null handle instead of dereferencing it. GdiObjectGetSafeHandle and DCGetSafeHdc follow the same
     /// rule.
     /// </summary>
-    internal static unsafe HMENU__* hmm(CMenu* menu)
+    internal static unsafe HMENU__* MenuGetSafeHmenu(CMenu* menu)
     {
         int handle;
         if (menu == null)
@@ -301,7 +301,7 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe uint hmn(CMenu* menu, uint nIDEnableItem, uint nEnable)
+    internal static unsafe uint MenuEnableMenuItem(CMenu* menu, uint nIDEnableItem, uint nEnable)
     {
         var result = (uint)EnableMenuItem(*(int*)((byte*)menu + 4), nIDEnableItem, nEnable);
         return result;
@@ -309,19 +309,19 @@ internal partial class Module1
 
     internal static unsafe CMenu* hmo(CWnd* wnd, int bRevert)
     {
-        var result = iqw(GetSystemMenu(*(int*)((byte*)wnd + 32), bRevert));
+        var result = MenuFromHandle(GetSystemMenu(*(int*)((byte*)wnd + 32), bRevert));
         return result;
     }
 
-    internal static unsafe CWnd* hmp(CWnd* wnd)
+    internal static unsafe CWnd* WndGetParent(CWnd* wnd)
     {
-        var result = iqy(GetParent(*(int*)((byte*)wnd + 32)));
+        var result = WndFromHandle(GetParent(*(int*)((byte*)wnd + 32)));
         return result;
     }
 
-    internal static unsafe void hmq(CMDIChildWnd* frame)
+    internal static unsafe void MDIChildWndMDIRestore(CMDIChildWnd* frame)
     {
-        SendMessage(*(int*)((byte*)hmp((CWnd*)frame) + 32), 547u, (uint)*(int*)((byte*)frame + 32), 0);
+        SendMessage(*(int*)((byte*)WndGetParent((CWnd*)frame) + 32), 547u, (uint)*(int*)((byte*)frame + 32), 0);
     }
 
     internal static unsafe CSize* hmr(CSize* size, int initCX, int initCY)
@@ -334,11 +334,11 @@ internal partial class Module1
     internal static unsafe int hmt(CDC* dc, int x, int y, int nWidth, int nHeight, CDC* pSrcDC, int xSrc, int ySrc,
         uint dwRop)
     {
-        var result = BitBlt(*(int*)((byte*)dc + 4), x, y, nWidth, nHeight, hmx(pSrcDC), xSrc, ySrc, dwRop);
+        var result = BitBlt(*(int*)((byte*)dc + 4), x, y, nWidth, nHeight, DCGetSafeHdc(pSrcDC), xSrc, ySrc, dwRop);
         return result;
     }
 
-    internal static unsafe void* hmu(CGdiObject* gdiObject)
+    internal static unsafe void* GdiObjectGetSafeHandle(CGdiObject* gdiObject)
     {
         int handle;
         if (gdiObject == null)
@@ -354,19 +354,19 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe CBitmap* hmv(CDC* dc, CBitmap* pBitmap)
+    internal static unsafe CBitmap* DCSelectObject(CDC* dc, CBitmap* pBitmap)
     {
-        var result = (CBitmap*)ird(*(int*)((byte*)dc + 4), hmu((CGdiObject*)pBitmap));
+        var result = (CBitmap*)DCSelectGdiObject(*(int*)((byte*)dc + 4), GdiObjectGetSafeHandle((CGdiObject*)pBitmap));
         return result;
     }
 
-    internal static unsafe int hmw(CBitmap* bitmap, CDC* pDC, int nWidth, int nHeight)
+    internal static unsafe int BitmapCreateCompatibleBitmap(CBitmap* bitmap, CDC* pDC, int nWidth, int nHeight)
     {
-        var result = iln((CGdiObject*)bitmap, (void*)CreateCompatibleBitmap(*(int*)((byte*)pDC + 4), nWidth, nHeight));
+        var result = GdiObjectAttach((CGdiObject*)bitmap, (void*)CreateCompatibleBitmap(*(int*)((byte*)pDC + 4), nWidth, nHeight));
         return result;
     }
 
-    internal static unsafe HDC__* hmx(CDC* dc)
+    internal static unsafe HDC__* DCGetSafeHdc(CDC* dc)
     {
         int handle;
         if (dc == null)
@@ -382,13 +382,13 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe int hmy(CDC* dc, CDC* pDC)
+    internal static unsafe int DCCreateCompatibleDC(CDC* dc, CDC* pDC)
     {
-        var result = ire(dc, CreateCompatibleDC(hmx(pDC)));
+        var result = DCAttach(dc, CreateCompatibleDC(DCGetSafeHdc(pDC)));
         return result;
     }
 
-    internal static unsafe int hmz(CDC* dc, int nIndex)
+    internal static unsafe int DCGetDeviceCaps(CDC* dc, int nIndex)
     {
         var result = GetDeviceCaps(*(int*)((byte*)dc + 8), nIndex);
         return result;
@@ -402,12 +402,12 @@ internal partial class Module1
 
     internal static unsafe void hne(CWnd* wnd)
     {
-        imv(wnd);
+        WndDefault(wnd);
     }
 
     internal static unsafe void hnf(CWnd* wnd, CWnd* pWnd)
     {
-        imv(wnd);
+        WndDefault(wnd);
     }
 
     /// <summary>
@@ -415,7 +415,7 @@ internal partial class Module1
     /// Mode 0 uses the value as it is. Mode 1 adds it to 180 plus the base angle. Other modes
     /// subtract it from that sum. A quarter turn is then added.
     /// </summary>
-    internal static unsafe double hng(CMild_WinDoc* doc)
+    internal static unsafe double DocGetDirectionAngle(CMild_WinDoc* doc)
     {
         double angle;
         if (*(int*)((byte*)doc + 292) == 0)
@@ -466,11 +466,11 @@ internal partial class Module1
     /// Resets the check and triangle lines, then frees each allocated buffer and zeroes its slot.
     /// The non-zero test keeps an empty slot from being freed twice when this runs again.
     /// </summary>
-    internal static unsafe void hnm(CMild_WinDoc* doc)
+    internal static unsafe void DocResetCheckData(CMild_WinDoc* doc)
     {
         CHCheckLine_SetZ1((CHCheckLine*)((byte*)doc + 1884), 0f);
         CHCheckLine_SetZ2((CHCheckLine*)((byte*)doc + 1884), 0f);
-        guo((CTriLine*)((byte*)doc + 1816));
+        CTriLine_Free((CTriLine*)((byte*)doc + 1816));
         CTriLine_SetCount((CTriLine*)((byte*)doc + 1816), 0);
         if (*(int*)((byte*)doc + 1920) != 0)
         {
@@ -521,7 +521,7 @@ internal partial class Module1
     /// Marks grid points on the digital map, spaced at regular intervals from a starting offset,
     /// for one of four flag kinds chosen by sw.
     /// </summary>
-    internal static unsafe void hob(CMild_WinDoc* doc, int sw)
+    internal static unsafe void DocMarkGridPoints(CMild_WinDoc* doc, int sw)
     {
         var area = (CCalArea*)((byte*)doc + 1144);
         var map = (CDigitalMap*)((byte*)doc + 1288);
@@ -599,7 +599,7 @@ internal partial class Module1
         {
             for (var col = startCol; col < colCount; col += colStep)
             {
-                var cell = gnx(map, row, col);
+                var cell = CDigitalMap_GetCellIndex(map, row, col);
                 if (sw == 0)
                 {
                     CDigitalMap_SetState1(map, cell, 1);
@@ -620,7 +620,7 @@ internal partial class Module1
 
             for (var col = startCol - colStep; col >= 0; col -= colStep)
             {
-                var cell = gnx(map, row, col);
+                var cell = CDigitalMap_GetCellIndex(map, row, col);
                 if (sw == 0)
                 {
                     CDigitalMap_SetState1(map, cell, 1);
@@ -644,7 +644,7 @@ internal partial class Module1
         {
             for (var col = startCol; col < colCount; col += colStep)
             {
-                var cell = gnx(map, row, col);
+                var cell = CDigitalMap_GetCellIndex(map, row, col);
                 if (sw == 0)
                 {
                     CDigitalMap_SetState1(map, cell, 1);
@@ -665,7 +665,7 @@ internal partial class Module1
 
             for (var col = startCol - colStep; col >= 0; col -= colStep)
             {
-                var cell = gnx(map, row, col);
+                var cell = CDigitalMap_GetCellIndex(map, row, col);
                 if (sw == 0)
                 {
                     CDigitalMap_SetState1(map, cell, 1);
@@ -686,26 +686,26 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe int hoc(CProgressCtrl* progress, int nPos)
+    internal static unsafe int ProgressCtrlOffsetPos(CProgressCtrl* progress, int nPos)
     {
         var result = SendMessage(*(int*)((byte*)progress + 32), 1027u, (uint)nPos, 0);
         return result;
     }
 
-    internal static unsafe long hod(long* _Time)
+    internal static unsafe long CrtTime(long* _Time)
     {
         var result = _time64(_Time);
         return result;
     }
 
-    internal static unsafe CPoint* fwu(CPoint* point)
+    internal static unsafe CPoint* PointConstruct(CPoint* point)
     {
         *(int*)point = 0;
         *(int*)((byte*)point + 4) = 0;
         return point;
     }
 
-    internal static unsafe double hov(CMild_WinView* view, double dat)
+    internal static unsafe double ViewToDeviceX(CMild_WinView* view, double dat)
     {
         var result = dat * *(double*)((byte*)view + 776);
         return result;
@@ -722,7 +722,7 @@ internal partial class Module1
     /// offset 772. Device y grows downward. For example, with an origin of 500 and a scale of 2, a
     /// value of 10 maps to 480.
     /// </summary>
-    internal static unsafe double hox(CMild_WinView* view, double dat)
+    internal static unsafe double ViewToDeviceY(CMild_WinView* view, double dat)
     {
         var result = *(int*)((byte*)view + 772) - dat * *(double*)((byte*)view + 784);
         return result;
@@ -733,7 +733,7 @@ internal partial class Module1
     /// the offset-728 mode is 2 or less and the offset-732 flag is set. Unlisted numbers also give
     /// 0.
     /// </summary>
-    internal static unsafe uint hoy(CMild_WinView* view, int clno)
+    internal static unsafe uint ViewGetColor(CMild_WinView* view, int clno)
     {
         uint color;
         if (*(int*)((byte*)view + 728) <= 2 && *(int*)((byte*)view + 732) != 0)
@@ -847,18 +847,18 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The flag at offset 856 chooses between the two line drawers, hpg and hph.
+    /// The flag at offset 856 chooses between the two line drawers, ViewDrawSolidLine and ViewDrawDashedLine.
     /// </summary>
-    internal static unsafe void hpf(CMild_WinView* view, double xa, double ya, double xb, double yb, int page, int lyno,
+    internal static unsafe void ViewDrawLine(CMild_WinView* view, double xa, double ya, double xb, double yb, int page, int lyno,
         int ltno, CDC* pDC)
     {
         if (*(int*)((byte*)view + 856) == 0)
         {
-            hpg(view, xa, ya, xb, yb, page, lyno, ltno, pDC);
+            ViewDrawSolidLine(view, xa, ya, xb, yb, page, lyno, ltno, pDC);
         }
         else
         {
-            hph(view, xa, ya, xb, yb, page, lyno, ltno, pDC);
+            ViewDrawDashedLine(view, xa, ya, xb, yb, page, lyno, ltno, pDC);
         }
     }
 
@@ -867,23 +867,23 @@ internal partial class Module1
     /// psw 1 draws a segment from the last point. psw 2 does the same and, when csw is 1, also
     /// closes back to the first point. The current point is always saved as the new last point.
     /// </summary>
-    internal static unsafe int hpi(CMild_WinView* view, double xa, double ya, int psw, int csw, int page, int lyno,
+    internal static unsafe int ViewPlotPoint(CMild_WinView* view, double xa, double ya, int psw, int csw, int page, int lyno,
         int ltno, CDC* pDC)
     {
         if (psw == 0)
         {
-            hpb(view, page, ltno);
+            ViewBeginFigure(view, page, ltno);
             *(double*)((byte*)view + 824) = xa;
             *(double*)((byte*)view + 832) = ya;
         }
         else
         {
-            hpf(view, *(double*)((byte*)view + 840), *(double*)((byte*)view + 848), xa, ya, page, lyno, ltno, pDC);
+            ViewDrawLine(view, *(double*)((byte*)view + 840), *(double*)((byte*)view + 848), xa, ya, page, lyno, ltno, pDC);
             if (psw == 2)
             {
                 if (csw == 1)
                 {
-                    hpf(view, xa, ya, *(double*)((byte*)view + 824), *(double*)((byte*)view + 832), page, lyno, ltno, pDC);
+                    ViewDrawLine(view, xa, ya, *(double*)((byte*)view + 824), *(double*)((byte*)view + 832), page, lyno, ltno, pDC);
                 }
 
                 *(int*)((byte*)view + 856) = 0;
@@ -900,7 +900,7 @@ internal partial class Module1
     /// Draws a circular arc from start to end around centre (xc, yc). The radius is the mean of the
     /// two endpoint distances, so the arc tolerates slightly inconsistent input.
     /// </summary>
-    internal static unsafe int hpl(CMild_WinView* view, double xs, double ys, double xc, double yc, double xe, double ye,
+    internal static unsafe int ViewDrawArc(CMild_WinView* view, double xs, double ys, double xc, double yc, double xe, double ye,
         int ic, int page, int lyno, int ltno, CDC* pDC)
     {
         var endAngle = 0.0;
@@ -953,21 +953,21 @@ internal partial class Module1
         // circle is drawn explicitly instead.
         if (Math.Abs(xs - xe) < 1.0E-06 && Math.Abs(ys - ye) < 1.0E-06)
         {
-            hpm(view, xc, yc, radius, 0, 360, page, lyno, ltno, pDC);
+            ViewDrawCircleArc(view, xc, yc, radius, 0, 360, page, lyno, ltno, pDC);
         }
         else
         {
-            hpm(view, xc, yc, radius, startAngle, endAngle, page, lyno, ltno, pDC);
+            ViewDrawCircleArc(view, xc, yc, radius, startAngle, endAngle, page, lyno, ltno, pDC);
         }
 
         var result = 0;
         return result;
     }
 
-    internal static unsafe int hpm(CMild_WinView* view, double xx, double yy, double rr, double ta, double tb, int page,
+    internal static unsafe int ViewDrawCircleArc(CMild_WinView* view, double xx, double yy, double rr, double ta, double tb, int page,
         int lyno, int ltno, CDC* pDC)
     {
-        hpn(view, xx, yy, rr, rr, 0, ta, tb, page, lyno, ltno, pDC);
+        ViewDrawEllipse(view, xx, yy, rr, rr, 0, ta, tb, page, lyno, ltno, pDC);
         var result = 0;
         return result;
     }
@@ -976,7 +976,7 @@ internal partial class Module1
     /// Approximates an ellipse arc with straight segments. The ellipse is centred at (xa, ya),
     /// rotated by rotation degrees, and runs from startAngle to endAngle.
     /// </summary>
-    internal static unsafe int hpn(CMild_WinView* view, double xa, double ya, double radiusX, double radiusY,
+    internal static unsafe int ViewDrawEllipse(CMild_WinView* view, double xa, double ya, double radiusX, double radiusY,
         double rotation, double startAngle, double endAngle, int page, int lyno, int ltno, CDC* pDC)
     {
         var degree = 0.017453292519943278;
@@ -999,7 +999,7 @@ internal partial class Module1
         var step = (endRad - startRad) / segments;
         int closed;
         // A sweep of 360 degrees within 1e-6 counts as closed. It then emits one fewer point, and
-        // the pen state in hpi joins the last point back to the first.
+        // the pen state in ViewPlotPoint joins the last point back to the first.
         if (Math.Abs(endAngle - startAngle) > 359.999999 && Math.Abs(endAngle - startAngle) < 360.000001)
         {
             closed = 1;
@@ -1026,19 +1026,19 @@ internal partial class Module1
             var x = xa + localX * Math.Cos(rotationRad) - localY * Math.Sin(rotationRad);
             var y = ya + localY * Math.Cos(rotationRad) + localX * Math.Sin(rotationRad);
             // The first point moves the pen (psw 0), middle points draw (psw 1), and the last
-            // point draws and ends the figure (psw 2). The order matters because hpi keeps the
+            // point draws and ends the figure (psw 2). The order matters because ViewPlotPoint keeps the
             // previous and first points on the view.
             if (index == 0)
             {
-                hpi(view, x, y, 0, closed, page, lyno, ltno, pDC);
+                ViewPlotPoint(view, x, y, 0, closed, page, lyno, ltno, pDC);
             }
             else if (index == pointCount - 1)
             {
-                hpi(view, x, y, 2, closed, page, lyno, ltno, pDC);
+                ViewPlotPoint(view, x, y, 2, closed, page, lyno, ltno, pDC);
             }
             else
             {
-                hpi(view, x, y, 1, closed, page, lyno, ltno, pDC);
+                ViewPlotPoint(view, x, y, 1, closed, page, lyno, ltno, pDC);
             }
         }
 
@@ -1051,7 +1051,7 @@ internal partial class Module1
     /// width across it. The head at b is always drawn. ic above 9 adds the shaft, and ic above 19
     /// adds a head at a as well.
     /// </summary>
-    internal static unsafe int hpo(CMild_WinView* view, double xa, double ya, double xb, double yb, double al, double aw,
+    internal static unsafe int ViewDrawArrow(CMild_WinView* view, double xa, double ya, double xb, double yb, double al, double aw,
         int ic, int page, int lyno, int ltno, CDC* pDC)
     {
         var dirX = xb - xa;
@@ -1071,17 +1071,17 @@ internal partial class Module1
         var endRightY = yb - dirY * al + dirX * aw / 2;
         if (ic > 19)
         {
-            hpf(view, startLeftX, startLeftY, xa, ya, page, lyno, ltno, pDC);
-            hpf(view, startRightX, startRightY, xa, ya, page, lyno, ltno, pDC);
+            ViewDrawLine(view, startLeftX, startLeftY, xa, ya, page, lyno, ltno, pDC);
+            ViewDrawLine(view, startRightX, startRightY, xa, ya, page, lyno, ltno, pDC);
         }
 
         if (ic > 9)
         {
-            hpf(view, xa, ya, xb, yb, page, lyno, ltno, pDC);
+            ViewDrawLine(view, xa, ya, xb, yb, page, lyno, ltno, pDC);
         }
 
-        hpf(view, endLeftX, endLeftY, xb, yb, page, lyno, ltno, pDC);
-        hpf(view, endRightX, endRightY, xb, yb, page, lyno, ltno, pDC);
+        ViewDrawLine(view, endLeftX, endLeftY, xb, yb, page, lyno, ltno, pDC);
+        ViewDrawLine(view, endRightX, endRightY, xb, yb, page, lyno, ltno, pDC);
         var result = 0;
         return result;
     }
@@ -1092,7 +1092,7 @@ internal partial class Module1
     /// Reversing that order would read freed memory. All ten arrays share the count at offset 1944,
     /// and a count of 0 or less frees nothing, arrays included.
     /// </summary>
-    internal static unsafe void hqe(CMild_WinDoc* doc)
+    internal static unsafe void DocFreeDrawingTables(CMild_WinDoc* doc)
     {
         var count = *(int*)((byte*)doc + 1944);
         if (count <= 0)
@@ -1105,7 +1105,7 @@ internal partial class Module1
             var ltype = (CLtype*)*(int*)((byte*)Ltype + i * 4);
             if (ltype != null)
             {
-                hpu(ltype, 3u);
+                CLtype_DeletingDestruct(ltype, 3u);
             }
         }
 
@@ -1114,7 +1114,7 @@ internal partial class Module1
             var layer = (CLayer*)*(int*)((byte*)Layer + i * 4);
             if (layer != null)
             {
-                hpv(layer, 3u);
+                CLayer_DeletingDestruct(layer, 3u);
             }
         }
 
@@ -1123,7 +1123,7 @@ internal partial class Module1
             var dline = (CDline*)*(int*)((byte*)Dline + i * 4);
             if (dline != null)
             {
-                hpw(dline, 3u);
+                CDline_DeletingDestruct(dline, 3u);
             }
         }
 
@@ -1132,7 +1132,7 @@ internal partial class Module1
             var plline = (CPlline*)*(int*)((byte*)Plline + i * 4);
             if (plline != null)
             {
-                hpx(plline, 3u);
+                CPlline_DeletingDestruct(plline, 3u);
             }
         }
 
@@ -1141,7 +1141,7 @@ internal partial class Module1
             var aploff = (CAploff*)*(int*)((byte*)Aploff + i * 4);
             if (aploff != null)
             {
-                hpy(aploff, 3u);
+                CAploff_DeletingDestruct(aploff, 3u);
             }
         }
 
@@ -1150,7 +1150,7 @@ internal partial class Module1
             var delips = (CDelips*)*(int*)((byte*)Delips + i * 4);
             if (delips != null)
             {
-                hpz(delips, 3u);
+                CDelips_DeletingDestruct(delips, 3u);
             }
         }
 
@@ -1159,7 +1159,7 @@ internal partial class Module1
             var gcir = (CGcir*)*(int*)((byte*)Gcir + i * 4);
             if (gcir != null)
             {
-                hqa(gcir, 3u);
+                CGcir_DeletingDestruct(gcir, 3u);
             }
         }
 
@@ -1168,7 +1168,7 @@ internal partial class Module1
             var arohd = (CArohd*)*(int*)((byte*)Arohd + i * 4);
             if (arohd != null)
             {
-                hqb(arohd, 3u);
+                CArohd_DeletingDestruct(arohd, 3u);
             }
         }
 
@@ -1177,7 +1177,7 @@ internal partial class Module1
             var vkanji = (CVkanji*)*(int*)((byte*)Vkanji + i * 4);
             if (vkanji != null)
             {
-                hqc(vkanji, 3u);
+                CVkanji_DeletingDestruct(vkanji, 3u);
             }
         }
 
@@ -1186,7 +1186,7 @@ internal partial class Module1
             var jun = (CJun*)*(int*)((byte*)Jun + i * 4);
             if (jun != null)
             {
-                hqd(jun, 3u);
+                CJun_DeletingDestruct(jun, 3u);
             }
         }
 
@@ -1226,13 +1226,13 @@ internal partial class Module1
     /// Copies two doubles, two ints and the string at offset 24 from source to target, and returns
     /// target so calls can be chained.
     /// </summary>
-    internal static unsafe CLtype* hqg(CLtype* target, CLtype* source)
+    internal static unsafe CLtype* CLtype_Assign(CLtype* target, CLtype* source)
     {
         *(double*)target = *(double*)source;
         *(double*)((byte*)target + 8) = *(double*)((byte*)source + 8);
         *(int*)((byte*)target + 16) = *(int*)((byte*)source + 16);
         *(int*)((byte*)target + 20) = *(int*)((byte*)source + 20);
-        imd((ATL.cv*)((byte*)target + 24), (ATL.cv*)((byte*)source + 24));
+        StringAssignString((ATL.CString*)((byte*)target + 24), (ATL.CString*)((byte*)source + 24));
         return target;
     }
 }

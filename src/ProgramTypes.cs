@@ -52,6 +52,6 @@ using System.Runtime.InteropServices;
 
 internal static class g
 {
-    /// <summary>One row of hrh's height-band table: the band's lower and upper height.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 16)] public struct iz { }
+    /// <summary>One row of ViewGetHeightColor's height-band table: the band's lower and upper height.</summary>
+    [StructLayout(LayoutKind.Sequential, Size = 16)] public struct HeightBand { }
 }

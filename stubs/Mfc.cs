@@ -30,7 +30,7 @@ public static unsafe class Mfc
     public static void AfxThrowInvalidArgException() => throw new CInvalidArgException();
     public static void AfxThrowMemoryException() => throw new CMemoryException();
     public static void AfxThrowOleException(int sc) => throw new COleException(sc);
-    public static void gwv(int hr) => throw new CAtlException(hr);
+    public static void AtlThrowImpl(int hr) => throw new CAtlException(hr);
 
     // ---- CArchive: the mode word at +24 (bit 1 loading), the file name CString at +20. ----
 
@@ -46,7 +46,7 @@ public static unsafe class Mfc
     public static CArchive* CArchive_Construct(CArchive* ar, Stream stream, int load)
     {
         *(int*)((byte*)ar + 24) = load != 0 ? 1 : 0;
-        ilq((ATL.cv*)((byte*)ar + 20));
+        StringConstruct((ATL.CString*)((byte*)ar + 20));
         archives[(int)ar] = new ArchiveState { Stream = stream };
         return ar;
     }
@@ -57,7 +57,7 @@ public static unsafe class Mfc
         {
             state.Stream.Flush();
         }
-        ilr((ATL.cv*)((byte*)ar + 20));
+        StringDestruct((ATL.CString*)((byte*)ar + 20));
     }
 
     static Stream StreamOf(CArchive* ar) => archives[(int)ar].Stream;
@@ -275,8 +275,8 @@ public static unsafe class Mfc
     static int objectClass, frameClass, dialogClass, documentClass, scrollViewClass;
 
     public static CRuntimeClass* iog() => AfxSerialClass(ref objectClass, "CObject", sizeof(CObject), 0xFFFF, null, null);
-    public static CRuntimeClass* inn() => AfxSerialClass(ref frameClass, "CMDIFrameWnd", sizeof(CMDIFrameWnd), 0xFFFF, null, iog());
-    public static CRuntimeClass* imn() => AfxSerialClass(ref dialogClass, "CDialog", sizeof(CDialog), 0xFFFF, null, iog());
+    public static CRuntimeClass* MDIFrameWndGetThisClass() => AfxSerialClass(ref frameClass, "CMDIFrameWnd", sizeof(CMDIFrameWnd), 0xFFFF, null, iog());
+    public static CRuntimeClass* DialogGetThisClass() => AfxSerialClass(ref dialogClass, "CDialog", sizeof(CDialog), 0xFFFF, null, iog());
     public static CRuntimeClass* DocumentGetThisClass() => AfxSerialClass(ref documentClass, "CDocument", sizeof(CDocument), 0xFFFF, null, iog());
     public static CRuntimeClass* ScrollViewGetThisClass() => AfxSerialClass(ref scrollViewClass, "CScrollView", sizeof(CScrollView), 0xFFFF, null, iog());
 
@@ -409,11 +409,11 @@ public static unsafe class Mfc
         }
     }
 
-    public static void ilf(CWnd* wnd) => WndDestruct(wnd);
+    public static void WndDestroy(CWnd* wnd) => WndDestruct(wnd);
 
     public static void DialogDestroy(CDialog* dialog) => WndDestruct((CWnd*)dialog);
 
-    public static int ilv(CDialog* dialog)
+    public static int WndDestroyWindow(CDialog* dialog)
     {
         if (Wnd(Hwnd((CWnd*)dialog)) == null)
         {
@@ -424,10 +424,10 @@ public static unsafe class Mfc
     }
 
     /// <summary>CWnd::DoDataExchange exchanges nothing of its own.</summary>
-    public static void fnc(CWnd* wnd, CDataExchange* dx) { }
+    public static void WndDoDataExchange(CWnd* wnd, CDataExchange* dx) { }
 
     /// <summary>CWnd::UpdateData: runs the window's DoDataExchange; 0 when a value fails.</summary>
-    public static int ilz(CWnd* wnd, int saveAndValidate)
+    public static int WndUpdateData(CWnd* wnd, int saveAndValidate)
     {
         if (!exchanges.TryGetValue(Hwnd(wnd), out nint exchange))
         {
@@ -449,15 +449,15 @@ public static unsafe class Mfc
     }
 
     /// <summary>CDialog::OnInitDialog: moves the fields into the controls.</summary>
-    public static int ilo(CDialog* dialog)
+    public static int DialogOnInitDialog(CDialog* dialog)
     {
-        ilz((CWnd*)dialog, 0);
+        WndUpdateData((CWnd*)dialog, 0);
         return 1;
     }
 
     /// <summary>CWnd::Default: the message gets the default window procedure's handling, which
     /// the stand-in counts on the window.</summary>
-    public static int imv(CWnd* wnd)
+    public static int WndDefault(CWnd* wnd)
     {
         Win32.Window w = Wnd(Hwnd(wnd));
         if (w != null)
@@ -467,7 +467,7 @@ public static unsafe class Mfc
         return 0;
     }
 
-    public static void isa(CWnd* wnd) => imv(wnd);
+    public static void WndOnDestroy(CWnd* wnd) => WndDefault(wnd);
 
     public static int iml(CWnd* wnd, int enable)
     {
@@ -481,7 +481,7 @@ public static unsafe class Mfc
         return wasDisabled;
     }
 
-    public static int iow(CWnd* wnd, int show)
+    public static int WndShowWindow(CWnd* wnd, int show)
     {
         Win32.Window w = Wnd(Hwnd(wnd));
         if (w == null)
@@ -493,7 +493,7 @@ public static unsafe class Mfc
         return wasVisible;
     }
 
-    public static void ilm(CWnd* wnd, int id, sbyte* text) => Wnd(GetDlgItem(Hwnd(wnd), id)).Text = FromAnsi(text);
+    public static void WndSetDlgItemText(CWnd* wnd, int id, sbyte* text) => Wnd(GetDlgItem(Hwnd(wnd), id)).Text = FromAnsi(text);
 
     public static void WndInvalidateRect(CWnd* wnd, tagRECT* rect, int erase)
     {
@@ -505,7 +505,7 @@ public static unsafe class Mfc
     }
 
     /// <summary>CFrameWnd::RecalcLayout: each child window fills the frame's client area.</summary>
-    public static void ilj(CFrameWnd* frame)
+    public static void FrameWndRecalcLayout(CFrameWnd* frame)
     {
         int hwnd = Hwnd((CWnd*)frame);
         tagRECT client;
@@ -523,7 +523,7 @@ public static unsafe class Mfc
     }
 
     /// <summary>CMDIFrameWnd::OnSize: the frame takes its new client size (not when minimised).</summary>
-    public static void imu(CMDIFrameWnd* frame, uint type, int cx, int cy)
+    public static void MDIFrameWndOnSize(CMDIFrameWnd* frame, uint type, int cx, int cy)
     {
         Win32.Window w = Wnd(Hwnd((CWnd*)frame));
         if (w != null && type != 1)
@@ -532,7 +532,7 @@ public static unsafe class Mfc
         }
     }
 
-    public static void BaseScrollViewOnSize(CScrollView* view, uint type, int cx, int cy) => imu((CMDIFrameWnd*)view, type, cx, cy);
+    public static void BaseScrollViewOnSize(CScrollView* view, uint type, int cx, int cy) => MDIFrameWndOnSize((CMDIFrameWnd*)view, type, cx, cy);
 
     /// <summary>CView::OnPrepareDC: with unknown length (max page 0xFFFF) only page 1 prints.
     /// CPrintInfo keeps the max page at +0, m_bContinuePrinting at +16, m_nCurPage at +20.</summary>
@@ -557,7 +557,7 @@ public static unsafe class Mfc
         return 1;
     }
 
-    public static CWnd* iqy(int hwnd)
+    public static CWnd* WndFromHandle(int hwnd)
     {
         if (hwnd == 0)
         {
@@ -572,7 +572,7 @@ public static unsafe class Mfc
         return (CWnd*)wnd;
     }
 
-    public static int iqv(CMenu* menu, int hmenu)
+    public static int MenuAttach(CMenu* menu, int hmenu)
     {
         if (hmenu == 0)
         {
@@ -583,7 +583,7 @@ public static unsafe class Mfc
         return 1;
     }
 
-    public static CMenu* iqw(int hmenu)
+    public static CMenu* MenuFromHandle(int hmenu)
     {
         if (hmenu == 0)
         {
@@ -592,17 +592,17 @@ public static unsafe class Mfc
         if (!menuWrappers.TryGetValue(hmenu, out int menu))
         {
             menu = (int)OperatorNew((uint)sizeof(CMenu));
-            iqv((CMenu*)menu, hmenu);
+            MenuAttach((CMenu*)menu, hmenu);
         }
         return (CMenu*)menu;
     }
 
     public static void DocumentSetPathName(CDocument* doc, sbyte* path, int addToMru)
     {
-        StringAssign((ATL.cv*)((byte*)doc + 36), path);
+        StringAssign((ATL.CString*)((byte*)doc + 36), path);
         string name = Path.GetFileName(FromAnsi(path).Replace('\\', '/'));
         sbyte* title = NewAnsi(name);
-        StringAssign((ATL.cv*)((byte*)doc + 32), title);
+        StringAssign((ATL.CString*)((byte*)doc + 32), title);
         free(title);
     }
 
@@ -658,12 +658,12 @@ public static unsafe class Mfc
         }
     }
 
-    public static void DDX_Text(CDataExchange* dx, int id, ATL.cv* value)
+    public static void DDX_Text(CDataExchange* dx, int id, ATL.CString* value)
     {
         Win32.Window c = Control(dx, id);
         if (!Saving(dx))
         {
-            c.Text = FromAnsi(ilt((ATL.df*)value));
+            c.Text = FromAnsi(StringGetString((ATL.CSimpleString*)value));
             return;
         }
         sbyte* text = NewAnsi(c.Text);
@@ -716,9 +716,9 @@ public static unsafe class Mfc
         }
     }
 
-    public static void DDV_MaxChars(CDataExchange* dx, ATL.cv* value, int count)
+    public static void DDV_MaxChars(CDataExchange* dx, ATL.CString* value, int count)
     {
-        if (Saving(dx) && StringGetLength((ATL.df*)value) > count)
+        if (Saving(dx) && StringGetLength((ATL.CSimpleString*)value) > count)
         {
             Fail($"Enter no more than {count} characters.");
         }
@@ -726,7 +726,7 @@ public static unsafe class Mfc
 
     // ---- GDI object wrappers: the handle at +4; a CDC keeps its DC at +4 and +8. ----
 
-    public static int iln(CGdiObject* obj, void* handle)
+    public static int GdiObjectAttach(CGdiObject* obj, void* handle)
     {
         if (handle == null)
         {
@@ -736,7 +736,7 @@ public static unsafe class Mfc
         return 1;
     }
 
-    public static int fov(CBitmap* bitmap, uint id) => iln((CGdiObject*)bitmap, (void*)LoadBitmapA(AfxFindResourceHandle((ushort)id, 2), (ushort)id));
+    public static int BitmapLoadBitmap(CBitmap* bitmap, uint id) => GdiObjectAttach((CGdiObject*)bitmap, (void*)LoadBitmapA(AfxFindResourceHandle((ushort)id, 2), (ushort)id));
 
     static readonly Dictionary<int, int> gdiWrappers = new Dictionary<int, int>();
 
@@ -744,7 +744,7 @@ public static unsafe class Mfc
     /// from its handle (one kept per handle, CGdiObject::FromHandle); null when there was none.
     /// The objects made for handles that have since been deleted are freed, as MFC frees its
     /// temporary objects.</summary>
-    public static CGdiObject* ird(int hdc, void* handle)
+    public static CGdiObject* DCSelectGdiObject(int hdc, void* handle)
     {
         int previous = (int)SelectObject(hdc, handle);
         if (previous == 0)
@@ -768,7 +768,7 @@ public static unsafe class Mfc
         return (CGdiObject*)obj;
     }
 
-    public static int ire(CDC* dc, HDC__* hdc)
+    public static int DCAttach(CDC* dc, HDC__* hdc)
     {
         if (hdc == null)
         {
@@ -779,9 +779,9 @@ public static unsafe class Mfc
         return 1;
     }
 
-    public static void irt(CDC* dc, int x, int y, int cx, int cy, uint color) => FillSolidRect(*(int*)((byte*)dc + 4), x, y, cx, cy, color);
+    public static void DCFillSolidRect(CDC* dc, int x, int y, int cx, int cy, uint color) => FillSolidRect(*(int*)((byte*)dc + 4), x, y, cx, cy, color);
 
-    public static int irz(CImageList* list)
+    public static int ImageListDeleteImageList(CImageList* list)
     {
         int handle = *(int*)((byte*)list + 4);
         if (handle == 0)
@@ -793,7 +793,7 @@ public static unsafe class Mfc
         return ImageList_Destroy((_IMAGELIST*)handle);
     }
 
-    public static CImageList* isc(_IMAGELIST* handle)
+    public static CImageList* ImageListFromHandle(_IMAGELIST* handle)
     {
         if (handle == null)
         {
@@ -826,17 +826,17 @@ public static unsafe class Mfc
 
     static readonly sbyte* empty = (sbyte*)malloc(1);
 
-    public static void ilq(ATL.cv* str) => *(int*)str = 0;
+    public static void StringConstruct(ATL.CString* str) => *(int*)str = 0;
 
-    public static void ilr(ATL.cv* str)
+    public static void StringDestruct(ATL.CString* str)
     {
         free((void*)*(int*)str);
         *(int*)str = 0;
     }
 
-    public static sbyte* ilt(ATL.df* str) => *(int*)str == 0 ? empty : (sbyte*)*(int*)str;
+    public static sbyte* StringGetString(ATL.CSimpleString* str) => *(int*)str == 0 ? empty : (sbyte*)*(int*)str;
 
-    public static void StringAssign(ATL.cv* str, sbyte* text)
+    public static void StringAssign(ATL.CString* str, sbyte* text)
     {
         uint length = text == null ? 0 : strlen(text);
         sbyte* copy = (sbyte*)malloc(length + 1);
@@ -845,18 +845,18 @@ public static unsafe class Mfc
         *(int*)str = (int)copy;
     }
 
-    public static ATL.cv* imd(ATL.cv* str, ATL.cv* source)
+    public static ATL.CString* StringAssignString(ATL.CString* str, ATL.CString* source)
     {
         if (str != source)
         {
-            StringAssign(str, ilt((ATL.df*)source));
+            StringAssign(str, StringGetString((ATL.CSimpleString*)source));
         }
         return str;
     }
 
-    public static int StringCompare(ATL.cv* str, sbyte* text)
+    public static int StringCompare(ATL.CString* str, sbyte* text)
     {
-        sbyte* a = ilt((ATL.df*)str);
+        sbyte* a = StringGetString((ATL.CSimpleString*)str);
         int i = 0;
         while (a[i] != 0 && a[i] == text[i])
         {
@@ -865,7 +865,7 @@ public static unsafe class Mfc
         return Math.Sign((byte)a[i] - (byte)text[i]);
     }
 
-    public static int StringGetLength(ATL.df* str) => (int)strlen(ilt(str));
+    public static int StringGetLength(ATL.CSimpleString* str) => (int)strlen(StringGetString(str));
 
     // ---- ATL: checked arithmetic, string data, critical sections and COM pointers. ----
 
@@ -881,9 +881,9 @@ public static unsafe class Mfc
     }
 
     /// <summary>CStringData::AddRef: the reference count at +12.</summary>
-    public static void hzs(ATL.CStringData* data) => ((int*)data)[3]++;
+    public static void StringDataAddRef(ATL.CStringData* data) => ((int*)data)[3]++;
 
-    public static int isf(_RTL_CRITICAL_SECTION* section, uint spinCount, uint flags) => InitializeCriticalSectionEx(section, spinCount, flags);
+    public static int _AtlInitializeCriticalSectionEx(_RTL_CRITICAL_SECTION* section, uint spinCount, uint flags) => InitializeCriticalSectionEx(section, spinCount, flags);
 
     /// <summary>An IUnknown stand-in keeps its reference count at +4 and is freed at 0.</summary>
     static void AddRef(int unknown)
@@ -902,19 +902,19 @@ public static unsafe class Mfc
         }
     }
 
-    public static void ibs(ATL.nc* ptr, IUnknown* unknown)
+    public static void ComPtrBaseConstruct(ATL.CComPtrBase* ptr, IUnknown* unknown)
     {
         *(int*)ptr = (int)unknown;
         AddRef((int)unknown);
     }
 
-    public static void ibn(ATL.nc* ptr) => Release(*(int*)ptr);
+    public static void ComPtrBaseDestruct(ATL.CComPtrBase* ptr) => Release(*(int*)ptr);
 
-    public static void ibr(lu* ptr) => AddRef(*(int*)ptr);
+    public static void ComPtrAddRef(lu* ptr) => AddRef(*(int*)ptr);
 
-    public static void ibt(lu* ptr) => Release(*(int*)ptr);
+    public static void ComPtrRelease(lu* ptr) => Release(*(int*)ptr);
 
-    public static IUnknown* ibq(ATL.ne* ptr, IUnknown* unknown)
+    public static IUnknown* AtlComPtrAssign(ATL.ne* ptr, IUnknown* unknown)
     {
         int old = *(int*)ptr;
         if (old != (int)unknown)

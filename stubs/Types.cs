@@ -62,8 +62,8 @@ public struct tagPOINT { public int x, y; }
 
 public static class ATL
 {
-    [StructLayout(LayoutKind.Sequential, Size = 4)] public struct cv { }
-    [StructLayout(LayoutKind.Sequential, Size = 4)] public struct df { }
+    [StructLayout(LayoutKind.Sequential, Size = 4)] public struct CString { }
+    [StructLayout(LayoutKind.Sequential, Size = 4)] public struct CSimpleString { }
     [StructLayout(LayoutKind.Sequential, Size = 132)] public struct AnsiTempBuffer { }
     [StructLayout(LayoutKind.Sequential, Size = 132)] public struct WideTempBuffer { }
     [StructLayout(LayoutKind.Sequential, Size = 8)] public struct CAtlBaseModule { }
@@ -83,11 +83,11 @@ public static class ATL
     [StructLayout(LayoutKind.Sequential, Size = 8)] public struct CWin32Heap { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] public struct IAtlStringMgr { }
     [StructLayout(LayoutKind.Sequential, Size = 44)] public struct _ATL_WIN_MODULE70 { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct mv { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct CSimpleArray { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] public struct js { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] public struct jt { }
-    [StructLayout(LayoutKind.Sequential, Size = 4)] public struct ju { }
-    [StructLayout(LayoutKind.Sequential, Size = 4)] public struct nc { }
+    [StructLayout(LayoutKind.Sequential, Size = 4)] public struct CComPtr { }
+    [StructLayout(LayoutKind.Sequential, Size = 4)] public struct CComPtrBase { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] public struct ne { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] public struct ni { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] public struct nk { }

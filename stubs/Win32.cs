@@ -40,18 +40,18 @@ public static unsafe class Win32
 
     public static readonly Dictionary<int, Window> Windows = new Dictionary<int, Window>();
     static readonly Dictionary<int, Menu> menus = new Dictionary<int, Menu>();
-    static readonly Dictionary<int, Gdi> gdi = new Dictionary<int, Gdi>();
+    static readonly Dictionary<int, Gdi> CGamen_MapToScreen = new Dictionary<int, Gdi>();
     static readonly Dictionary<ushort, int> cursors = new Dictionary<ushort, int>();
     static readonly Dictionary<int, int> imageLists = new Dictionary<int, int>();
     static readonly Queue<(int Hwnd, uint Message, uint WParam, int LParam)> queue = new Queue<(int, uint, uint, int)>();
     public static readonly List<int> UnregisteredClasses = new List<int>();
     static int nextHandle = 1, currentCursor, lastError;
 
-    static Gdi Object(int handle) => gdi.TryGetValue(handle, out Gdi o) ? o : null;
+    static Gdi Object(int handle) => CGamen_MapToScreen.TryGetValue(handle, out Gdi o) ? o : null;
 
     static int NewGdi(Gdi o)
     {
-        gdi[nextHandle] = o;
+        CGamen_MapToScreen[nextHandle] = o;
         return nextHandle++;
     }
 
@@ -431,7 +431,7 @@ public static unsafe class Win32
     public static int ImageList_Destroy(_IMAGELIST* list)
     {
         imageLists.Remove((int)list);
-        return gdi.Remove((int)list) ? 1 : 0;
+        return CGamen_MapToScreen.Remove((int)list) ? 1 : 0;
     }
 
     public static int CopyRect(tagRECT* dest, tagRECT* source)
@@ -474,9 +474,9 @@ public static unsafe class Win32
     public static HDC__* CreateCompatibleDC(HDC__* source) =>
         (HDC__*)NewGdi(new Gdi { Kind = "dc", Width = 1024, Height = 768, Pen = defaultPen, Brush = defaultBrush, Bitmap = defaultBitmap });
 
-    public static bool IsGdiObject(int handle) => gdi.ContainsKey(handle);
+    public static bool IsGdiObject(int handle) => CGamen_MapToScreen.ContainsKey(handle);
 
-    public static int DeleteObject(void* handle) => gdi.Remove((int)handle) ? 1 : 0;
+    public static int DeleteObject(void* handle) => CGamen_MapToScreen.Remove((int)handle) ? 1 : 0;
 
     /// <summary>Selects a pen, brush or bitmap into a DC and returns the one it replaces.</summary>
     public static void* SelectObject(int hdc, void* handle)

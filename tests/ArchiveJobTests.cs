@@ -25,13 +25,13 @@ public unsafe class ArchiveJobTests
         CBndValue* b = New<CBndValue>();
         b->pn = 7; b->htbl = 2; b->kt = 0.5f; b->w = 1.25f;
         CLineZokusei* z = New<CLineZokusei>();
-        gfl(z, 1, 2); gfm(z, 3, 4); gfr(z, 5, 6); gfn(z, 11); gfo(z, 12); gfp(z, 13); gfq(z, 14); gfs(z, 15); gft(z, 0.75); gfu(z, 2.5); gfv(z, 16);
+        CLineZokusei_SetStartXY(z, 1, 2); CLineZokusei_SetEndXY(z, 3, 4); gfr(z, 5, 6); gfn(z, 11); gfo(z, 12); CLineZokusei_SetPn(z, 13); CLineZokusei_SetLs(z, 14); CLineZokusei_SetTbl(z, 15); CLineZokusei_SetKt(z, 0.75); CLineZokusei_SetH(z, 2.5); CLineZokusei_SetFl(z, 16);
         *((int*)z + 16) = 99; *((int*)z + 18) = 98;
         CCalArea* c = New<CCalArea>();
         CCalArea_SetOrigin(c, 100, 200); CCalArea_SetPit(c, 5); CCalArea_SetMesh2(c, 40); CCalArea_SetMesh(c, 30);
-        ATL.cv* s = (ATL.cv*)CRuntime.OperatorNew(4);
+        ATL.CString* s = (ATL.CString*)CRuntime.OperatorNew(4);
         Mfc.StringAssign(s, Mfc.NewAnsi("Tokyo"));
-        CContGroup_Serialize(g, w, 4); CBndValue_Serialize(b, w, 4); gfx(z, w, 4); CCalArea_Serialize(c, w, 4);
+        CContGroup_Serialize(g, w, 4); CBndValue_Serialize(b, w, 4); CLineZokusei_Serialize(z, w, 4); CCalArea_Serialize(c, w, 4);
         ArchiveWriteString(w, s);
         Mfc.CArchive_Close(w);
         // group 12 + lines (12 + 3 * 8) + (12 + 2 * 8), CBndValue 12, CLineZokusei 40, CCalArea 32, string 1 + 5
@@ -41,15 +41,15 @@ public unsafe class ArchiveJobTests
 
         CArchive* r = Archive(new MemoryStream(bytes), 1);
         CContGroup* g2 = New<CContGroup>(); CBndValue* b2 = New<CBndValue>(); CLineZokusei* z2 = New<CLineZokusei>(); CCalArea* c2 = New<CCalArea>();
-        CContGroup_Serialize(g2, r, 4); CBndValue_Serialize(b2, r, 4); gfx(z2, r, 4); CCalArea_Serialize(c2, r, 4);
+        CContGroup_Serialize(g2, r, 4); CBndValue_Serialize(b2, r, 4); CLineZokusei_Serialize(z2, r, 4); CCalArea_Serialize(c2, r, 4);
         Assert.Equal((2, 4, 9), (g2->cnt, g2->cntmax, g2->wnum));
         CContPolyLine* m0 = (CContPolyLine*)g2->player, m1 = (CContPolyLine*)(g2->player + 24);
         Assert.Equal((3, 1.5, 2, -2.0), (m0->cnt, m0->z, m1->cnt, m1->z));
         Assert.Equal((2.25f, -2f), (Pt(m0->player, 2)->x, Pt(m0->player, 2)->y));
         Assert.Equal((11f, 21f), (Pt(m1->player, 1)->x, Pt(m1->player, 1)->y));
         Assert.Equal((7, 2, 0.5f, 1.25f), (b2->pn, b2->htbl, b2->kt, b2->w));
-        Assert.Equal((11, 12, 13, 14, 15, 16), (gfc(z2), gfd(z2), gfe(z2), gff(z2), gfh(z2), gfk(z2)));
-        Assert.Equal((0.75, 2.5), (gfi(z2), gfj(z2)));
+        Assert.Equal((11, 12, 13, 14, 15, 16), (gfc(z2), gfd(z2), CLineZokusei_GetPn(z2), CLineZokusei_GetLs(z2), CLineZokusei_GetTbl(z2), CLineZokusei_GetFl(z2)));
+        Assert.Equal((0.75, 2.5), (CLineZokusei_GetKt(z2), CLineZokusei_GetH(z2)));
         Assert.Equal((0, 0), (*((int*)z2 + 16), *((int*)z2 + 18)));
         Assert.Equal((0d, 0d, 0d, 0d, 0d, 0d), (*((double*)z2 + 2), *((double*)z2 + 3), *((double*)z2 + 5), *((double*)z2 + 6), *((double*)z2 + 12), *((double*)z2 + 13)));
         Assert.Equal((100d, 200d, 5d, 40, 30), (c2->wkdx, c2->wkdy, c2->pit, c2->mesh2, c2->mesh));
@@ -65,11 +65,11 @@ public unsafe class ArchiveJobTests
         Mfc.CArchive_Write(w, 0.5f); Mfc.CArchive_Write(w, 0.25f);    // CCalValue: h and kd
         ms.Position = 0;
         CArchive* r = Archive(ms, 1);
-        CBlockZokusei* k = New<CBlockZokusei>(); ggv(k, 7.5);
+        CBlockZokusei* k = New<CBlockZokusei>(); CBlockZokusei_SetW(k, 7.5);
         CBndValue* b = New<CBndValue>(); b->pn = 9; b->kt = 3; b->w = 4;
         CCalValue* v = New<CCalValue>(); v->dir = 45;
-        ggx(k, r, 3); CBndValue_Serialize(b, r, 3); CCalValue_Serialize(v, r, 3);
-        Assert.Equal((1d, 2d, 7.5), (*((double*)k + 2), *((double*)k + 3), ggt(k)));
+        CBlockZokusei_Serialize(k, r, 3); CBndValue_Serialize(b, r, 3); CCalValue_Serialize(v, r, 3);
+        Assert.Equal((1d, 2d, 7.5), (*((double*)k + 2), *((double*)k + 3), CBlockZokusei_GetW(k)));
         Assert.Equal(((short)9, (short)6, 3f, 4f), (b->pn, b->htbl, b->kt, b->w));
         Assert.Equal((0.5f, 0.25f, 45f), (v->h, v->kd, v->dir));
         Assert.Equal(26, ms.Position);

@@ -182,31 +182,31 @@ public unsafe class CalculationJobTests : Start
         CGamen* g = (CGamen*)((byte*)View + 184);
         gdd(g, 100, 200);
         gdf(g, 50, 60);
-        gcz(g, 90);
-        gdb(g, 2);
+        CGamen_SetAngle(g, 90);
+        CGamen_SetScale(g, 2);
         double kx, ky, ang; int gx, gy;
-        gde(g, &kx, &ky); gdg(g, &gx, &gy); gcy(g, &ang);
+        gde(g, &kx, &ky); gdg(g, &gx, &gy); CGamen_GetAngle(g, &ang);
         double t = ang * Math.PI / 180, mx = 103, my = 204;
         // offset (3,4) turned by 90 and doubled: screen (58, 54), kept as 2^27 - 54
-        gdi(g, kx, ky, gx, gy, Math.Cos(t), Math.Sin(t), gda(g), &mx, &my);
+        CGamen_MapToScreen(g, kx, ky, gx, gy, Math.Cos(t), Math.Sin(t), CGamen_GetScale(g), &mx, &my);
         Assert.Equal((58d, Top - 54), (Math.Round(mx, 6), Math.Round(my, 6)));
         double sx = mx, sy = my;
-        gdh(g, kx, ky, gx, gy, Math.Cos(-t), Math.Sin(-t), gda(g), &mx, &my);
+        CGamen_ScreenToMap(g, kx, ky, gx, gy, Math.Cos(-t), Math.Sin(-t), CGamen_GetScale(g), &mx, &my);
         Assert.Equal((103d, 204d), (Math.Round(mx, 9), Math.Round(my, 9)));
         gdj(g, (int)Math.Round(sx), (int)Math.Round(sy), &mx, &my);
         Assert.Equal((103d, 204d), (Math.Round(mx, 9), Math.Round(my, 9)));
 
         CMild_WinDoc* d = Doc;
-        Assert.Equal(90, hng(d));
+        Assert.Equal(90, DocGetDirectionAngle(d));
         *(double*)((byte*)d + 240) = 30;
         *(double*)((byte*)d + 296) = 300;
-        Assert.Equal(30, hng(d), 9);   // 300 + 90
+        Assert.Equal(30, DocGetDirectionAngle(d), 9);   // 300 + 90
         *(int*)((byte*)d + 292) = 1;
-        Assert.Equal(240, hng(d), 9);  // 180 + 30 + 300 + 90
+        Assert.Equal(240, DocGetDirectionAngle(d), 9);  // 180 + 30 + 300 + 90
         *(int*)((byte*)d + 292) = 2;
-        Assert.Equal(0, hng(d), 9);    // 180 + 30 - 300 + 90
+        Assert.Equal(0, DocGetDirectionAngle(d), 9);    // 180 + 30 - 300 + 90
         *(int*)((byte*)d + 292) = 0;
         *(double*)((byte*)d + 296) = -800;
-        Assert.Equal(10, hng(d), 9);
+        Assert.Equal(10, DocGetDirectionAngle(d), 9);
     }
 }

@@ -7,14 +7,14 @@ public unsafe class CloseJobTests : Start
     static byte* At(void* p, int offset) => (byte*)p + offset;
     static int New(uint size) => (int)CRuntime.OperatorNew(size);
     static sbyte* Ansi(string s) => Mfc.NewAnsi(s);
-    static string Str(void* s) => new string(Mfc.ilt((ATL.df*)s));
+    static string Str(void* s) => new string(Mfc.StringGetString((ATL.CSimpleString*)s));
     static Win32.Window W(void* wnd) => Win32.Wnd(*(int*)At(wnd, 32));
-    CMainFrame* Frame => (CMainFrame*)Mfc.iqy(Win32.GetParent(*(int*)At(View, 32)));
+    CMainFrame* Frame => (CMainFrame*)Mfc.WndFromHandle(Win32.GetParent(*(int*)At(View, 32)));
 
     static void Text(int slot, string text)
     {
         sbyte* s = Ansi(text);
-        Mfc.StringAssign((ATL.cv*)slot, s);
+        Mfc.StringAssign((ATL.CString*)slot, s);
         CRuntime.free(s);
     }
 
@@ -39,15 +39,15 @@ public unsafe class CloseJobTests : Start
             Text(*(int*)(Ltype + i * 4) + 24, "dash");
             *(int*)(Layer + i * 4) = New(20);
             Text(*(int*)(Layer + i * 4) + 16, "sea");
-            *(int*)(Dline + i * 4) = (int)htt((CDline*)New(40));
-            *(int*)(Plline + i * 4) = (int)htv((CPlline*)New(32));
-            *(int*)(Aploff + i * 4) = (int)htx((CAploff*)New(32));
-            *(int*)(Delips + i * 4) = (int)htz((CDelips*)New(64));
-            *(int*)(Gcir + i * 4) = (int)hub((CGcir*)New(56));
-            *(int*)(Arohd + i * 4) = (int)hud((CArohd*)New(56));
+            *(int*)(Dline + i * 4) = (int)CDline_Construct((CDline*)New(40));
+            *(int*)(Plline + i * 4) = (int)CPlline_Construct((CPlline*)New(32));
+            *(int*)(Aploff + i * 4) = (int)CAploff_Construct((CAploff*)New(32));
+            *(int*)(Delips + i * 4) = (int)CDelips_Construct((CDelips*)New(64));
+            *(int*)(Gcir + i * 4) = (int)CGcir_Construct((CGcir*)New(56));
+            *(int*)(Arohd + i * 4) = (int)CArohd_Construct((CArohd*)New(56));
             *(int*)(Vkanji + i * 4) = New(56);
             Text(*(int*)(Vkanji + i * 4) + 32, "note");
-            *(int*)(Jun + i * 4) = (int)huh((CJun*)New(8));
+            *(int*)(Jun + i * 4) = (int)CJun_Construct((CJun*)New(8));
         }
         *(int*)At(doc, 1948) = New(40);
         *(int*)At(doc, 2024) = New(40);
@@ -84,44 +84,44 @@ public unsafe class CloseJobTests : Start
         *(int*)At(doc, 1820) = 4;
         CTriLine_Alloc((CTriLine*)At(doc, 1816));
         *(float*)At(doc, 1892) = 1.5f;
-        // members 11, tables 51 (10 arrays, 30 records, 9 strings, 2 buffers), hnm's 7 + 1
+        // members 11, tables 51 (10 arrays, 30 records, 9 strings, 2 buffers), DocResetCheckData's 7 + 1
         Assert.Equal(held + 70, CRuntime.HeapBlockCount);
         DocDestroyMembers(doc);
         Assert.Equal(held + 59, CRuntime.HeapBlockCount);
-        hqe(doc);
-        hnm(doc);
-        hnm(doc);
+        DocFreeDrawingTables(doc);
+        DocResetCheckData(doc);
+        DocResetCheckData(doc);
         Assert.Equal(held, CRuntime.HeapBlockCount);
         Assert.Equal((0, 0, 0f, 0), (*(int*)At(doc, 980), *(int*)At(doc, 992), *(float*)At(doc, 1892), *(int*)At(doc, 1820)));
 
-        fwi(Frame, 0u, 640, 480);
+        MainFrameOnSize(Frame, 0u, 640, 480);
         tagRECT r;
-        hlx((CWnd*)View, &r);
+        WndGetClientRect((CWnd*)View, &r);
         Assert.Equal((0, 0, 640, 480), (r.left, r.top, r.right, r.bottom));
 
         CProgressCtrl* bar = Control<CProgressCtrl>(0, 1079);
-        hlv(bar, 0, 200);
-        hlt(bar, 10);
-        hlr(bar);
-        hlr(bar);
-        Assert.Equal(20, hlr(bar));
-        Assert.Equal(30, hoc(bar, 5));
-        Assert.Equal(35, hls(bar));
-        hlt(bar, 390);                          // past the high end and below the low end: wraps
-        hlr(bar);
-        Assert.Equal(25, hls(bar));
-        hlt(bar, -40);
-        hlr(bar);
-        Assert.Equal(185, hls(bar));
+        ProgressCtrlSetRange32(bar, 0, 200);
+        ProgressCtrlSetStep(bar, 10);
+        ProgressCtrlStepIt(bar);
+        ProgressCtrlStepIt(bar);
+        Assert.Equal(20, ProgressCtrlStepIt(bar));
+        Assert.Equal(30, ProgressCtrlOffsetPos(bar, 5));
+        Assert.Equal(35, ProgressCtrlGetPos(bar));
+        ProgressCtrlSetStep(bar, 390);                          // past the high end and below the low end: wraps
+        ProgressCtrlStepIt(bar);
+        Assert.Equal(25, ProgressCtrlGetPos(bar));
+        ProgressCtrlSetStep(bar, -40);
+        ProgressCtrlStepIt(bar);
+        Assert.Equal(185, ProgressCtrlGetPos(bar));
 
         CRect* rect = (CRect*)New(16);
         int* e = (int*)rect;
-        fwt(rect, 10, 20, 110, 70);
-        Assert.Equal((50, 100), (fwo(rect), fwp(rect)));
-        fwr(rect, 5, -5);
+        RectConstruct(rect, 10, 20, 110, 70);
+        Assert.Equal((50, 100), (RectHeight(rect), RectWidth(rect)));
+        RectOffsetRect(rect, 5, -5);
         Assert.Equal((15, 15, 115, 65), (e[0], e[1], e[2], e[3]));
-        fwt(rect, 110, 70, 10, 20);
-        hmh(rect);
+        RectConstruct(rect, 110, 70, 10, 20);
+        RectNormalizeRect(rect);
         Assert.Equal((10, 20, 110, 70), (e[0], e[1], e[2], e[3]));
     }
 
@@ -131,10 +131,10 @@ public unsafe class CloseJobTests : Start
         int held = CRuntime.HeapBlockCount;
         Tables(Doc, 1); // 10 arrays, 10 records, 3 strings, 2 buffers
         *(int*)At(Doc, 1944) = 0;
-        hqe(Doc);
+        DocFreeDrawingTables(Doc);
         Assert.Equal(held + 25, CRuntime.HeapBlockCount);
         *(int*)At(Doc, 1944) = 1;
-        hqe(Doc);
+        DocFreeDrawingTables(Doc);
         Assert.Equal(held, CRuntime.HeapBlockCount);
     }
 
@@ -165,17 +165,17 @@ public unsafe class CloseJobTests : Start
     public void TheFrameLaysOutAfterItsBase()
     {
         CMainFrame* frame = Frame;
-        fwi(frame, 0u, 640, 480);
-        fwi(frame, 1u, 20, 10); // minimised: kept
+        MainFrameOnSize(frame, 0u, 640, 480);
+        MainFrameOnSize(frame, 1u, 20, 10); // minimised: kept
         Assert.Equal((640, 480), (W(View).Width, W(View).Height));
         Win32.MoveWindow(*(int*)At(frame, 32), 30, 40, 300, 200, 0);
-        fwh(frame, 30, 40);
+        MainFrameOnMove(frame, 30, 40);
         tagRECT r;
-        fws((CWnd*)View, &r);
+        WndGetWindowRect((CWnd*)View, &r);
         Assert.Equal((30, 40, 330, 240), (r.left, r.top, r.right, r.bottom));
         CWnd* w = (CWnd*)frame;
-        CPoint pt = default; // 8 handlers + fwh's move
-        hlw(w, 0, pt); hly(w, 0, pt); hlz(w, 0, pt); hme(w, 0, pt); hmg(w, 0, pt); hne(w); hnf(w, null); fwn(w, 1, 2);
+        CPoint pt = default; // 8 handlers + MainFrameOnMove's move
+        hlw(w, 0, pt); hly(w, 0, pt); hlz(w, 0, pt); WndOnNcMouseMove(w, 0, pt); hmg(w, 0, pt); hne(w); hnf(w, null); WndOnMove(w, 1, 2);
         Assert.Equal(9, W(frame).DefaultCalls);
     }
 
@@ -184,11 +184,11 @@ public unsafe class CloseJobTests : Start
     {
         CRect* rect = (CRect*)New(16);
         int* e = (int*)rect;
-        fwt(rect, 110, 20, 10, 70);
-        hmh(rect);
+        RectConstruct(rect, 110, 20, 10, 70);
+        RectNormalizeRect(rect);
         Assert.Equal((10, 20, 110, 70), (e[0], e[1], e[2], e[3]));
-        fwt(rect, 10, 70, 110, 20);
-        hmh(rect);
+        RectConstruct(rect, 10, 70, 110, 20);
+        RectNormalizeRect(rect);
         Assert.Equal((10, 20, 110, 70), (e[0], e[1], e[2], e[3]));
         Assert.Equal((1, 0), (RectContainsPoint(rect, new tagPOINT { x = 10, y = 20 }), RectContainsPoint(rect, new tagPOINT { x = 110, y = 69 })));
     }
@@ -210,31 +210,31 @@ public unsafe class CloseJobTests : Start
         Assert.True(CWnd_GetSafeHwnd(null) == null);
 
         CMDIChildWnd* child = Control<CMDIChildWnd>(*(int*)At(Frame, 32), 7);
-        hmk(child);
-        Assert.Equal(1, hml((CWnd*)child));
-        hmq(child);
-        Assert.Equal(0, hml((CWnd*)child));
+        MDIChildWndMDIMaximize(child);
+        Assert.Equal(1, WndIsZoomed((CWnd*)child));
+        MDIChildWndMDIRestore(child);
+        Assert.Equal(0, WndIsZoomed((CWnd*)child));
     }
 
     [Fact]
     public void MenusAndImageListsKeepTheirItems()
     {
         CMenu* menu = (CMenu*)New(8);
-        Assert.Equal(1, hmd(menu, 128));
-        CMenu* sub = hmc(menu, 0);
-        Assert.Equal(1, hmb(sub, 200, 0, 201, Ansi("Item")));
-        Assert.Equal((201u, "Item", 0u), Win32.MenuItems((int)hmm(sub)).Items[0]);
-        Assert.Equal((0u, 1u, uint.MaxValue), (hmn(sub, 201, 1), hmn(sub, 201, 0), hmn(sub, 202, 0)));
-        Assert.Single(Win32.MenuItems((int)hmm(sub)).Items);
+        Assert.Equal(1, MenuLoadMenu(menu, 128));
+        CMenu* sub = MenuGetSubMenu(menu, 0);
+        Assert.Equal(1, MenuModifyMenu(sub, 200, 0, 201, Ansi("Item")));
+        Assert.Equal((201u, "Item", 0u), Win32.MenuItems((int)MenuGetSafeHmenu(sub)).Items[0]);
+        Assert.Equal((0u, 1u, uint.MaxValue), (MenuEnableMenuItem(sub, 201, 1), MenuEnableMenuItem(sub, 201, 0), MenuEnableMenuItem(sub, 202, 0)));
+        Assert.Single(Win32.MenuItems((int)MenuGetSafeHmenu(sub)).Items);
         Assert.Equal((1, 0), (MenuDeleteItem(sub, 0, 0x400), MenuDeleteItem(sub, 0, 0x400)));
 
         CImageList* list = (CImageList*)New(8);
         *(int*)At(list, 4) = (int)Win32.ImageList_Create(16, 16);
         CBitmap* bitmap = (CBitmap*)New(8);
-        Mfc.fov(bitmap, 173);
-        Assert.Equal((0, 1, -1), (hwk(list, bitmap, 0xFF00FF), hwk(list, bitmap, 0), hwk(list, (CBitmap*)New(8), 0)));
+        Mfc.BitmapLoadBitmap(bitmap, 173);
+        Assert.Equal((0, 1, -1), (ImageListAdd(list, bitmap, 0xFF00FF), ImageListAdd(list, bitmap, 0), ImageListAdd(list, (CBitmap*)New(8), 0)));
         CComboBoxEx* combo = Control<CComboBoxEx>(0, 8);
-        Assert.True(hwj(combo, list) == null && hwi(hwj(combo, null)) == hwi(list) && hwi(null) == null);
+        Assert.True(ComboBoxExSetImageList(combo, list) == null && ImageListGetSafeHandle(ComboBoxExSetImageList(combo, null)) == ImageListGetSafeHandle(list) && ImageListGetSafeHandle(null) == null);
     }
 
     [Fact]

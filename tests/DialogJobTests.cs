@@ -11,8 +11,8 @@ public unsafe class DialogJobTests : Start
     }
     static Win32.Window C(void* d, int id) => Win32.Wnd(Win32.GetDlgItem(*(int*)((byte*)d + 32), id));
     static byte* F(void* d, int offset) => (byte*)d + offset;
-    static int Save(void* d) => Mfc.ilz((CWnd*)d, 1);
-    static string Str(void* d, int offset) => new string(Mfc.ilt((ATL.df*)F(d, offset)));
+    static int Save(void* d) => Mfc.WndUpdateData((CWnd*)d, 1);
+    static string Str(void* d, int offset) => new string(Mfc.StringGetString((ATL.CSimpleString*)F(d, offset)));
     static string On(void* d, params int[] wrappers)
     {
         string s = "";
@@ -26,7 +26,7 @@ public unsafe class DialogJobTests : Start
     public void SettingsDialogsExchangeAndSwitchTheirControls()
     {
         var k = New<CSys_Keisan>(&CSys_Keisan_DoDataExchange);
-        Assert.Equal(1, Mfc.ilo((CDialog*)k));
+        Assert.Equal(1, Mfc.DialogOnInitDialog((CDialog*)k));
         C(k, 1016).Text = "12";
         C(k, 1022).Text = "7";
         CSys_Keisan_OnChangeEdit1022(k);
@@ -52,7 +52,7 @@ public unsafe class DialogJobTests : Start
         Assert.Equal("11111111111111", On(z, ZumenGroup));
 
         var u = New<CUserSetDlg>(&CUserSetDlg_DoDataExchange);
-        Mfc.ilo((CDialog*)u);
+        Mfc.DialogOnInitDialog((CDialog*)u);
         C(u, 1002).Text = "ABCDEFGHIJKLM";
         Assert.Equal(0, Save(u));
     }
@@ -61,7 +61,7 @@ public unsafe class DialogJobTests : Start
     public void KeisanRangeChecksFailOnlyTheSave()
     {
         var k = New<CSys_Keisan>(&CSys_Keisan_DoDataExchange);
-        Mfc.ilo((CDialog*)k);
+        Mfc.DialogOnInitDialog((CDialog*)k);
         foreach (var (id, text, ok) in new[] { (1016, "30", 1), (1016, "31", 0), (1016, "-1", 0), (1028, "31", 0), (1020, "999", 1), (1020, "1000", 0), (1034, "359.9", 1), (1034, "360", 0), (1034, "-0.1", 0), (1017, "1.5", 0), (1032, "x", 0) })
         {
             C(k, id).Text = text;
@@ -70,7 +70,7 @@ public unsafe class DialogJobTests : Start
         }
         Assert.Equal(1, Save(k)); // clears the failed values that DDX had already stored
         *(int*)F(k, 2040) = 45;
-        Assert.Equal(1, Mfc.ilz((CWnd*)k, 0));
+        Assert.Equal(1, Mfc.WndUpdateData((CWnd*)k, 0));
         Assert.Equal("45", C(k, 1016).Text);
         C(k, 1023).Text = "5";
         CSys_Keisan_OnChangeEdit1023(k); // the failing 45 keeps 184 unchanged
@@ -86,7 +86,7 @@ public unsafe class DialogJobTests : Start
         var k = New<CSys_Keisan>(&CSys_Keisan_DoDataExchange);
         *(int*)F(k, 2040) = 17;
         *(double*)F(k, 1992) = 33.5;
-        Mfc.ilo((CDialog*)k);
+        Mfc.DialogOnInitDialog((CDialog*)k);
         C(k, 1016).Text = "abc";
         Assert.Equal(0, Save(k));
         C(k, 1016).Text = "17";
@@ -96,11 +96,11 @@ public unsafe class DialogJobTests : Start
 
         var u = New<CUserSetDlg>(&CUserSetDlg_DoDataExchange);
         byte[] name = { 0x91, 0xAA, 0x97, 0xCA, 0x94, 0xC7, 0 };
-        fixed (byte* n = name) Mfc.StringAssign((ATL.cv*)F(u, 1068), (sbyte*)n);
-        Mfc.ilo((CDialog*)u);
-        Mfc.StringAssign((ATL.cv*)F(u, 1068), null);
+        fixed (byte* n = name) Mfc.StringAssign((ATL.CString*)F(u, 1068), (sbyte*)n);
+        Mfc.DialogOnInitDialog((CDialog*)u);
+        Mfc.StringAssign((ATL.CString*)F(u, 1068), null);
         Assert.Equal(1, Save(u));
-        sbyte* back = Mfc.ilt((ATL.df*)F(u, 1068));
+        sbyte* back = Mfc.StringGetString((ATL.CSimpleString*)F(u, 1068));
         Assert.Equal(name[..6], new System.Span<byte>(back, (int)CRuntime.strlen(back)).ToArray());
     }
 
@@ -108,7 +108,7 @@ public unsafe class DialogJobTests : Start
     public void KeisanGroupsSwitchTheirControls()
     {
         var k = New<CSys_Keisan>(&CSys_Keisan_DoDataExchange);
-        Mfc.ilo((CDialog*)k);
+        Mfc.DialogOnInitDialog((CDialog*)k);
         CSys_Keisan_DisableAll(k); // 1224 (1022) and the angle 1864 are not in the group
         Assert.Equal("00000000100001111", On(k, KeisanGroup));
         CSys_Keisan_EnableExtended(k);
@@ -157,7 +157,7 @@ public unsafe class DialogJobTests : Start
     public void UserSetNameIsCappedAtTwelveAndInputsSwitchTogether()
     {
         var u = New<CUserSetDlg>(&CUserSetDlg_DoDataExchange);
-        Mfc.ilo((CDialog*)u);
+        Mfc.DialogOnInitDialog((CDialog*)u);
         C(u, 1133).Text = "x";
         C(u, 1002).Text = "ABCDEFGHIJKLM";
         Assert.Equal(0, Save(u));
@@ -180,39 +180,39 @@ public unsafe class DialogJobTests : Start
     [Fact]
     public void SmallDialogsExchangeTheirFields()
     {
-        var s = New<CSen_Edit>(&hvk);
+        var s = New<CSen_Edit>(&CSen_Edit_DoDataExchange);
         *(double*)F(s, 176) = 0.25;
-        Assert.Equal(1, hvn(s));
+        Assert.Equal(1, CSen_Edit_OnInitDialog(s));
         Assert.Equal(("0.25", 0, 4), (C(s, 1005).Text, C(s, 1005).SelStart, C(s, 1005).SelEnd));
         C(s, 1005).Text = "1.5";
         Assert.Equal(0, Save(s));
 
-        var st = New<CSen_settei>(&hvr);
+        var st = New<CSen_settei>(&CSen_settei_DoDataExchange);
         *(int*)F(st, 1552) = 3;
         *(int*)F(st, 1552 + 36) = 8;
         *(double*)F(st, 1472 + 8) = 0.5;
-        Mfc.ilo((CDialog*)st);
+        Mfc.DialogOnInitDialog((CDialog*)st);
         Assert.Equal((3, 8, "0.5"), (C(st, 1076).Selection, C(st, 1084).Selection, C(st, 1075).Text));
         Assert.Equal(1084, Win32.Wnd(*(int*)F(st, 192 + 32)).Id);
         C(st, 1074).Text = "1.01";
         Assert.Equal(0, Save(st));
         int list = (int)Win32.ImageList_Create(16, 16);
         *(int*)F(st, 176) = list;
-        hvv(st);
+        CSen_settei_Destruct(st);
         Assert.Equal(0, *(int*)F(st, 176));
         Assert.Equal(0, Win32.ImageList_Destroy((_IMAGELIST*)list));
 
-        var c = New<CSys_Color>(&idr);
+        var c = New<CSys_Color>(&CSys_Color_DoDataExchange);
         short* limits = (short*)F(c, 172);
         (limits[0], limits[1], limits[2], limits[3]) = (3, 1, 4, 2);
-        Assert.Equal(1, idv(c));
+        Assert.Equal(1, CSys_Color_OnInitDialog(c));
         Assert.Equal((3, 1, 4, 2), (C(c, 1093).Selection, C(c, 1092).Selection, C(c, 1089).Selection, C(c, 1095).Selection));
         Assert.True(*(int*)F(c, 700) != 0 && *(int*)F(c, 700 + 8 * 14) != 0); // bitmaps 173 and 190
 
-        var m = New<CMojiDlg>(&htc);
+        var m = New<CMojiDlg>(&CMojiDlg_DoDataExchange);
         *(int*)F(m, 168) = (int)View;
         sbyte* text = Mfc.NewAnsi("Kaigan");
-        Mfc.StringAssign((ATL.cv*)F(Doc, 372), text);
+        Mfc.StringAssign((ATL.CString*)F(Doc, 372), text);
         htg(m);
         Assert.Equal("Kaigan", C(m, 1119).Text);
 
@@ -220,8 +220,8 @@ public unsafe class DialogJobTests : Start
         int hwnd = *(int*)F(w, 32);
         CWait_Close(w);
         Assert.Null(Win32.Wnd(hwnd));
-        Assert.Equal(0, Mfc.ilv((CDialog*)w));
-        var sj = New<CSuishin>(&icz);
+        Assert.Equal(0, Mfc.WndDestroyWindow((CDialog*)w));
+        var sj = New<CSuishin>(&CSuishin_DoDataExchange);
         int edit = Win32.GetDlgItem(*(int*)F(sj, 32), 1032);
         DestroySuishinDialog(sj);
         Assert.Null(Win32.Wnd(edit));

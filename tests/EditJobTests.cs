@@ -15,7 +15,7 @@ public unsafe class EditJobTests : Start
         CCalArea_SetPit(area, 10); CCalArea_SetMesh2(area, 6); CCalArea_SetMesh(area, 5);
         var map = (CDigitalMap*)((byte*)Doc + 1288);
         CDigitalMap_SetGtNum(map, 30);
-        *(int*)((byte*)map + 44) = 6; // the column count gnx reads
+        *(int*)((byte*)map + 44) = 6; // the column count CDigitalMap_GetCellIndex reads
         map->gtbl = (int)New(30 * 32);
         for (int i = 0; i < 30; i++) CCalValue_SetH((CCalValue*)(map->gtbl + i * 32), i % 16 - 3);
         CCalValue_SetPn((CCalValue*)(map->gtbl + 15 * 32), -1);
@@ -30,7 +30,7 @@ public unsafe class EditJobTests : Start
         return s;
     }
 
-    void Spacing(int f, float col, float row, double rowStep, double colStep) // hob's fields
+    void Spacing(int f, float col, float row, double rowStep, double colStep) // DocMarkGridPoints's fields
     {
         byte* d = (byte*)Doc + f;
         *(float*)d = col; *(float*)(d + 4) = row; *(double*)(d + 12) = rowStep; *(double*)(d + 20) = colStep;
@@ -55,30 +55,30 @@ public unsafe class EditJobTests : Start
         Assert.Equal((0, 4), (CAveArea_GetCount(ave), CPolyLine_GetCount(line)));
 
         var sp = (CSokutenZokusei*)New(88);
-        gdx(sp);
+        CSokutenZokusei_ResetLines(sp);
         string added = "", links = "";
-        for (int i = 1; i <= 9; i++) added += gdy(sp, i) ? "y" : "n";
-        Assert.True(gdz(sp, 3));
-        for (int i = 0; i < 8; i++) links += gdv(sp, i) + " ";
-        Assert.Equal(("yyyyyyyyn", 7, "1 2 4 5 6 7 8 -1 ", false), (added, gdw(sp), links, gdz(sp, 3)));
+        for (int i = 1; i <= 9; i++) added += CSokutenZokusei_AddLine(sp, i) ? "y" : "n";
+        Assert.True(CSokutenZokusei_RemoveLine(sp, 3));
+        for (int i = 0; i < 8; i++) links += CSokutenZokusei_GetLine(sp, i) + " ";
+        Assert.Equal(("yyyyyyyyn", 7, "1 2 4 5 6 7 8 -1 ", false), (added, CSokutenZokusei_GetLineCount(sp), links, CSokutenZokusei_RemoveLine(sp, 3)));
 
         var block = (CBlock*)((byte*)Doc + 1072);
         byte* e = New(5 * 40);
         *(int*)((byte*)block + 4) = 5; *(int*)((byte*)block + 16) = (int)e;
-        for (int i = 0; i < 5; i++) ggv((CBlockZokusei*)(e + i * 40), 100 + i);
-        ghj(block, 1);
+        for (int i = 0; i < 5; i++) CBlockZokusei_SetW((CBlockZokusei*)(e + i * 40), 100 + i);
+        CBlock_RemoveAt(block, 1);
         string kept = "";
-        for (int i = 0; i < 5; i++) kept += ggt((CBlockZokusei*)(e + i * 40)) + " ";
-        Assert.Equal((4, "100 102 103 104 104 "), (ghc(block), kept)); // the last is left
+        for (int i = 0; i < 5; i++) kept += CBlockZokusei_GetW((CBlockZokusei*)(e + i * 40)) + " ";
+        Assert.Equal((4, "100 102 103 104 104 "), (CBlock_GetCount(block), kept)); // the last is left
 
         var map = MakeMap();
         CDigitalMap_CalcKoudoRange(map);
         Assert.Equal((-3f, 11f), (CDigitalMap_GetMinKoudo(map), CDigitalMap_GetMaxKoudo(map)));
         Spacing(844, 10, 10, 20, 20); // start cell 1, step 2: rows 1 3, columns 1 3 5
-        hob(Doc, 0);
+        DocMarkGridPoints(Doc, 0);
         Assert.Equal("7 9 11 19 21 23 ", Marked(map, 1));
         Spacing(844, 10, 10, 4, 20);            // under half a cell: no step, nothing marked
-        hob(Doc, 0);
+        DocMarkGridPoints(Doc, 0);
         Assert.Equal("", Marked(map, 1));
     }
 
@@ -117,18 +117,18 @@ public unsafe class EditJobTests : Start
         CContPoint_Assign((CContPoint*)Fill(8), (CContPoint*)b); Assert.Equal("--cccc--", Same());
         CContPolyLine_Assign((CContPolyLine*)Fill(8), (CContPolyLine*)b); Assert.Equal("-cccc---", Same());
         CTriLineZokusei_Assign((CTriLineZokusei*)Fill(3), (CTriLineZokusei*)b); Assert.Equal("-cc", Same());
-        ggw((CBlockZokusei*)Fill(10), (CBlockZokusei*)b); Assert.Equal("----cccccc", Same());
-        ghs((CBlkSamZokusei*)Fill(10), (CBlkSamZokusei*)b); Assert.Equal("----cccccc", Same());
-        gfw((CLineZokusei*)Fill(36), (CLineZokusei*)b); Assert.Equal("----cccc--ccccccc-c-cc--ccccc-ccccc-", Same());
+        CBlockZokusei_Assign((CBlockZokusei*)Fill(10), (CBlockZokusei*)b); Assert.Equal("----cccccc", Same());
+        CBlkSamZokusei_Assign((CBlkSamZokusei*)Fill(10), (CBlkSamZokusei*)b); Assert.Equal("----cccccc", Same());
+        CLineZokusei_Assign((CLineZokusei*)Fill(36), (CLineZokusei*)b); Assert.Equal("----cccc--ccccccc-c-cc--ccccc-ccccc-", Same());
         Fill(22); b[8] = 0; // an empty name: a new string
-        gea((CSokutenZokusei*)a, (CSokutenZokusei*)b); Assert.Equal("----cccc-ccccccccccccc", Same());
+        CSokutenZokusei_Assign((CSokutenZokusei*)a, (CSokutenZokusei*)b); Assert.Equal("----cccc-ccccccccccccc", Same());
 
         var sam = (CBlkSam*)((byte*)Doc + 1092);
         byte* e = New(3 * 40);
         *(int*)((byte*)sam + 4) = 3; *(int*)((byte*)sam + 16) = (int)e;
-        for (int i = 0; i < 3; i++) ghr((CBlkSamZokusei*)(e + i * 40), 100 + i);
-        gif(sam, 0); gif(sam, 1);
-        Assert.Equal((1, 101d, 102d), (ghy(sam), ghp((CBlkSamZokusei*)e), ghp((CBlkSamZokusei*)(e + 40))));
+        for (int i = 0; i < 3; i++) CBlkSamZokusei_SetH((CBlkSamZokusei*)(e + i * 40), 100 + i);
+        CBlkSam_RemoveAt(sam, 0); CBlkSam_RemoveAt(sam, 1);
+        Assert.Equal((1, 101d, 102d), (CBlkSam_GetCount(sam), CBlkSamZokusei_GetH((CBlkSamZokusei*)e), CBlkSamZokusei_GetH((CBlkSamZokusei*)(e + 40))));
     }
 
     [Fact]
@@ -184,7 +184,7 @@ public unsafe class EditJobTests : Start
             // rows 2 4 0 (start 2, step 2); cols 3 0 (start 3, step 24.995 / 10 + 0.501 -> 3)
             Spacing(field[sw], 30, 20, 20, 24.995);
             *(int*)(map->buf + 4) = 0x01010101;
-            hob(Doc, sw);
+            DocMarkGridPoints(Doc, sw);
             Assert.Equal("0 3 12 15 24 27 ", Marked(map, flag[sw]));
             Assert.Equal(0x01010101 - (1 << 8 * flag[sw]), *(int*)(map->buf + 4)); // cell 1: its flag cleared
         }

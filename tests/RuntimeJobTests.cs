@@ -8,9 +8,9 @@ public unsafe class RuntimeJobTests : Start
     const int Overflow = unchecked((int)0x80070216), InvalidArg = unchecked((int)0x80070057);
     static int* N(uint n) => (int*)CRuntime.OperatorNew(n);
 
-    static ATL.cv* Str(string s)
+    static ATL.CString* Str(string s)
     {
-        var str = (ATL.cv*)N(4);
+        var str = (ATL.CString*)N(4);
         sbyte* t = (sbyte*)N(8);
         for (int i = 0; i < s.Length; i++) t[i] = (sbyte)s[i];
         Mfc.StringAssign(str, t);
@@ -23,11 +23,11 @@ public unsafe class RuntimeJobTests : Start
         var stream = new MemoryStream();
         var ar = (CArchive*)N((uint)sizeof(CArchive));
         Mfc.CArchive_Construct(ar, stream, 0);
-        ATL.cv* name = Str("abc");
+        ATL.CString* name = Str("abc");
         Assert.Equal(0, ArchiveIsLoading(ar));
         ArchiveWriteBool(ArchiveWriteString(ar, name), true);
         Assert.Equal(new byte[] { 3, 97, 98, 99, 1 }, stream.ToArray());
-        Assert.True(StringEquals(name, Mfc.ilt((ATL.df*)Str("abc"))));
+        Assert.True(StringEquals(name, Mfc.StringGetString((ATL.CSimpleString*)Str("abc"))));
         Assert.Equal((int)((int*)Mfc.AfxGetModuleState())[4], (int)AfxGetAppName());
     }
 
@@ -75,12 +75,12 @@ public unsafe class RuntimeJobTests : Start
         Assert.Equal(Overflow, hws(&r, 65536, 65536));
         Assert.Equal(uint.MaxValue, r);
         int s = 7;
-        Assert.Equal(Overflow, ict(&s, int.MaxValue, 1));
+        Assert.Equal(Overflow, AtlAddInt(&s, int.MaxValue, 1));
         Assert.Equal(7, s);
-        Assert.Equal(0, ict(&s, 100, -30));
+        Assert.Equal(0, AtlAddInt(&s, 100, -30));
         Assert.Equal(70, s);
-        Assert.Equal(16, icv(13, 8));
-        Assert.Equal(16, icv(16, 8));
+        Assert.Equal(16, AtlAlignUp(13, 8));
+        Assert.Equal(16, AtlAlignUp(16, 8));
         Assert.Throws<Mfc.CMemoryException>(() => ThrowHResult(unchecked((int)0x8007000E)));
         Assert.Equal(unchecked((int)0x80004005), Assert.Throws<Mfc.COleException>(() => ThrowHResult(unchecked((int)0x80004005))).Cause);
         Assert.Equal(3000000u, Mfc.MultiplyThrow(1000, 3000));
@@ -89,29 +89,29 @@ public unsafe class RuntimeJobTests : Start
     [Fact]
     public void StringsCompareAndTimeSpansCountSeconds()
     {
-        ATL.cv* abc = Str("abc"), abd = Str("abd");
-        sbyte* d = Mfc.ilt((ATL.df*)abd);
+        ATL.CString* abc = Str("abc"), abd = Str("abd");
+        sbyte* d = Mfc.StringGetString((ATL.CSimpleString*)abd);
         Assert.False(StringEquals(abc, d));
         Assert.True(StringNotEquals(abc, d));
-        Assert.False(StringNotEquals(abc, Mfc.ilt((ATL.df*)abc)));
-        Assert.True(hcs(abc, Str("abc")));
-        Assert.False(hcs(abc, abd));
+        Assert.False(StringNotEquals(abc, Mfc.StringGetString((ATL.CSimpleString*)abc)));
+        Assert.True(StringEqualsString(abc, Str("abc")));
+        Assert.False(StringEqualsString(abc, abd));
         // IsSameString is CString's operator!= (true when Compare is non-zero).
         Assert.True(IsSameString(abc, abd));
         Assert.False(IsSameString(abc, Str("abc")));
         var span = (ATL.CTimeSpan*)N(8);
-        hva(span, 1, 2, 3, 4);
-        Assert.Equal(93784L, hvg(span));
-        Assert.Equal(1L, huz(span));
-        hva(span, 172799L);
-        Assert.Equal(1L, huz(span));
+        TimeSpanInit(span, 1, 2, 3, 4);
+        Assert.Equal(93784L, TimeSpanGetTotalSeconds(span));
+        Assert.Equal(1L, TimeSpanGetDays(span));
+        TimeSpanInit(span, 172799L);
+        Assert.Equal(1L, TimeSpanGetDays(span));
         var copy = (ATL.CFileTimeSpan*)N(8);
-        hzv(copy, (ATL.CFileTimeSpan*)span);
+        FileTimeSpanCopyConstruct(copy, (ATL.CFileTimeSpan*)span);
         Assert.Equal(172799L, *(long*)copy);
         var time = (ATL.CTime*)N(8);
         long now = CRuntime._time64(null), t = 0;
         TimeInitNow(time);
-        long later = hod(&t);
+        long later = CrtTime(&t);
         Assert.InRange(*(long*)time, now, later);
         Assert.Equal(later, t);
     }
@@ -121,60 +121,60 @@ public unsafe class RuntimeJobTests : Start
     {
         var src = (ATL.CComBSTR*)N(4);
         var dst = (ATL.CComBSTR*)N(4);
-        Assert.Equal(0, *(int*)hyg(dst, src));
+        Assert.Equal(0, *(int*)ComBSTRCopyConstruct(dst, src));
         *(int*)src = (int)Win32.SysAllocStringByteLen(null, 0);
-        Assert.NotEqual(0, *(int*)hyg(dst, src));
+        Assert.NotEqual(0, *(int*)ComBSTRCopyConstruct(dst, src));
         Assert.Equal(0u, Win32.SysStringByteLen((char*)*(int*)dst));
         int* forged = N(8);
         forged[0] = 0x20000000;            // a byte count the heap cannot give
         *(int*)src = (int)(forged + 1);
-        Assert.Equal(unchecked((int)0x8007000E), Assert.Throws<Mfc.CAtlException>(() => hyg(dst, src)).Cause);
+        Assert.Equal(unchecked((int)0x8007000E), Assert.Throws<Mfc.CAtlException>(() => ComBSTRCopyConstruct(dst, src)).Cause);
 
         var v1 = (ATL.CComVariant*)N(16);
         var v2 = (ATL.CComVariant*)N(16);
         *(short*)v1 = 8;
         ((int*)v1)[2] = (int)Win32.SysAllocStringByteLen((sbyte*)forged, 3);
-        hzp(v2, v1);
+        ComVariantCopyConstruct(v2, v1);
         Assert.Equal(8, *(short*)v2);
         Assert.NotEqual(((int*)v1)[2], ((int*)v2)[2]);
         Assert.Equal(3u, Win32.SysStringByteLen((char*)((int*)v2)[2]));
         *(short*)v1 = 22;                  // VT_INT
         ((int*)v1)[2] = -17;
-        hzp(v2, v1);
+        ComVariantCopyConstruct(v2, v1);
         Assert.Equal(-17, ((int*)v2)[2]);
         *(short*)v1 = 15;
-        Assert.Equal(unchecked((int)0x80020008), Assert.Throws<Mfc.CAtlException>(() => hzp(v2, v1)).Cause);
+        Assert.Equal(unchecked((int)0x80020008), Assert.Throws<Mfc.CAtlException>(() => ComVariantCopyConstruct(v2, v1)).Cause);
         Assert.Equal(10, *(short*)v2);
         Assert.Equal(unchecked((int)0x80020008), ((int*)v2)[2]);
 
         var h1 = (ATL.CHandle*)N(4);
         var h2 = (ATL.CHandle*)N(4);
         *(int*)h1 = 0x1234;
-        hzy(h2, h1);
+        HandleCopyConstruct(h2, h1);
         Assert.Equal(0x1234, *(int*)h2);
         Assert.Equal(0, *(int*)h1);
 
         int* k1 = N(12), k2 = N(12);
         k1[0] = 0x1001; k1[1] = 0x100; k1[2] = 0x4444; k2[1] = 5;
-        iao((ATL.CRegKey*)k2, (ATL.CRegKey*)k1);
+        RegKeyConstruct((ATL.CRegKey*)k2, (ATL.CRegKey*)k1);
         Assert.Equal(new[] { 0x1001, 0x100, 0x4444, 0, 0, 0 }, new[] { k2[0], k2[1], k2[2], k1[0], k1[1], k1[2] });
 
         int* u1 = N(8), u2 = N(8);
         u1[1] = u2[1] = 1;
         int* cp = N(4), lp = N(4), jt = N(4);
         *lp = (int)u1;
-        hyd((ATL.js*)cp, (ATL.js*)lp);
-        hyd((ATL.js*)cp, (ATL.js*)lp);
+        ComPtrAssign((ATL.js*)cp, (ATL.js*)lp);
+        ComPtrAssign((ATL.js*)cp, (ATL.js*)lp);
         Assert.Equal(2, u1[1]);
         *lp = (int)u2;
-        hyd((ATL.js*)cp, (ATL.js*)lp);
+        ComPtrAssign((ATL.js*)cp, (ATL.js*)lp);
         Assert.Equal((1, 2), (u1[1], u2[1]));
-        hye((ATL.jt*)jt, (ATL.jt*)lp);
-        ibh((li*)jt, (li*)lp);
+        ComPtrCopyConstruct((ATL.jt*)jt, (ATL.jt*)lp);
+        ComPtrCopyConstruct((li*)jt, (li*)lp);
         Assert.Equal(4, u2[1]);
         icw((lu*)jt);
-        hyf((ATL.ju*)jt);
-        hyf((ATL.ju*)cp);
+        ComPtrDestruct((ATL.CComPtr*)jt);
+        ComPtrDestruct((ATL.CComPtr*)cp);
         Assert.Equal(1, u2[1]);
         icw((lu*)lp);
         Assert.Equal(0u, CRuntime.BlockSize(u2));
@@ -184,46 +184,46 @@ public unsafe class RuntimeJobTests : Start
     public void ModuleAtomsSectionsAndHeapFollowTheirRules()
     {
         int* m = N(44);
-        Assert.Equal(InvalidArg, ias(null));
-        Assert.Equal(InvalidArg, ias((ATL._ATL_WIN_MODULE70*)m));
+        Assert.Equal(InvalidArg, AtlWinModuleInit(null));
+        Assert.Equal(InvalidArg, AtlWinModuleInit((ATL._ATL_WIN_MODULE70*)m));
         m[0] = 44; m[7] = 0x999;
-        Assert.Equal(0, ias((ATL._ATL_WIN_MODULE70*)m));
+        Assert.Equal(0, AtlWinModuleInit((ATL._ATL_WIN_MODULE70*)m));
         Assert.Equal((1, -1, 0), (m[1], m[2], m[7]));
-        var atoms = (ATL.mv*)(m + 8);
+        var atoms = (ATL.CSimpleArray*)(m + 8);
         ushort* arr = (ushort*)N(8);
         arr[0] = 0xC001; arr[1] = 0xC002;
         m[8] = (int)arr; m[9] = 2; m[10] = 4;
-        Assert.Equal(0xC002, *ibj(atoms, 1));
-        Assert.Equal(0xC000008Cu, Assert.Throws<Win32.StructuredException>(() => ibj(atoms, 2)).Code);
-        Assert.Equal(1u, Assert.Throws<Win32.StructuredException>(() => ibj(atoms, -1)).Flags);
-        Assert.Equal(InvalidArg, iar(null, null));
+        Assert.Equal(0xC002, *SimpleArrayGetAt(atoms, 1));
+        Assert.Equal(0xC000008Cu, Assert.Throws<Win32.StructuredException>(() => SimpleArrayGetAt(atoms, 2)).Code);
+        Assert.Equal(1u, Assert.Throws<Win32.StructuredException>(() => SimpleArrayGetAt(atoms, -1)).Flags);
+        Assert.Equal(InvalidArg, AtlWinModuleTerm(null, null));
         m[0] = 48;
-        Assert.Equal(InvalidArg, iar((ATL._ATL_WIN_MODULE70*)m, null));
+        Assert.Equal(InvalidArg, AtlWinModuleTerm((ATL._ATL_WIN_MODULE70*)m, null));
         m[0] = 44;
         int un = Win32.UnregisteredClasses.Count;
-        Assert.Equal(0, iar((ATL._ATL_WIN_MODULE70*)m, null));
+        Assert.Equal(0, AtlWinModuleTerm((ATL._ATL_WIN_MODULE70*)m, null));
         Assert.Equal(new[] { 0xC001, 0xC002 }, Win32.UnregisteredClasses.GetRange(un, 2));
         Assert.Equal(0u, CRuntime.BlockSize(arr));
         Assert.Equal(new[] { 0, 0, 0, 0, 0, 0 }, new[] { m[0], m[1], m[2], m[8], m[9], m[10] });
-        Assert.Equal(0, iar((ATL._ATL_WIN_MODULE70*)m, null));
+        Assert.Equal(0, AtlWinModuleTerm((ATL._ATL_WIN_MODULE70*)m, null));
         Assert.Equal(un + 2, Win32.UnregisteredClasses.Count);
 
         int* heap = N(8);
-        Assert.True(hxy((ATL.CWin32Heap*)heap, 10) == null);
+        Assert.True(Win32HeapAllocate((ATL.CWin32Heap*)heap, 10) == null);
         heap[1] = 0x1000;
-        void* p = hxy((ATL.CWin32Heap*)heap, 10);
-        Assert.Equal(10u, hyb((ATL.CWin32Heap*)heap, p));
-        hxz((ATL.CWin32Heap*)heap, p);
-        hxz((ATL.CWin32Heap*)heap, null);
+        void* p = Win32HeapAllocate((ATL.CWin32Heap*)heap, 10);
+        Assert.Equal(10u, Win32HeapGetSize((ATL.CWin32Heap*)heap, p));
+        Win32HeapFree((ATL.CWin32Heap*)heap, p);
+        Win32HeapFree((ATL.CWin32Heap*)heap, null);
         Assert.Equal(0u, CRuntime.BlockSize(p));
 
         int* module = N(28);               // instance and resource handles; an adapter's handle, a neighbour
         module[1] = module[2] = 0x400000;
         (module[5], module[6]) = (0x5A5A, 0x401234);
-        Assert.Equal((0x400000L, 0x5A5AL), ((long)hxv((ATL.CAtlBaseModule*)module), (long)DocumentAdapterGetHandle((CDocument.CDocumentAdapter*)(module + 3))));
+        Assert.Equal((0x400000L, 0x5A5AL), ((long)BaseModuleGetModuleInstance((ATL.CAtlBaseModule*)module), (long)DocumentAdapterGetHandle((CDocument.CDocumentAdapter*)(module + 3))));
 
         int* mgr = N(28);
-        Assert.Equal((int)mgr + 8, (int)iaz((ATL.CAtlStringMgr*)mgr));
+        Assert.Equal((int)mgr + 8, (int)AtlStringMgrGetNilString((ATL.CAtlStringMgr*)mgr));
         Assert.Equal(1, mgr[5]);
     }
 }

@@ -37,7 +37,7 @@ public unsafe class StartTests : Start
     {
         Assert.True(Doc != null);
         Assert.NotEqual((int)Doc, (int)View);
-        Assert.Equal(1d, gda((CGamen*)((byte*)View + 184)));
+        Assert.Equal(1d, CGamen_GetScale((CGamen*)((byte*)View + 184)));
         Assert.Equal(0, AppExitInstance(App));
     }
 }

@@ -110,21 +110,21 @@ public unsafe class ViewJobTests : Start
         Assert.Equal(60, *(int*)(V + 356));
 
         *(int*)(V + 468) = 5;
-        hjy(View);
+        ViewEnterMode96(View);
         Assert.Equal(10, *(int*)(V + 352));
         *(int*)(D + 456) = 1;
-        hjz(View);
+        ViewEnterMode98(View);
         Assert.Equal(98, *(int*)(V + 352));
         Assert.Equal(-1, *(int*)(V + 468));
 
-        hkq(View);
+        ViewEnterMode105(View);
         Assert.Equal(98, *(int*)(V + 352));
         *(int*)(D + 492) = 2;
         *(int*)(D + 488) = 1;
-        hkr(View);
+        ViewEnterMode106(View);
         Assert.Equal(98, *(int*)(V + 352));
         *(int*)(D + 1736 + 40 + 24) = 3;
-        hks(View);
+        ViewEnterMode107(View);
         Assert.Equal(107, *(int*)(V + 352));
 
         ViewEnterMode70(View);
@@ -152,7 +152,7 @@ public unsafe class ViewJobTests : Start
 
         ViewEnterMode121(View);
         ViewEnterMode121(View);
-        hjs(View);
+        ViewEnterMode122(View);
         Assert.Equal(122, *(int*)(V + 352));
         Assert.Equal(3, W.Invalidated);
 
@@ -174,12 +174,12 @@ public unsafe class ViewJobTests : Start
     [Fact]
     public void CursorsAndFrameworkOverrides()
     {
-        int[] modes = { 15, 16, 0 }, ids = { 223, 224, 134 };
+        int[] modes = { 15, 16, 0 }, cursors = { 223, 224, 134 };
         for (int i = 0; i < 3; i++)
         {
             *(int*)(V + 352) = modes[i];
             ViewOnSetCursor(View, null, 1, 512);
-            Assert.Equal(ids[i], Win32.CursorId);
+            Assert.Equal(cursors[i], Win32.CursorId);
         }
         *(int*)(V + 352) = 16;
         ViewOnNcMouseMove(View, 2, default);
@@ -232,10 +232,10 @@ public unsafe class ViewJobTests : Start
         CDigitalMap_SetState0(map, 1, 2);
         CDigitalMap_SetState1(map, 2, 2);
         *(int*)(D + 2028) = 1;
-        hlo(View);
+        ViewAcceptPending(View);
         Assert.Equal((1, 2, 1), (CDigitalMap_GetState1(map, 0), CDigitalMap_GetState0(map, 1), CDigitalMap_GetState1(map, 2)));
         CDigitalMap_SetState1(map, 2, 2);
-        hlp(View);
+        ViewRejectPending(View);
         Assert.Equal((0, 2), (CDigitalMap_GetState1(map, 2), CDigitalMap_GetState0(map, 1)));
     }
 }
