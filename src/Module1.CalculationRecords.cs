@@ -331,7 +331,7 @@ internal partial class Module1
 
     internal static unsafe void PolyLineTypedList_Destruct(PolyLineList* a)
     {
-        PolyLineTypedListBase_Destruct((PolyLineList*)a);
+        PolyLineTypedListBase_Destruct(a);
     }
 
     internal static unsafe void PolyLineTypedListBase_Destruct(PolyLineList* a)

@@ -389,7 +389,7 @@ internal unsafe partial class Module1
     {
         // Multiplying in 64 bits cannot wrap. 65536 * 65536 = 4294967296 exceeds uint.MaxValue, so
         // this returns the overflow HRESULT and leaves piResult unwritten.
-        ulong iResultTemp = (ulong)iLeft * (ulong)iRight;
+        ulong iResultTemp = iLeft * (ulong)iRight;
 
         if (iResultTemp > uint.MaxValue)
         {
@@ -409,7 +409,7 @@ internal unsafe partial class Module1
     internal static unsafe ATL.CComCriticalSection* hxr(ATL.CComCriticalSection* section)
     {
         // All 24 bytes are zeroed before the section is initialised.
-        memset((void*)section, 0, 24u);
+        memset(section, 0, 24u);
         return section;
     }
 

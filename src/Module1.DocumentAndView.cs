@@ -194,7 +194,7 @@ internal static unsafe partial class Module1
 	internal static CArchive* ArchiveWriteString(CArchive* ar, ATL.CString* str)
 	{
 		AfxWriteStringLength(ar, (uint)StringGetLength((ATL.CSimpleString*)str), 0);
-		ArchiveWrite(ar, (void*)StringGetString((ATL.CSimpleString*)str), (uint)StringGetLength((ATL.CSimpleString*)str));
+		ArchiveWrite(ar, StringGetString((ATL.CSimpleString*)str), (uint)StringGetLength((ATL.CSimpleString*)str));
 		return ar;
 	}
 
@@ -299,7 +299,7 @@ internal static unsafe partial class Module1
 	/// </summary>
 	internal static int Multiply(uint* piResult, uint iLeft, uint iRight)
 	{
-		ulong product = (ulong)iLeft * (ulong)iRight;
+		ulong product = iLeft * (ulong)iRight;
 		if (product > uint.MaxValue)
 		{
 			return HRESULT_FROM_WIN32(ERROR_ARITHMETIC_OVERFLOW);
@@ -422,7 +422,7 @@ internal static unsafe partial class Module1
 				// The last chunk takes whatever is left, so a count of 100 is done in one pass of
 				// 2400 bytes.
 				uint chunk = remaining < MaxChunkElements ? remaining : MaxChunkElements;
-				ArchiveWrite(ar, (void*)current, chunk * PointSize);
+				ArchiveWrite(ar, current, chunk * PointSize);
 				remaining -= chunk;
 				// The pointer moves by bytes, not by CPointD elements, so the step matches the
 				// byte count just transferred.
@@ -436,7 +436,7 @@ internal static unsafe partial class Module1
 				uint chunk = remaining < MaxChunkElements ? remaining : MaxChunkElements;
 				// Loading uses the checked read, so a short file raises an end-of-file archive
 				// exception instead of leaving part of the points unfilled.
-				ArchiveEnsureRead(ar, (void*)current, chunk * PointSize);
+				ArchiveEnsureRead(ar, current, chunk * PointSize);
 				remaining -= chunk;
 				current = (CPointD*)((byte*)current + chunk * PointSize);
 			}
@@ -445,7 +445,7 @@ internal static unsafe partial class Module1
 
 	internal static void* PlexData(CPlex* plex)
 	{
-		return (void*)At(plex, 8);
+		return At(plex, 8);
 	}
 
 	internal static void* PlacementNew(uint size, void* where)

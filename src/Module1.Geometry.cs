@@ -718,7 +718,7 @@ internal unsafe partial class Module1
                     b = b + *(double*)((nint)ansh + *(int*)((nint)a + unchecked(4 * 0)) * 8);
                     *n_ct = *n_ct + 1;
                 }
-                ild((void*)a);
+                ild(a);
                 n = b;
             }
             else if (xy > *(double*)((nint)ansxy + *(int*)((nint)a + (cnt - 1) * 4) * 8) - 1E-10)
@@ -728,7 +728,7 @@ internal unsafe partial class Module1
                     b = b + *(double*)((nint)ansh + *(int*)((nint)a + (cnt - 1) * 4) * 8);
                     *n_ct = *n_ct + 1;
                 }
-                ild((void*)a);
+                ild(a);
                 n = b;
             }
             else
@@ -745,7 +745,7 @@ internal unsafe partial class Module1
                 {
                     b = *(double*)((nint)ansh + *(int*)((nint)a + c * 4) * 8);
                     *n_ct = -1;
-                    ild((void*)a);
+                    ild(a);
                     n = b;
                 }
                 else
@@ -819,7 +819,7 @@ internal unsafe partial class Module1
                         }
                     }
 
-                    ild((void*)a);
+                    ild(a);
                     n = b;
                 }
             }

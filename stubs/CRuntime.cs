@@ -26,7 +26,7 @@ public static unsafe class CRuntime
     {
         for (long at = 0x10000000; at + RegionSize <= 0x80000000L; at += RegionSize)
         {
-            IntPtr p = mmap((IntPtr)at, (UIntPtr)RegionSize, ProtReadWrite, MapPrivateAnonymous | MapFixedNoReplace, -1, IntPtr.Zero);
+            IntPtr p = mmap((IntPtr)at, RegionSize, ProtReadWrite, MapPrivateAnonymous | MapFixedNoReplace, -1, IntPtr.Zero);
             if (p == (IntPtr)at)
             {
                 region = (byte*)p;
