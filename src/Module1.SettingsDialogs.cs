@@ -546,7 +546,7 @@ internal unsafe partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool IsSameString(ATL.CString* str1, ATL.CString* str2)
+	internal static bool StringNotEqualsString(ATL.CString* str1, ATL.CString* str2)
 	{
 		int num;
 		// The result is true when StringCompare returns nonzero, that is, when the strings differ.

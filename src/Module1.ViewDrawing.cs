@@ -524,7 +524,7 @@ internal partial class Module1
     internal static unsafe void DocMarkGridPoints(CMild_WinDoc* doc, int sw)
     {
         var area = (CCalArea*)((byte*)doc + 1144);
-        var map = (CDigitalMap*)((byte*)doc + 1288);
+        var map = (CDigitalMap*)((byte*)doc + DocMapOffset);
         int colCount = CCalArea_GetMesh2(area);
         int rowCount = CCalArea_GetMesh(area);
         double cellSize = CCalArea_GetPit(area);
@@ -852,7 +852,7 @@ internal partial class Module1
     internal static unsafe void ViewDrawLine(CMild_WinView* view, double xa, double ya, double xb, double yb, int page, int lyno,
         int ltno, CDC* pDC)
     {
-        if (*(int*)((byte*)view + 856) == 0)
+        if (*(int*)((byte*)view + ViewPenStyleOffset) == 0)
         {
             ViewDrawSolidLine(view, xa, ya, xb, yb, page, lyno, ltno, pDC);
         }
@@ -886,7 +886,7 @@ internal partial class Module1
                     ViewDrawLine(view, xa, ya, *(double*)((byte*)view + 824), *(double*)((byte*)view + 832), page, lyno, ltno, pDC);
                 }
 
-                *(int*)((byte*)view + 856) = 0;
+                *(int*)((byte*)view + ViewPenStyleOffset) = 0;
             }
         }
 
@@ -1094,7 +1094,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void DocFreeDrawingTables(CMild_WinDoc* doc)
     {
-        var count = *(int*)((byte*)doc + 1944);
+        var count = *(int*)((byte*)doc + DocDrawCountOffset);
         if (count <= 0)
         {
             return;

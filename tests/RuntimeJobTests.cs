@@ -96,9 +96,8 @@ public unsafe class RuntimeJobTests : Start
         Assert.False(StringNotEquals(abc, Mfc.StringGetString((ATL.CSimpleString*)abc)));
         Assert.True(StringEqualsString(abc, Str("abc")));
         Assert.False(StringEqualsString(abc, abd));
-        // IsSameString is CString's operator!= (true when Compare is non-zero).
-        Assert.True(IsSameString(abc, abd));
-        Assert.False(IsSameString(abc, Str("abc")));
+        Assert.True(StringNotEqualsString(abc, abd));
+        Assert.False(StringNotEqualsString(abc, Str("abc")));
         var span = (ATL.CTimeSpan*)N(8);
         TimeSpanInit(span, 1, 2, 3, 4);
         Assert.Equal(93784L, TimeSpanGetTotalSeconds(span));
