@@ -764,7 +764,7 @@ internal unsafe partial class Module1
         return *(int*)((byte*)array + 4);
     }
 
-    internal static unsafe ATL.CSimpleArray* ibm(ATL.CSimpleArray* array)
+    internal static unsafe ATL.CSimpleArray* SimpleArrayConstruct(ATL.CSimpleArray* array)
     {
         int* fields = (int*)array;
         fields[0] = 0;
@@ -933,7 +933,7 @@ internal unsafe partial class Module1
         return 0;
     }
 
-    internal static unsafe void icu(ATL.CSimpleArray* array)
+    internal static unsafe void SimpleArrayDestruct(ATL.CSimpleArray* array)
     {
         SimpleArrayRemoveAll(array);
     }

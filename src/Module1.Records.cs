@@ -124,7 +124,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe CArchive* fxc(CArchive* ar, CPointD** pOb)
     {
-        *(int*)pOb = iof(ar, CPointD_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CPointD_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -135,7 +135,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CPointF** pOb)
     {
-        *(int*)pOb = iof(ar, CPointF_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CPointF_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -146,7 +146,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CMild_Inf** pOb)
     {
-        *(int*)pOb = iof(ar, CMild_Inf_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CMild_Inf_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -157,7 +157,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CSokutenZokusei** pOb)
     {
-        *(int*)pOb = iof(ar, CSokutenZokusei_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CSokutenZokusei_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -168,7 +168,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CSokuten** pOb)
     {
-        *(int*)pOb = iof(ar, CSokuten_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CSokuten_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -179,7 +179,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CLineZokusei** pOb)
     {
-        *(int*)pOb = iof(ar, CLineZokusei_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CLineZokusei_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -190,7 +190,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CLine** pOb)
     {
-        *(int*)pOb = iof(ar, CLine_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CLine_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -201,7 +201,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CBlockZokusei** pOb)
     {
-        *(int*)pOb = iof(ar, CBlockZokusei_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CBlockZokusei_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -212,7 +212,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CBlock** pOb)
     {
-        *(int*)pOb = iof(ar, CBlock_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CBlock_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -223,7 +223,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CBlkSamZokusei** pOb)
     {
-        *(int*)pOb = iof(ar, CBlkSamZokusei_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CBlkSamZokusei_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -234,7 +234,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CBlkSam** pOb)
     {
-        *(int*)pOb = iof(ar, CBlkSam_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CBlkSam_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -245,7 +245,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CBlkEr** pOb)
     {
-        *(int*)pOb = iof(ar, CBlkEr_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CBlkEr_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -256,7 +256,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CBlkXY** pOb)
     {
-        *(int*)pOb = iof(ar, CBlkXY_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CBlkXY_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -267,7 +267,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CMoji** pOb)
     {
-        *(int*)pOb = iof(ar, CMoji_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CMoji_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -278,7 +278,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CCalArea** pOb)
     {
-        *(int*)pOb = iof(ar, CCalArea_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CCalArea_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -289,7 +289,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CAveArea** pOb)
     {
-        *(int*)pOb = iof(ar, CAveArea_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CAveArea_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -300,7 +300,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CCalValue** pOb)
     {
-        *(int*)pOb = iof(ar, CCalValue_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CCalValue_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -311,7 +311,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CBndValue** pOb)
     {
-        *(int*)pOb = iof(ar, CBndValue_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CBndValue_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -322,7 +322,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CDigitalMap** pOb)
     {
-        *(int*)pOb = iof(ar, CDigitalMap_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CDigitalMap_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -333,7 +333,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CContPara** pOb)
     {
-        *(int*)pOb = iof(ar, CContPara_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CContPara_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -344,7 +344,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CContHgtPos** pOb)
     {
-        *(int*)pOb = iof(ar, CContHgtPos_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CContHgtPos_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -355,7 +355,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CContPoint** pOb)
     {
-        *(int*)pOb = iof(ar, CContPoint_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CContPoint_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -366,7 +366,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CContPolyLine** pOb)
     {
-        *(int*)pOb = iof(ar, CContPolyLine_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CContPolyLine_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -377,7 +377,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CContGroup** pOb)
     {
-        *(int*)pOb = iof(ar, CContGroup_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CContGroup_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -388,7 +388,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CHCheckPoint** pOb)
     {
-        *(int*)pOb = iof(ar, CHCheckPoint_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CHCheckPoint_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -399,7 +399,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CHCheckLine** pOb)
     {
-        *(int*)pOb = iof(ar, CHCheckLine_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CHCheckLine_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -410,7 +410,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CTriLineZokusei** pOb)
     {
-        *(int*)pOb = iof(ar, CTriLineZokusei_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CTriLineZokusei_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }
@@ -421,7 +421,7 @@ internal partial class Module1
     }
     internal static unsafe CArchive* fxc(CArchive* ar, CTriLine** pOb)
     {
-        *(int*)pOb = iof(ar, CTriLine_GetThisClass());
+        *(int*)pOb = ArchiveReadObject(ar, CTriLine_GetThisClass());
         CArchive* _result = ar;
         return _result;
     }

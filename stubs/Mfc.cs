@@ -156,7 +156,7 @@ public static unsafe class Mfc
     /// a class already seen (0x8000 | index) or an object already read (index). A new object is
     /// created from its runtime class in zeroed memory and loaded with the class's Serialize,
     /// given the stored schema.</summary>
-    public static int iof(CArchive* ar, CRuntimeClass* required)
+    public static int ArchiveReadObject(CArchive* ar, CRuntimeClass* required)
     {
         ArchiveState state = archives[(int)ar];
         ushort tag;
