@@ -908,7 +908,7 @@ internal unsafe partial class Module1
     /// palette index of the band holding h, with a 0.0001 tolerance. Heights outside every band get
     /// black or white, depending on sw.
     /// </summary>
-    internal static uint ViewGetHeightColor(CMild_WinView* a, double h, g.HeightBand* hgrd, int sw)
+    internal static uint ViewGetHeightColor(CMild_WinView* a, double h, HeightBand* hgrd, int sw)
     {
         int b;
         uint c;

@@ -50,8 +50,5 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential, Size = 1344)] public struct CUserSetDlg { }
 [StructLayout(LayoutKind.Sequential, Size = 176)] public struct Czahyou_jiku { }
 
-internal static class g
-{
-    /// <summary>One row of ViewGetHeightColor's height-band table: the band's lower and upper height.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 16)] public struct HeightBand { }
-}
+/// <summary>One row of ViewGetHeightColor's height-band table: the band's lower and upper height.</summary>
+[StructLayout(LayoutKind.Sequential, Size = 16)] public struct HeightBand { }

@@ -192,7 +192,7 @@ public unsafe class DrawingJobTests : Start
             g[2 * i] = 10 * i;
             g[2 * i + 1] = 10 * i + 10;
         }
-        g.HeightBand* grd = (g.HeightBand*)g;
+        HeightBand* grd = (HeightBand*)g;
         Assert.Equal(new uint[] { 0, 16777215, 16744192, 8453888, 65407, 33023, 255, 0, 16777215 }, new[] {
             ViewGetHeightColor(View, -1, grd, 0), ViewGetHeightColor(View, -1, grd, 1), ViewGetHeightColor(View, 5, grd, 0), ViewGetHeightColor(View, 15, grd, 0),
             ViewGetHeightColor(View, 25, grd, 0), ViewGetHeightColor(View, 35, grd, 0), ViewGetHeightColor(View, 40, grd, 0), ViewGetHeightColor(View, 40.5, grd, 0),
