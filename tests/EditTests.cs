@@ -2,7 +2,7 @@ using Xunit;
 using static Module1;
 using static CRuntime;
 
-public unsafe class EditJobTests : Start
+public unsafe class EditTests : Start
 {
     static byte* New(int n) => (byte*)OperatorNew((uint)n);
     static double X(void* p) => *(double*)((byte*)p + 8);

@@ -3,7 +3,7 @@ using Xunit;
 using static Module1;
 
 /// <summary>The runtime helpers (temp buffers, lists, ATL helpers), on low-heap objects.</summary>
-public unsafe class RuntimeJobTests : Start
+public unsafe class RuntimeTests : Start
 {
     const int Overflow = unchecked((int)0x80070216), InvalidArg = unchecked((int)0x80070057);
     static int* N(uint n) => (int*)CRuntime.OperatorNew(n);

@@ -2,7 +2,7 @@ using System.IO;
 using Xunit;
 using static Module1;
 
-public unsafe class CloseJobTests : Start
+public unsafe class CloseTests : Start
 {
     static byte* At(void* p, int offset) => (byte*)p + offset;
     static int New(uint size) => (int)CRuntime.OperatorNew(size);

@@ -1,7 +1,7 @@
 using Xunit;
 using static Module1;
 
-public unsafe class DialogJobTests : Start
+public unsafe class DialogTests : Start
 {
     static T* New<T>(delegate*<T*, CDataExchange*, void> dx) where T : unmanaged
     {

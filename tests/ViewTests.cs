@@ -1,7 +1,7 @@
 using Xunit;
 using static Module1;
 
-public unsafe class ViewJobTests : Start
+public unsafe class ViewTests : Start
 {
     byte* V => (byte*)View;
     byte* D => (byte*)Doc;

@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using Xunit;
 using static Module1;
 
-public unsafe class DrawingJobTests : Start
+public unsafe class DrawingTests : Start
 {
-    public DrawingJobTests()
+    public DrawingTests()
     {
         *(int*)((byte*)View + 772) = 500;       // device y of the origin
         *(double*)((byte*)View + 776) = 10;     // x scale

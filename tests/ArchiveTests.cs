@@ -3,7 +3,7 @@ using System.Text;
 using Xunit;
 using static Module1;
 
-public unsafe class ArchiveJobTests
+public unsafe class ArchiveTests
 {
     static T* New<T>() where T : unmanaged => (T*)CRuntime.OperatorNew((uint)sizeof(T));
     static CArchive* Archive(Stream s, int load) => Mfc.CArchive_Construct(New<CArchive>(), s, load);

@@ -2,7 +2,7 @@ using System;
 using Xunit;
 using static Module1;
 
-public unsafe class CalculationJobTests : Start
+public unsafe class CalculationTests : Start
 {
     const double Top = 134217728;
 
